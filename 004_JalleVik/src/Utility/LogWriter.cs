@@ -1,0 +1,18 @@
+using System.Diagnostics;
+
+namespace JalleVik.Utility
+{
+    public class LogWriter
+    {
+        /// <summary>
+        /// Write log
+        /// </summary>
+        /// <param name="section">section to specify common area</param>
+        /// <param name="message">Debug message</param>
+        public static void WriteLine(string section, string message)
+        {
+            // Goes to Debug output only, so release builds write nothing.
+            Debug.WriteLine(section+": "+message);
+        }
+    }
+}
