@@ -7,9 +7,6 @@ using JalleVik.Api.DataClass;
 using JalleVik.Utility;
 using Windows.ApplicationModel.Resources;
 
-using Windows.ApplicationModel.Core;
-using Windows.UI.Core;
-using Windows.UI.Popups;
 using Windows.Networking.Connectivity;
 
 

@@ -1,9 +1,4 @@
-using JalleVik.Api.Algorithms;
 using System;
-using JalleVik.Api.Notifications;
-using JalleVik.Api.ResponceListener;
-using JalleVik.Api.ListHelper;
-using JalleVik.Api.JsonParser;
 using System.Net.NetworkInformation;
 
 

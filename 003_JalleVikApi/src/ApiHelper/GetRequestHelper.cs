@@ -97,8 +97,8 @@ namespace JalleVik.Api.ApiHelper
 
                     // The random GUID makes every request URL unique so no cache can answer it;
                     // because it is appended before signing, the signature covers it too. It
-                    // always uses "&", so the URL is expected to already carry a query string.
-                    url = url + "&nocache=" + Guid.NewGuid().ToString();
+                    // starts the query string when the URL has none.
+                    url = url + (url.Contains("?") ? "&" : "?") + "nocache=" + Guid.NewGuid().ToString();
 
                     //set user-agent and device details in header
                     client.DefaultRequestHeaders.Add("User-Agent", string.IsNullOrEmpty(ApiUtility.userAgent) ? "Win Phone Test Case" : ApiUtility.userAgent);

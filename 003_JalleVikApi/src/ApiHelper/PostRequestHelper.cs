@@ -41,7 +41,7 @@ namespace JalleVik.Api.ApiHelper
                     client.DefaultRequestHeaders.Add("x-bsy-cid", DataEnc.CalculateHashForString(ApiUtility.DeviceID));
                     client.DefaultRequestHeaders.Add("x-bsy-net", DataEnc.NetworkPhoneType(ApiUtility.network_type).ToString());
                     // The secondary network header is sent only on Wi-Fi.
-                    if (ApiUtility.network_type == Networktype.Wifi)
+                    if (ApiUtility.network_type == NetworkType.WiFi)
                         client.DefaultRequestHeaders.Add("x-bsy-snet", DataEnc.NetworkType(ApiUtility.network_signal_type).ToString());
 
                     // Signing needs both token and uid; with either missing the request goes out
@@ -156,7 +156,7 @@ namespace JalleVik.Api.ApiHelper
                     client.DefaultRequestHeaders.Add("x-bsy-did", deviceInfo);
                     client.DefaultRequestHeaders.Add("x-bsy-cid", DataEnc.CalculateHashForString(ApiUtility.DeviceID));
                     client.DefaultRequestHeaders.Add("x-bsy-net", DataEnc.NetworkPhoneType(ApiUtility.network_type).ToString());
-                    if (ApiUtility.network_type == Networktype.Wifi)
+                    if (ApiUtility.network_type == NetworkType.WiFi)
                         client.DefaultRequestHeaders.Add("x-bsy-snet", DataEnc.NetworkType(ApiUtility.network_signal_type).ToString());
 
                     if (!string.IsNullOrEmpty(token) && !string.IsNullOrEmpty(uid))

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JalleVik.Api.ListHelper;
 
 namespace JalleVik.Api.DataClass
 {

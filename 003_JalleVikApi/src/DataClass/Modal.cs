@@ -1,6 +1,3 @@
-using JalleVik.Api.ListHelper;
-using JalleVik.Api.ResponceListener;
-using JalleVik.Api.JsonParser;
 namespace JalleVik.Api.DataClass
 {
     public class BasicDataClass : ModelBase

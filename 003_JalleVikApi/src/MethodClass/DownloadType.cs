@@ -1,6 +1,4 @@
 using Windows.Storage;
-using Windows.Media;
-using Windows.Storage.FileProperties;
 namespace JalleVik.Api.MethodClass
 {
     public enum DownloadType

@@ -42,14 +42,14 @@ namespace JalleVik.Api.MethodClass
         }
 
         /// <summary>
-        /// Offline lists add the "a" (network-based) option first; every list then has hd, h, m, l
+        /// Streaming lists add the "a" (network-based) option first; every list then has hd, h, m, l
         /// in falling bitrate.
         /// </summary>
         public List<DropdownData> GetMusicQualityList(DownloadType dt,string selectedItem)
         {
             List<DropdownData> lstMusicQuality = new List<DropdownData>();
             ResourcesStrings strings = new ResourcesStrings();
-            if (dt == DownloadType.Offline)
+            if (dt == DownloadType.Streaming)
             {
                 lstMusicQuality.Add(new DropdownData { DisplaySubText = "Based on network speed", DisplayText = strings.Resource("MQa"), ValueData = "a", IsSelected = false });
             }
@@ -60,15 +60,15 @@ namespace JalleVik.Api.MethodClass
         
 
             // selectedItem must match a listed ValueData: an unknown value, or "a" when not
-            // offline, makes Find return null and the assignment throws.
+            // streaming, makes Find return null and the assignment throws.
             if (!string.IsNullOrEmpty(selectedItem))
             {
                 lstMusicQuality.Find(x => x.ValueData == selectedItem).IsSelected = true;
             }
             else
             {
-                // With nothing chosen the default is "a" offline and "hd" otherwise.
-                if (dt == DownloadType.Offline)
+                // With nothing chosen the default is "a" for streaming and "hd" otherwise.
+                if (dt == DownloadType.Streaming)
                     lstMusicQuality.Find(x => x.ValueData == "a").IsSelected = true;
                 else
                     lstMusicQuality.Find(x => x.ValueData == "hd").IsSelected = true;
@@ -79,7 +79,7 @@ namespace JalleVik.Api.MethodClass
 
         /// <summary>
         /// Returns one selected entry for the stored value; an unrecognised or empty value falls
-        /// back to "a" offline and "h" otherwise, which differs from the list default of "hd".
+        /// back to "a" for streaming and "h" otherwise, which differs from the list default of "hd".
         /// </summary>
         public DropdownData GetMusicQualityItem(string selectedItem, DownloadType dt)
         {
@@ -115,7 +115,7 @@ namespace JalleVik.Api.MethodClass
                     break;
                 default:
                     {
-                        if (dt == DownloadType.Offline)
+                        if (dt == DownloadType.Streaming)
                         {
                             dd = new DropdownData { DisplaySubText = "Based on network speed", DisplayText = strings.Resource("MQa"), ValueData = "a", IsSelected = true };
                         }
