@@ -59,7 +59,7 @@ namespace Windows.Security.Cryptography.Core
     {
         public static IBuffer Sign(CryptographicKey key, IBuffer data)
         {
-            return new ByteBuffer(System.Security.Cryptography.HMACSHA1.HashData(key.Material, data.ToArray()));
+            return new ByteBuffer(global::System.Security.Cryptography.HMACSHA1.HashData(key.Material, data.ToArray()));
         }
     }
 
@@ -76,6 +76,6 @@ namespace Windows.Security.Cryptography.Core
 
         public uint HashLength { get { return 20; } }
 
-        public IBuffer HashData(IBuffer data) { return new ByteBuffer(System.Security.Cryptography.SHA1.HashData(data.ToArray())); }
+        public IBuffer HashData(IBuffer data) { return new ByteBuffer(global::System.Security.Cryptography.SHA1.HashData(data.ToArray())); }
     }
 }

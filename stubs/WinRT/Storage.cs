@@ -21,7 +21,7 @@ namespace Windows.Storage
     public sealed class ApplicationData
     {
         static string localRoot = Environment.GetEnvironmentVariable("JALLEVIK_APPDATA")
-            ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "JalleVik");
+            ?? global::System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "JalleVik");
         static ApplicationData current;
 
         /// <summary>Where the app's data lives on this machine; setting it starts from that folder's data.</summary>
@@ -38,11 +38,11 @@ namespace Windows.Storage
 
         ApplicationData(string root)
         {
-            LocalFolder = new StorageFolder(System.IO.Path.Combine(root, "LocalState"));
-            TemporaryFolder = new StorageFolder(System.IO.Path.Combine(root, "TempState"));
+            LocalFolder = new StorageFolder(global::System.IO.Path.Combine(root, "LocalState"));
+            TemporaryFolder = new StorageFolder(global::System.IO.Path.Combine(root, "TempState"));
             Directory.CreateDirectory(LocalFolder.Path);
             Directory.CreateDirectory(TemporaryFolder.Path);
-            LocalSettings = new ApplicationDataContainer(System.IO.Path.Combine(root, "settings.xml"));
+            LocalSettings = new ApplicationDataContainer(global::System.IO.Path.Combine(root, "settings.xml"));
         }
 
         public ApplicationDataContainer LocalSettings { get; private set; }
@@ -115,14 +115,18 @@ namespace Windows.Storage
         string Path { get; }
     }
 
-    public interface IStorageFile : IStorageItem { }
+    public interface IStorageFile : IStorageItem
+    {
+        Task CopyAndReplaceAsync(IStorageFile fileToReplace);
+        Task MoveAndReplaceAsync(IStorageFile fileToReplace);
+    }
     public interface IStorageFolder : IStorageItem { }
 
     public sealed class StorageFile : IStorageFile
     {
         internal StorageFile(string path) { Path = path; }
 
-        public string Name { get { return System.IO.Path.GetFileName(Path); } }
+        public string Name { get { return global::System.IO.Path.GetFileName(Path); } }
         public string Path { get; private set; }
 
         public Task<IRandomAccessStream> OpenAsync(FileAccessMode accessMode)
@@ -131,6 +135,19 @@ namespace Windows.Storage
                 ? new FileStream(Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)
                 : new FileStream(Path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete);
             return Task.FromResult<IRandomAccessStream>(new StreamAdapter(s));
+        }
+
+        public Task CopyAndReplaceAsync(IStorageFile fileToReplace)
+        {
+            File.Copy(Path, fileToReplace.Path, true);
+            return Task.CompletedTask;
+        }
+
+        public Task MoveAndReplaceAsync(IStorageFile fileToReplace)
+        {
+            File.Move(Path, fileToReplace.Path, true);
+            Path = fileToReplace.Path;
+            return Task.CompletedTask;
         }
 
         public Task DeleteAsync() { return DeleteAsync(StorageDeleteOption.Default); }
@@ -148,13 +165,13 @@ namespace Windows.Storage
     {
         internal StorageFolder(string path) { Path = path; }
 
-        public string Name { get { return System.IO.Path.GetFileName(Path); } }
+        public string Name { get { return global::System.IO.Path.GetFileName(Path); } }
         public string Path { get; private set; }
 
         /// <summary>Phone names use backslashes between sub-folders ("cyvilio\id").</summary>
         string Resolve(string name)
         {
-            return System.IO.Path.Combine(Path, name.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+            return global::System.IO.Path.Combine(Path, name.Replace('\\', global::System.IO.Path.DirectorySeparatorChar));
         }
 
         public Task<StorageFile> CreateFileAsync(string desiredName)
@@ -165,7 +182,7 @@ namespace Windows.Storage
         public Task<StorageFile> CreateFileAsync(string desiredName, CreationCollisionOption options)
         {
             var path = Resolve(desiredName);
-            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            Directory.CreateDirectory(global::System.IO.Path.GetDirectoryName(path));
             if (File.Exists(path))
             {
                 if (options == CreationCollisionOption.FailIfExists)
@@ -174,8 +191,8 @@ namespace Windows.Storage
                     return Task.FromResult(new StorageFile(path));
                 if (options == CreationCollisionOption.GenerateUniqueName)
                 {
-                    var stem = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), System.IO.Path.GetFileNameWithoutExtension(path));
-                    var ext = System.IO.Path.GetExtension(path);
+                    var stem = global::System.IO.Path.Combine(global::System.IO.Path.GetDirectoryName(path), global::System.IO.Path.GetFileNameWithoutExtension(path));
+                    var ext = global::System.IO.Path.GetExtension(path);
                     for (int i = 2; File.Exists(path); i++)
                         path = stem + " (" + i + ")" + ext;
                 }
