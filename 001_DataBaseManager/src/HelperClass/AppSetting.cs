@@ -312,10 +312,9 @@ namespace DataBaseManager.HelperClass
             }
             set
             {
-                // Compared against the field, not storage; after a restart the field is "MUSIC"
-                // again, so setting "MUSIC" then skips the write and leaves a different stored
-                // mode in place.
-                if (value != _PlayerMode)
+                // Compared against the current mode, stored or default, so an unchanged value
+                // skips the write.
+                if (value != PlayerMode)
                 {
                     new SettingHelper().SaveSettingsValue("PlayerType", value);
                     _PlayerMode = value;

@@ -244,12 +244,11 @@ namespace DataBaseManager.HelperClass
                return null;
            }
 
-           if (SongShuffle == SongShuffleMode.Off)
+           if (SongShuffle == SongShuffleMode.On)
            {
-               // ShuffleList is applied here and again on the return line to the same instance, so
-               // the caller's list is shuffled twice in place.
+               // The caller's list is shuffled in place, then stored as the randomized copy.
                await new SettingHelper<List<string>>().SaveAsync(TableNameRandomized, ShuffleList(lists));
-               return ShuffleList(lists);
+               return lists;
            }
 
            await new SettingHelper<List<string>>().SaveAsync(TableNameRandomized, lists);
