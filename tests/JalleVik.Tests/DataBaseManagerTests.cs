@@ -161,6 +161,8 @@ namespace JalleVik.Tests
             var songs = Path.Combine(root, "LocalState", "cyvilio");
             Directory.CreateDirectory(songs);
             File.WriteAllBytes(Path.Combine(songs, "s2"), new byte[] { 1, 2, 3 });
+            Assert.True(await TestSupport.Eventually(async () => (await new RentIds().getIdList("42-album")).SequenceEqual(new[] { "s2" })));
+            Assert.Empty(await new RentIds().getIdList("7-playlist"));
             var again = new RentIds();
             again.LoadRents();
             Assert.True(await TestSupport.Eventually(() => { try { return again.Rents("42", "album").SequenceEqual(new[] { "s2" }); } catch (NullReferenceException) { return false; } }));

@@ -69,7 +69,24 @@ namespace DataBaseManager.HelperClass
             }
         }
 
-        private async void GetRentsid()
+        /// <summary>
+        /// The rented ids stored under the key ("id-type"), loading the store first if needed.
+        /// </summary>
+        public async Task<List<string>> getIdList(string Key)
+        {
+            if (items == null)
+            {
+                await GetRentsid();
+            }
+            var rents = items.Find(x => x.Key == Key);
+            if (rents != null)
+            {
+                return rents.Items;
+            }
+            return new List<string>();
+        }
+
+        private async Task GetRentsid()
         {
             try
             {
