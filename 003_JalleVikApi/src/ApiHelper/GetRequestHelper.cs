@@ -188,10 +188,10 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    // Only a send failure is matched by its exception text and mapped to the
-                    // no-internet message; any other exception returns whatever message was set
-                    // before it, with Status still false.
-                    if (ex.Message.Contains("An error occurred while sending the request."))
+                    // Only a send failure (an HttpRequestException, or the phone's send-error
+                    // text) is mapped to the no-internet message; any other exception returns
+                    // whatever message was set before it, with Status still false.
+                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         response.Message = new ResourcesStrings().Resource("no_internet_msg");
                     }
@@ -287,7 +287,7 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    if (ex.Message.Contains("An error occurred while sending the request."))
+                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         response.Message = new ResourcesStrings().Resource("no_internet_msg");
                     }
@@ -375,7 +375,7 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    if (ex.Message.Contains("An error occurred while sending the request."))
+                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         response.Message = new ResourcesStrings().Resource("no_internet_msg");
                     }

@@ -123,9 +123,9 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    // Matched on the message text, so a localized or differently worded exception
-                    // falls through and leaves Message empty while Status stays false.
-                    if (ex.Message.Contains("An error occurred while sending the request."))
+                    // A send failure shows as no internet; any other exception leaves Message
+                    // empty while Status stays false.
+                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         resObj.Message = new ResourcesStrings().Resource("no_internet_msg");
                     }
@@ -220,7 +220,7 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    if (ex.Message.Contains("An error occurred while sending the request."))
+                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         resObj.Message = new ResourcesStrings().Resource("no_internet_msg");
                     }
