@@ -6,6 +6,18 @@ namespace Windows.Security.ExchangeActiveSyncProvisioning
 {
     public sealed class EasClientDeviceInformation
     {
+        /// <summary>The machine's id (/etc/machine-id), else one derived from its name.</summary>
+        public Guid Id
+        {
+            get
+            {
+                Guid id;
+                if (File.Exists("/etc/machine-id") && Guid.TryParse(File.ReadAllText("/etc/machine-id").Trim(), out id))
+                    return id;
+                return new Guid(global::System.Security.Cryptography.MD5.HashData(global::System.Text.Encoding.UTF8.GetBytes(Environment.MachineName)));
+            }
+        }
+
         public string OperatingSystem { get { return Environment.OSVersion.Platform.ToString(); } }
 
         public string SystemManufacturer

@@ -10,7 +10,6 @@ using JalleVik.Api.Sources;
 using JalleVik.Api.DataClass;
 using JalleVik.Utility;
 using Windows.UI.Xaml.Controls;
-using IviewModel;
 using Windows.ApplicationModel.Resources;
 using JalleVik.Api.Helper;
 
@@ -20,7 +19,7 @@ namespace JalleVik.ViewModel
     /// View model for the album list page. It pages albums 50 at a time through
     /// ViewAllAlbumByFilterSource, with a loading flag and an empty or error state.
     /// </summary>
-    public class AlbumList : IviewModel.IviewModel
+    public class AlbumList : IviewModel
     {
         Dictionary<string, object> paramter = new Dictionary<string, object>();
         public Page _page;

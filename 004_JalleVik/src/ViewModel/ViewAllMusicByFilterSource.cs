@@ -15,7 +15,7 @@ namespace JalleVik.ViewModel
     /// Paged source for "view all" song lists; returnData exposes the latest successful result so
     /// callers can read its totals.
     /// </summary>
-    public class ViewAllMusicByFilterSource : zalsaLix._05.IviewModel.IIncrementalSource<ItemData>
+    public class ViewAllMusicByFilterSource : IviewModel.IIncrementalSource<ItemData>
     {
         List<ItemData> viewallMusic;
         ItemData Data;

@@ -263,6 +263,7 @@ namespace JalleVik.ViewModel
         public void SetBaseFrame(Frame frame)
         {
             this.baseFrame = frame;
+            App.CurrentNavigationHelper = new NavigationHelper(frame);
         }
 
         /// <summary>
@@ -696,7 +697,7 @@ namespace JalleVik.ViewModel
                         }, "", null).ShowAsync(null);
                         switch (result.Type)
                         {
-                            case PopupTypes.Success:
+                            case IPopupResultType.Selected:
                                 if (result.Data.ToString() == "Purchase")
                                 {
                                     // The token source is created inline and never cancelled, so

@@ -7,7 +7,6 @@ using JalleVik.View.Helper;
 using JalleVik.Utility;
 using JalleVik.ViewModel.APIViewModel;
 using JalleVik.Api.APIHelper;
-using IviewModel;
 using JalleVik.Api.DataClass;
 
 namespace JalleVik.ViewModel.MyMusic
@@ -16,7 +15,7 @@ namespace JalleVik.ViewModel.MyMusic
     /// Incremental source of library songs: rentals, downloads and favourites come from one content
     /// call, any other type is treated as a playlist name.
     /// </summary>
-    public class PurchaseByFilterSource : IIncrementalSource<ItemData>
+    public class PurchaseByFilterSource : IviewModel.IIncrementalSource<ItemData>
     {
         List<ItemData> viewallMusic;
         Api.DataClass.ItemData Data;

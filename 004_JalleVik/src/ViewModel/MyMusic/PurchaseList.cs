@@ -531,13 +531,8 @@ namespace JalleVik.ViewModel.MyMusic
             rentedItems = await new DataBaseManager.HelperClass.RentIdsHelper().Current.getIdList(param.Id + "-" + param.Type.ToLower());
             // Ids among the rented songs that are already stored offline.
             List<string> dload = await new DataBaseManager.HelperClass.RentIdsHelper().Current.CheckDownload(rentedItems);
-            Items = new IncrementalLoadingCollection<PurchaseByFilterSource, ItemData>(new PurchaseByFilterSource()
-            {
-                Id = param.Id,
-                Type = param.Type,
-                PageType = "Collection-Album-Offline",
-                Songs = rentedItems
-            }
+            // The source reads the collection id as its type and the whole parameter for Total.
+            Items = new IncrementalLoadingCollection<PurchaseByFilterSource, ItemData>(Token, param, 50, param.Id, param.Id
             , async (s, d) =>
             {
                 // Page results can arrive off the UI thread. Bound properties are only set through
