@@ -306,6 +306,12 @@ namespace JalleVik
             BackgroundMediaPlayer.MessageReceivedFromBackground += BackgroundMediaPlayer_MessageReceivedFromBackground;
             BackgroundMediaPlayer.Current.MediaOpened += Current_MediaOpened;
         }
+        void RemoveMediaPlayerEventHandlers()
+        {
+            BackgroundMediaPlayer.Current.CurrentStateChanged -= MediaPlayer_CurrentStateChanged;
+            BackgroundMediaPlayer.MessageReceivedFromBackground -= BackgroundMediaPlayer_MessageReceivedFromBackground;
+            BackgroundMediaPlayer.Current.MediaOpened -= Current_MediaOpened;
+        }
         /// <summary>
         /// Handlers are added on every call, including each resume and each play command issued
         /// while the task is not running.

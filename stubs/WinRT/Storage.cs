@@ -128,6 +128,8 @@ namespace Windows.Storage
 
         public string Name { get { return global::System.IO.Path.GetFileName(Path); } }
         public string Path { get; private set; }
+        /// <summary>The extension with its dot, e.g. ".png".</summary>
+        public string FileType { get { return global::System.IO.Path.GetExtension(Path); } }
 
         public Task<IRandomAccessStream> OpenAsync(FileAccessMode accessMode)
         {
@@ -167,6 +169,7 @@ namespace Windows.Storage
 
         public string Name { get { return global::System.IO.Path.GetFileName(Path); } }
         public string Path { get; private set; }
+        public FileProperties.StorageItemContentProperties Properties { get { return new FileProperties.StorageItemContentProperties(Path); } }
 
         /// <summary>Phone names use backslashes between sub-folders ("cyvilio\id").</summary>
         string Resolve(string name)
@@ -223,6 +226,12 @@ namespace Windows.Storage
             return Task.FromResult(files);
         }
 
+        public Task<IReadOnlyList<StorageFolder>> GetFoldersAsync()
+        {
+            IReadOnlyList<StorageFolder> folders = Directory.GetDirectories(Path).OrderBy(p => p, StringComparer.Ordinal).Select(p => new StorageFolder(p)).ToList();
+            return Task.FromResult(folders);
+        }
+
         public Task DeleteAsync() { return DeleteAsync(StorageDeleteOption.Default); }
 
         public Task DeleteAsync(StorageDeleteOption option)
@@ -242,6 +251,26 @@ namespace Windows.Storage
         public static Task WriteBytesAsync(IStorageFile file, byte[] buffer)
         {
             return File.WriteAllBytesAsync(file.Path, buffer);
+        }
+    }
+}
+
+namespace Windows.Storage.FileProperties
+{
+    /// <summary>Of the system properties, the folder's free space ("System.FreeSpace", bytes).</summary>
+    public sealed class StorageItemContentProperties
+    {
+        readonly string path;
+
+        internal StorageItemContentProperties(string path) { this.path = path; }
+
+        public Task<IDictionary<string, object>> RetrievePropertiesAsync(IEnumerable<string> propertiesToRetrieve)
+        {
+            IDictionary<string, object> found = new Dictionary<string, object>();
+            foreach (var name in propertiesToRetrieve)
+                if (name == "System.FreeSpace")
+                    found[name] = (ulong)new DriveInfo(path).AvailableFreeSpace;
+            return Task.FromResult(found);
         }
     }
 }

@@ -52,6 +52,11 @@ namespace JalleVik.Controls
                     c.Result += (s, e) => close(e);
                     _ui = c;
                     break;
+                case PopUpTypes.Register:
+                    var r = new RegisterPopup();
+                    r.Result += (s, e) => close(e);
+                    _ui = r;
+                    break;
                 case PopUpTypes.ProfileChange:
                     var pc = new ProfileChange();
                     pc.Result += (s, e) => close(e);
@@ -151,7 +156,7 @@ namespace JalleVik.Controls
         }
 
 
-        public IPopupResult(IPopupResultType type, object data)
+        public IPopupResult(IPopupResultType type, object data = null)
         {
             this.Type = type;
             this.Data = data;
@@ -161,6 +166,31 @@ namespace JalleVik.Controls
         public object Data { get; set; }
 
 
+    }
+
+    /// <summary>
+    /// Selected when the user chose something in the popup (Data says what), else Cancel.
+    /// </summary>
+    public enum IPopupResultType
+    {
+        Cancel,
+        Selected
+    }
+
+    /// <summary>
+    /// The popups PopupHelper can show, one per dialog control.
+    /// </summary>
+    public enum PopUpTypes
+    {
+        AddSelectPlayList,
+        ResendPin,
+        CallmePopup,
+        Register,
+        ProfileChange,
+        MusicSettingsPopup,
+        downloadsettings,
+        InputPopup,
+        HelloTune
     }
 
 }

@@ -59,4 +59,12 @@ namespace JalleVik.Utility
             return imageUrl;
         }
     }
+
+    /// <summary>
+    /// How Convert fits an image: IMAGE_TIGHT asks for the screen's size, cropped at the centre.
+    /// </summary>
+    public enum ImageDimension
+    {
+        IMAGE_TIGHT
+    }
 }
