@@ -721,7 +721,7 @@ namespace JalleVik.Utility
                                         if (await this.DownloadSongs(Items, songid, local, screenid, type, collectionid, moduleid) == false)
                                             return 0;
                                         break;
-                                    case NetworkMode.Third:
+                                    case NetworkMode.Mobile:
                                         // The setting is compared as the string "false"; any other
                                         // value counts as wifi-only.
                                         if (AppSetting.DownloadOverWifiOnly == "false")
@@ -931,7 +931,7 @@ namespace JalleVik.Utility
                 PopupHelper helper = new PopupHelper(PopUpTypes.AddSelectPlayList,
                                                                by);
                 IPopupResult result = await helper.ShowAsync();
-                if (result.Type == PopUpTypes.AddSelectPlayList)
+                if (result.Type == IPopupResultType.Selected)
                 {
                     string ty = result.Data.ToString();
                     if (ty == "create")
@@ -943,7 +943,7 @@ namespace JalleVik.Utility
                             rightCommandText = ResourceLoader.GetForCurrentView("Resources").GetString("AddTitle")
                         }, ResourceLoader.GetForCurrentView("Resources").GetString("CrateNewPlaylistTitle"));
                         result = await helper1.ShowAsync();
-                        if (result.Type == PopUpTypes.AddSelectPlayList)
+                        if (result.Type == IPopupResultType.Selected)
                         {
                             ty = result.Data.ToString();
                             if (ty == "Cancel")
@@ -1040,7 +1040,7 @@ namespace JalleVik.Utility
                 object by1 = by;
                 PopupHelper helper = new PopupHelper(PopUpTypes.AddSelectPlayList, by1);
                 IPopupResult result = await helper.ShowAsync();
-                if (result.Type == PopUpTypes.AddSelectPlayList)
+                if (result.Type == IPopupResultType.Selected)
                 {
                     
                     List<ItemData> testsongs = songdata.ToList();
@@ -1055,7 +1055,7 @@ namespace JalleVik.Utility
                             rightCommandText = ResourceLoader.GetForCurrentView("Resources").GetString("AddTitle")
                         }, ResourceLoader.GetForCurrentView("Resources").GetString("CrateNewPlaylistTitle"));
                         result = await helper1.ShowAsync();
-                        if (result.Type == PopUpTypes.AddSelectPlayList)
+                        if (result.Type == IPopupResultType.Selected)
                         {
                             ty = result.Data.ToString();
                             if (ty == "Cancel")
@@ -1113,7 +1113,7 @@ namespace JalleVik.Utility
                 PopupHelper helper = new PopupHelper(PopUpTypes.AddSelectPlayList,
                                                                by1);
                 IPopupResult result = await helper.ShowAsync();
-                if (result.Type == PopUpTypes.AddSelectPlayList)
+                if (result.Type == IPopupResultType.Selected)
                 {
                     string ty = result.Data.ToString();
                     if (ty == "Cancel")
@@ -1302,7 +1302,7 @@ namespace JalleVik.Utility
                 tracks.Query<dbTracksHelper>("insert into dbTracksHelper (SongId) values " + insertValue, insertArgs.ToArray());
                 // Shuffling reorders the returned list in place; the table keeps insertion order,
                 // so a later GetAllList reshuffles from that stored order.
-                if (type == SongShuffleMode.ON)
+                if (type == SongShuffleMode.On)
                     return ShuffleList(items);
                 else
                     return items;
@@ -1329,7 +1329,7 @@ namespace JalleVik.Utility
                             items.Add(row.SongId);
                         }
                     }
-                    if (type == SongShuffleMode.ON)
+                    if (type == SongShuffleMode.On)
                         return ShuffleList(items);
                 }
             }

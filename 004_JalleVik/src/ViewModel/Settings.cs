@@ -270,7 +270,7 @@ namespace JalleVik.ViewModel
                 if (returnResult.Count > 0)
                 {
                     IPopupResult dlgresult = await new PopupHelper(PopUpTypes.downloadsettings, returnResult, "Environment").ShowAsync();
-                    if (dlgresult.Type == DialogResultTypes.YES)
+                    if (dlgresult.Type == IPopupResultType.Selected)
                     {
                         string result = dlgresult.Data.ToString();
                         if (result != "Cancel")

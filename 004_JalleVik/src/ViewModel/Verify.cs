@@ -119,7 +119,7 @@ namespace JalleVik.ViewModel
                             var result = await new PopupHelper(PopUpTypes.CallmePopup, null, MobileNumber).ShowAsync();
                             switch (result.Type)
                             {
-                                case ResultTypes.OK:
+                                case IPopupResultType.Selected:
                                     {
                                         Dictionary<string, string> obj2 = result.Data as Dictionary<string, string>;
                                         // The popup result must be a dictionary holding "Call" and
@@ -250,7 +250,7 @@ namespace JalleVik.ViewModel
                             var result = await new PopupHelper(PopUpTypes.ResendPin, null, MobileNumber).ShowAsync();
                             switch (result.Type)
                             {
-                                case ResultTypes.OK:
+                                case IPopupResultType.Selected:
                                     {
                                         Dictionary<string, string> obj2 = result.Data as Dictionary<string, string>;
                                         string visit = obj2["Send"];

@@ -64,7 +64,7 @@ namespace JalleVik.Views
                     {
                         // RepeatAll wraps at both ends. With 5 tracks, Next from index 4 goes to
                         // 0, and Previous from 0 goes to 4.
-                        case global::DataBaseManager.HelperClass.SongRepeatMode.RepeatAll:
+                        case global::DataBaseManager.HelperClass.SongRepeatMode.All:
                             switch (action)
                             {
                                 case "Next":
@@ -109,7 +109,7 @@ namespace JalleVik.Views
                             break;
                         // RepeatOne leaves the index where it is, so the same track is looked up
                         // again. Only the buttons are re-enabled.
-                        case global::DataBaseManager.HelperClass.SongRepeatMode.RepeatOne:
+                        case global::DataBaseManager.HelperClass.SongRepeatMode.One:
                             if (!_viewModel.IsNextEnable)
                             {
                                 _viewModel.IsNextEnable = true;
@@ -125,7 +125,7 @@ namespace JalleVik.Views
                             break;
                         // NoRepeat has hard ends. Reaching the last track disables Next, and
                         // reaching the first disables Previous.
-                        case global::DataBaseManager.HelperClass.SongRepeatMode.NoRepeat:
+                        case global::DataBaseManager.HelperClass.SongRepeatMode.None:
                             switch (action)
                             {
                                 case "Next":
@@ -320,14 +320,14 @@ namespace JalleVik.Views
         private async void ToggleShuffle(object sender)
         {
             global::DataBaseManager.HelperClass.SongShuffleMode shuffleMode = new global::DataBaseManager.HelperClass.TracksHelper().SongShuffle;
-            if (shuffleMode == global::DataBaseManager.HelperClass.SongShuffleMode.ShuffleOff)
+            if (shuffleMode == global::DataBaseManager.HelperClass.SongShuffleMode.Off)
             {
                 // The new mode is persisted before the list is reloaded, so GetAllList builds the
                 // queue in the new order.
-                await new global::DataBaseManager.HelperClass.TracksHelper().SetSongSuffle(global::DataBaseManager.HelperClass.SongShuffleMode.ShuffleOn);
+                await new global::DataBaseManager.HelperClass.TracksHelper().SetSongSuffle(global::DataBaseManager.HelperClass.SongShuffleMode.On);
                 global::JalleVik.Utility.AnalyticHelper.SetMusicPlayerItemClicked("PLAYER", "NOW_PLAYING", "player_shuffle", null, null, null, "true", null);
                 // Up-next is shown only when shuffle is on and a repeat mode is active.
-                if (new global::DataBaseManager.HelperClass.TracksHelper().SongRepeat != global::DataBaseManager.HelperClass.SongRepeatMode.NoRepeat)
+                if (new global::DataBaseManager.HelperClass.TracksHelper().SongRepeat != global::DataBaseManager.HelperClass.SongRepeatMode.None)
                 {
                     _viewModel.upnextvisible = "Visible";
                 }
@@ -337,9 +337,9 @@ namespace JalleVik.Views
                 // An empty current value passes no specific track along with the rebuilt queue.
                 App.ExecutePlayerAction(null, new global::System.Collections.Generic.KeyValuePair<global::JalleVik.Utility.PlayActionType, object>(global::JalleVik.Utility.PlayActionType.UpdateTrack, new global::DataBaseManager.HelperClass.PlayAllHelper() { tracks = _viewModel.updatedata, current = "" }));
             }
-            else if (shuffleMode == global::DataBaseManager.HelperClass.SongShuffleMode.ShuffleOn)
+            else if (shuffleMode == global::DataBaseManager.HelperClass.SongShuffleMode.On)
             {
-                await new global::DataBaseManager.HelperClass.TracksHelper().SetSongSuffle(global::DataBaseManager.HelperClass.SongShuffleMode.ShuffleOff);
+                await new global::DataBaseManager.HelperClass.TracksHelper().SetSongSuffle(global::DataBaseManager.HelperClass.SongShuffleMode.Off);
                 global::JalleVik.Utility.AnalyticHelper.SetMusicPlayerItemClicked("PLAYER", "NOW_PLAYING", "player_shuffle", null, null, null, "false", null);
                 (sender as global::Windows.UI.Xaml.Controls.Image).Source = new global::Windows.UI.Xaml.Media.Imaging.BitmapImage(new global::System.Uri("ms-appx:///Assets/fullplayer/shuffleOn.png", global::System.UriKind.RelativeOrAbsolute));
                 // Turning shuffle off always hides up-next, whatever the repeat mode is.

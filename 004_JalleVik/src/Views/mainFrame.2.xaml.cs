@@ -138,10 +138,10 @@ namespace JalleVik.Views
                 // Each image is reached by fixed child positions in the XAML tree. Reordering the
                 // grid's children breaks these lookups. Index 0 of that inner grid is the shuffle
                 // image and index 1 the repeat image.
-                case SongShuffleMode.OFF: _viewModel.upnextvisible = "Collapsed";
+                case SongShuffleMode.Off: _viewModel.upnextvisible = "Collapsed";
                     (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[0] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/shuffleOn.png"));
                     break;
-                case SongShuffleMode.ON: _viewModel.upnextvisible = "Visible";
+                case SongShuffleMode.On: _viewModel.upnextvisible = "Visible";
                     (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[0] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/shuffleOff.png"));
                     break;
             }
@@ -155,7 +155,7 @@ namespace JalleVik.Views
                     // song disables next and the first disables previous. If the song is not
                     // found, FindIndex returns -1, no branch matches and the buttons keep their
                     // earlier state.
-                    case SongRepeatMode.NONE: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatNone.png"));
+                    case SongRepeatMode.None: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatNone.png"));
                         if (_viewModel.PlayList.Count() > 1)
                         {
                             int index = _viewModel.PlayList.ToList().FindIndex(x => x.Id == _viewModel.CurrentSong.Id);
@@ -203,13 +203,13 @@ namespace JalleVik.Views
                             _viewModel.IsNextEnable = false;
                         }
                         break;
-                    case SongRepeatMode.SINGLE: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatOne.png"));
+                    case SongRepeatMode.One: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatOne.png"));
                         // Repeat one changes only the icons. IsNextEnable and IsPrevEnable keep
                         // their earlier values.
                         _viewModel.NextButtonIcon = ResourceLoader.GetForCurrentView("Resources").GetString("Next");
                         _viewModel.PrevButtonIcon = ResourceLoader.GetForCurrentView("Resources").GetString("Previous");
                         break;
-                    case SongRepeatMode.LIST: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatAll.png"));
+                    case SongRepeatMode.All: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatAll.png"));
                         // Repeat list wraps around, so both buttons are enabled whatever the
                         // position.
                         if (_viewModel.IsNextEnable == false)
@@ -232,11 +232,11 @@ namespace JalleVik.Views
             {
                 switch (tracksHelper.SongRepeat)
                 {
-                    case SongRepeatMode.NONE: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatNone.png"));
+                    case SongRepeatMode.None: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatNone.png"));
                         break;
-                    case SongRepeatMode.SINGLE: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatOne.png"));
+                    case SongRepeatMode.One: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatOne.png"));
                         break;
-                    case SongRepeatMode.LIST: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatAll.png"));
+                    case SongRepeatMode.All: (((((sender as Grid).Children[0] as Grid).Children[2] as Grid).Children[2] as Grid).Children[1] as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatAll.png"));
                         break;
                     default:
                         break;

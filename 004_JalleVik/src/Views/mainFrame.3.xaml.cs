@@ -95,8 +95,8 @@ namespace JalleVik.Views
             _viewModel.updatedata = new ContentHelper().GetAllList();
             switch (new DataBaseManager.HelperClass.TracksHelper().SongRepeat)
             {
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatAll:
-                    new DataBaseManager.HelperClass.TracksHelper().SongRepeat = DataBaseManager.HelperClass.SongRepeatMode.RepeatOnce;
+                case DataBaseManager.HelperClass.SongRepeatMode.All:
+                    new DataBaseManager.HelperClass.TracksHelper().SongRepeat = DataBaseManager.HelperClass.SongRepeatMode.One;
                     AnalyticHelper.SetMusicPlayerItemClicked("PLAYER", "NOW_PLAYING", "player_repeat", null, null, null, null, "REPEAT_ONE");
 
                     (sender as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatOne.png",UriKind.RelativeOrAbsolute));
@@ -120,8 +120,8 @@ namespace JalleVik.Views
                             current = ""
                         }));
                     break;
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatOnce:
-                    new DataBaseManager.HelperClass.TracksHelper().SongRepeat = DataBaseManager.HelperClass.SongRepeatMode.NoRepeat;
+                case DataBaseManager.HelperClass.SongRepeatMode.One:
+                    new DataBaseManager.HelperClass.TracksHelper().SongRepeat = DataBaseManager.HelperClass.SongRepeatMode.None;
                     AnalyticHelper.SetMusicPlayerItemClicked("PLAYER", "NOW_PLAYING", "player_repeat", null, null, null, null, "REPEAT_NONE");
                     App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack,
                         new PlayAllHelper
@@ -196,14 +196,14 @@ namespace JalleVik.Views
                         }
                     }
                     break;
-                case DataBaseManager.HelperClass.SongRepeatMode.NoRepeat:
+                case DataBaseManager.HelperClass.SongRepeatMode.None:
                     App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack,
                                                                            new PlayAllHelper
                                                                            {
                                                                                tracks = _viewModel.updatedata,
                                                                                current = ""
                                                                            }));
-                    new DataBaseManager.HelperClass.TracksHelper().SongRepeat = DataBaseManager.HelperClass.SongRepeatMode.RepeatAll;
+                    new DataBaseManager.HelperClass.TracksHelper().SongRepeat = DataBaseManager.HelperClass.SongRepeatMode.All;
                     AnalyticHelper.SetMusicPlayerItemClicked("PLAYER", "NOW_PLAYING", "player_repeat", null, null, null, null, "REPEAT_ALL");
                     (sender as Image).Source = new BitmapImage(new Uri("ms-appx:///Assets/fullplayer/repeatAll.png", UriKind.RelativeOrAbsolute));
 
@@ -261,7 +261,7 @@ namespace JalleVik.Views
                     {
                         // When shuffle is off and RepeatAll is set, next stays enabled on the last
                         // song because playback wraps to the start.
-                        if (new DataBaseManager.HelperClass.TracksHelper().SongRepeat == DataBaseManager.HelperClass.SongRepeatMode.RepeatAll)
+                        if (new DataBaseManager.HelperClass.TracksHelper().SongRepeat == DataBaseManager.HelperClass.SongRepeatMode.All)
                         {
                             if (!_viewModel.IsNextEnable)
                             {
@@ -341,7 +341,7 @@ namespace JalleVik.Views
             if(_viewModel.PlayList!=null)
             switch (new DataBaseManager.HelperClass.TracksHelper().SongRepeat)
             {
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatAll:
+                case DataBaseManager.HelperClass.SongRepeatMode.All:
                     if (!_viewModel.IsNextEnable)
                     {
                         _viewModel.IsNextEnable = true;
@@ -354,7 +354,7 @@ namespace JalleVik.Views
                         _viewModel.PrevButtonIcon = ResourceLoader.GetForCurrentView("Resources").GetString("Previous");
                     }
                     break;
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatOnce:
+                case DataBaseManager.HelperClass.SongRepeatMode.One:
                     if (!_viewModel.IsNextEnable)
                     {
                         _viewModel.IsNextEnable = true;
@@ -366,7 +366,7 @@ namespace JalleVik.Views
                         _viewModel.PrevButtonIcon = ResourceLoader.GetForCurrentView("Resources").GetString("Previous");
                     }
                     break;
-                case DataBaseManager.HelperClass.SongRepeatMode.NoRepeat:
+                case DataBaseManager.HelperClass.SongRepeatMode.None:
                     // Without repeat, both buttons are enabled only when there are several songs
                     // and no current song yet. Otherwise both are disabled.
                     if (_viewModel.PlayList.Count() > 1 && _viewModel.CurrentSong == null)

@@ -119,8 +119,8 @@ namespace JalleVik.Views
             // on the song's position in the playlist.
             switch ((new DataBaseManager.HelperClass.TracksHelper()).SongRepeat)
             {
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatAll:
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatOne:
+                case DataBaseManager.HelperClass.SongRepeatMode.All:
+                case DataBaseManager.HelperClass.SongRepeatMode.One:
                     // Each property is set only when its state has to flip. Setting upnextvisible
                     // can come back here through PropertyChanged, and these checks make that
                     // second pass change nothing.
@@ -136,7 +136,7 @@ namespace JalleVik.Views
                         _viewModel.PrevButtonIcon = ResourceLoader.GetForCurrentView("Resources").GetString("Previous");
                     }
                     break;
-                case DataBaseManager.HelperClass.SongRepeatMode.RepeatNone:
+                case DataBaseManager.HelperClass.SongRepeatMode.None:
                     if (_viewModel.PlayList != null && _viewModel.CurrentSong != null)
                     {
                         // A list with a single song, like the else branch, disables both next and

@@ -170,7 +170,7 @@ namespace JalleVik.ViewModel.MySettings
                                        if (listkeyvalue.Count != 0)
                                        {
                                            IPopupResult result1 = await new PopupHelper(PopUpTypes.downloadsettings, listkeyvalue, ResourceLoader.GetForCurrentView("Resources").GetString("SelectlanguageTitle")).ShowAsync();
-                                           if (result1.Type == PopUpResultType.Result)
+                                           if (result1.Type == IPopupResultType.Selected)
                                            {
                                                string x = result1.Data.ToString();
                                                // "Cancel" means the popup closed without a choice.

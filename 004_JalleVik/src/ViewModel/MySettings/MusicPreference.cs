@@ -102,7 +102,7 @@ namespace JalleVik.ViewModel.MySettings
                                         var popup = await new PopupHelper(PopUpTypes.MusicSettingsPopup, musicChoice, ResourceLoader.GetForCurrentView("Resources").GetString("RegionalMusicMsgTitle"), null).ShowAsync(null);
                                         AppSetting.ScreenId = "SETTINGS";
                                         AnalyticHelper.SetScreenOpen();
-                                        if (popup.Type == ResultType.OK)
+                                        if (popup.Type == IPopupResultType.Selected)
                                         {
                                             if (popup.Data.ToString() == "Cancel")
                                             {
@@ -157,13 +157,13 @@ namespace JalleVik.ViewModel.MySettings
                                     }
                                     break;
                                 case "Streaming":
-                                    var lstMusicQualityStream = new DropdownData().GetMusicQualityList(DownloadType.STREAMING, AppSetting.UserProfile.SongQuality);
+                                    var lstMusicQualityStream = new DropdownData().GetMusicQualityList(DownloadType.Streaming, AppSetting.UserProfile.SongQuality);
                                     if (lstMusicQualityStream.Count > 0)
                                     {
                                         var popup = await new PopupHelper(PopUpTypes.downloadsettings, lstMusicQualityStream, ResourceLoader.GetForCurrentView("Resources").GetString("MusicQualityMsgTitle"), null).ShowAsync(null);
                                         AppSetting.ScreenId = "SETTINGS";
                                         AnalyticHelper.SetScreenOpen();
-                                        if (popup.Type == ResultType.OK)
+                                        if (popup.Type == IPopupResultType.Selected)
                                         {
                                             if (popup.Data.ToString() == "Cancel")
                                             {
@@ -194,13 +194,13 @@ namespace JalleVik.ViewModel.MySettings
                                     }
                                     break;
                                 case "Download":
-                                    var lstMusicQualityData = new DropdownData().GetMusicQualityList(DownloadType.DOWNLOAD, AppSetting.UserProfile.DownloadQuality);
+                                    var lstMusicQualityData = new DropdownData().GetMusicQualityList(DownloadType.Download, AppSetting.UserProfile.DownloadQuality);
                                     if (lstMusicQualityData.Count > 0)
                                     {
                                         var popup = await new PopupHelper(PopUpTypes.downloadsettings, lstMusicQualityData, ResourceLoader.GetForCurrentView("Resources").GetString("MusicQualityMsgTitle"), null).ShowAsync(null);
                                         AppSetting.ScreenId = "SETTINGS";
                                         AnalyticHelper.SetScreenOpen();
-                                        if (popup.Type == ResultType.OK)
+                                        if (popup.Type == IPopupResultType.Selected)
                                         {
                                             if (popup.Data.ToString() == "Cancel")
                                             {
@@ -291,8 +291,8 @@ namespace JalleVik.ViewModel.MySettings
             AppSetting.ScreenId = "SETTINGS";
             AnalyticHelper.SetScreenOpen();
             ProfileData profile = e.NavigationParameter as ProfileData;
-            DropdownDownloadData = new DropdownData().GetMusicQualityItem(profile.DownloadQuality, DownloadType.DOWNLOAD);
-            DropdownStreamData = new DropdownData().GetMusicQualityItem(profile.SongQuality, DownloadType.STREAMING);
+            DropdownDownloadData = new DropdownData().GetMusicQualityItem(profile.DownloadQuality, DownloadType.Download);
+            DropdownStreamData = new DropdownData().GetMusicQualityItem(profile.SongQuality, DownloadType.Streaming);
             RegionLanguage = new DropdownData().GetRegionalMusicItem(profile.SelectedContentLangs.Count == 0 ? "" : profile.SelectedContentLangs[0]);
         }
 
