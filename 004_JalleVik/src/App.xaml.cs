@@ -67,7 +67,7 @@ namespace JalleVik
         static void SetDeviceDetails()
         {
             var device = ApiUtility.GetDeviceDetail();
-            PackageVersion version = Package.Current.Id.Version;
+            var version = Package.Current.Id.Version;
             ApiUtility.DeviceID = device.Id.ToString();
             ApiUtility.appVersion = version.Major + "." + version.Minor + "." + version.Build + "." + version.Revision;
             ApiUtility.buildVersion = version.Build.ToString();
