@@ -40,9 +40,9 @@ namespace JalleVik.BackgroundAudioTask
                 mediaPlayer.SeekCompleted += mediaPlayer_SeekCompleted;
                 UserInformation user = new UserHelper().Get();
                 ApiUtility.userAgent = !string.IsNullOrEmpty(user.UserAgent) ? user.UserAgent : ApiUtility.userAgent;
-                ApiUtility.appVersion = !string.IsNullOrEmpty(user.AppVersion) ? user.AppVersion : ApiUtility.userAgent;
-                ApiUtility.buildVersion = !string.IsNullOrEmpty(user.BuildVersion) ? user.BuildVersion : ApiUtility.userAgent;
-                ApiUtility.DeviceID = !string.IsNullOrEmpty(user.DeviceID) ? user.DeviceID : ApiUtility.userAgent;
+                ApiUtility.appVersion = !string.IsNullOrEmpty(user.AppVersion) ? user.AppVersion : ApiUtility.appVersion;
+                ApiUtility.buildVersion = !string.IsNullOrEmpty(user.BuildVersion) ? user.BuildVersion : ApiUtility.buildVersion;
+                ApiUtility.DeviceID = !string.IsNullOrEmpty(user.DeviceID) ? user.DeviceID : ApiUtility.DeviceID;
                 langaugaeID = user.LanguageID;
                 UserID = user.UserID;
                 ProfileToken = user.ProfileToken;
@@ -208,7 +208,7 @@ namespace JalleVik.BackgroundAudioTask
                             }
                             else
                             {
-                                if (new TracksHelper().SongRepeat == SongRepeatMode.NoRepeatMode)
+                                if (new TracksHelper().SongRepeat == SongRepeatMode.None)
                                 {
                                     StartTrackAt(tracks[oldindex - 1]);
                                 }
@@ -321,6 +321,14 @@ namespace JalleVik.BackgroundAudioTask
             else
                 SetSongPlayed(CurrentTrackID, "song", currentSong.Downloadstatus == "Complete", AppSetting.PlayerMode == "RADIO");
 
+            // A song restored with a saved position starts there, and the volume that
+            // StartTrackAt(songid, position) turned down comes back.
+            if (startPosition != TimeSpan.Zero)
+            {
+                sender.Position = startPosition;
+                startPosition = TimeSpan.Zero;
+            }
+            sender.Volume = 1;
             sender.Play();
             // Tells the foreground app to refresh the system media controls (UVC) only; the track
             // id stays the same.
@@ -333,7 +341,7 @@ namespace JalleVik.BackgroundAudioTask
             SetSongComplted(currentSongId);
             switch (new TracksHelper().SongRepeat)
             {
-                case SongRepeatMode.NoRepeatMode:
+                case SongRepeatMode.None:
                     // With no repeat, playback stops after the last song in the queue. The check
                     // compares ids, so a song that appears twice stops at whichever copy is last.
                     if (tracks.Count > 0 && tracks.Last() != currentSongId)
@@ -345,12 +353,12 @@ namespace JalleVik.BackgroundAudioTask
                         return;
                     }
                     break;
-                case SongRepeatMode.RepeatAll:
+                case SongRepeatMode.All:
                     // RepeatAll wraps from the last song to the first through SkipToNext's index
                     // logic.
                     SkipToNext();
                     break;
-                case SongRepeatMode.RepeatOne:
+                case SongRepeatMode.One:
                     // RepeatOne replays the finished media without reloading it or logging a new
                     // SONG_PLAYED.
                     mediaPlayer.Play();
@@ -473,16 +481,15 @@ namespace JalleVik.BackgroundAudioTask
         }
 
         /// <summary>
-        /// This overload only saves the id, mutes, and stores the start position. It does not load
-        /// or start the song.
+        /// Loads the song muted; MediaOpened moves it to the given position before it is heard.
         /// </summary>
         public async void StartTrackAt(string songid, TimeSpan position)
         {
             new SettingHelper().SaveSettingsValue("trackname", songid);
-            var ix = tracks.FindIndex(x => x == songid);
             mediaPlayer.AutoPlay = false;
             mediaPlayer.Volume = 0;
             startPosition = position;
+            StartTrackAt(songid);
         }
 
         public void PlayAllTracks()
@@ -507,11 +514,11 @@ namespace JalleVik.BackgroundAudioTask
                 // does nothing after the "next" event.
                 switch (repeatMode)
                 {
-                    case SongRepeatMode.NoRepeatMode:
+                    case SongRepeatMode.None:
                         break;
-                    case SongRepeatMode.RepeatAll:
+                    case SongRepeatMode.All:
                         break;
-                    case SongRepeatMode.RepeatOne:
+                    case SongRepeatMode.One:
 
                         StartTrackAt(currentSongId);
                         return;
@@ -555,11 +562,11 @@ namespace JalleVik.BackgroundAudioTask
                 TrackChanged("previous", "");
                 switch (repeatMode)
                 {
-                    case SongRepeatMode.NoRepeatMode:
+                    case SongRepeatMode.None:
                         break;
-                    case SongRepeatMode.RepeatAll:
+                    case SongRepeatMode.All:
                         break;
-                    case SongRepeatMode.RepeatOne:
+                    case SongRepeatMode.One:
                         StartTrackAt(currentSongId);
                         return;
                     default:
@@ -696,7 +703,7 @@ namespace JalleVik.BackgroundAudioTask
             var repeatMode = new TracksHelper().SongRepeat;
             switch (repeatMode)
             {
-                case SongRepeatMode.NoRepeatMode:
+                case SongRepeatMode.None:
                     if (tracks != null && tracks.Count > 0)
                     {
                         var oldindex = tracks.FindIndex(x => x == currentSongId);
@@ -712,9 +719,9 @@ namespace JalleVik.BackgroundAudioTask
                         }
                     }
                     break;
-                case SongRepeatMode.RepeatAll:
+                case SongRepeatMode.All:
                     return true;
-                case SongRepeatMode.RepeatOne:
+                case SongRepeatMode.One:
                     return true;
                 default:
                     break;
@@ -732,7 +739,7 @@ namespace JalleVik.BackgroundAudioTask
             var repeatMode = new TracksHelper().SongRepeat;
             switch (repeatMode)
             {
-                case SongRepeatMode.NoRepeatMode:
+                case SongRepeatMode.None:
                     if (tracks != null && tracks.Count > 0)
                     {
                         var oldindex = tracks.FindIndex(x => x == currentSongId);
@@ -746,9 +753,9 @@ namespace JalleVik.BackgroundAudioTask
                         }
                     }
                     break;
-                case SongRepeatMode.RepeatAll:
+                case SongRepeatMode.All:
                     return true;
-                case SongRepeatMode.RepeatOne:
+                case SongRepeatMode.One:
                     return true;
                 default:
                     break;

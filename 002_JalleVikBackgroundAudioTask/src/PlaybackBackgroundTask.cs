@@ -116,6 +116,41 @@ namespace JalleVik.BackgroundAudioTask
         }
 
         /// <summary>
+        /// The OS is taking the task's resources back. The current track, its position and the app's
+        /// state are saved for Run and StartPlayback to read on the next start, the handlers come
+        /// off, the player is shut down and the task completes.
+        /// </summary>
+        private void OnCanceled(IBackgroundTaskInstance sender, BackgroundTaskCancellationReason reason)
+        {
+            try
+            {
+                SettingHelper setting = new SettingHelper();
+                if (mPlaylist.CurrentTrackID != string.Empty)
+                {
+                    setting.SaveSettingsValue("trackname", mPlaylist.CurrentTrackID);
+                    setting.SaveSettingsValue("position", BackgroundMediaPlayer.Current.Position.ToString());
+                }
+                setting.SaveSettingsValue("appstate", foregroundAppState.ToString());
+                setting.SaveSettingsValue("backgroundtaskstate", "BackgroundTaskCancelled");
+                backgroundtaskrunning = false;
+
+                systemmediatransportcontrol.ButtonPressed -= systemmediatransportcontrol_ButtonPressed;
+                systemmediatransportcontrol.PropertyChanged -= systemmediatransportcontrol_PropertyChanged;
+                BackgroundMediaPlayer.Current.CurrentStateChanged -= Current_CurrentStateChanged;
+                BackgroundMediaPlayer.MessageReceivedFromForeground -= BackgroundMediaPlayer_MessageReceivedFromForeground;
+                mPlaylist.TrackChanged -= mPlaylist_TrackChanged;
+                sender.Task.Completed -= Task_Completed;
+
+                playlistManager.ClearPlaylist();
+                BackgroundMediaPlayer.Shutdown();
+            }
+            catch (Exception)
+            {
+            }
+            deferral.Complete();
+        }
+
+        /// <summary>
         /// This method also forces the transport controls to the Playing status, so it is meant to
         /// run each time a new track begins.
         /// </summary>
@@ -144,12 +179,10 @@ namespace JalleVik.BackgroundAudioTask
             }
             systemmediatransportcontrol.PlaybackStatus = MediaPlaybackStatus.Playing;
             systemmediatransportcontrol.DisplayUpdater.Type = MediaPlaybackType.Music;
-            // Music metadata.
-            systemmediatransportcontrol.DisplayUpdater.MusicProperties.Title = mPlaylist.CurrentTrackTitle;
-            // The title was assigned on the line above, so this comparison only differs if the
-            // stored value is altered on assignment. Otherwise Update is not reached here.
+            // Music metadata; the display is updated when the title changes.
             if (systemmediatransportcontrol.DisplayUpdater.MusicProperties.Title != mPlaylist.CurrentTrackTitle)
             {
+                systemmediatransportcontrol.DisplayUpdater.MusicProperties.Title = mPlaylist.CurrentTrackTitle;
                 systemmediatransportcontrol.DisplayUpdater.Update();
             }
 

@@ -3,15 +3,10 @@ using DataBaseManager;
 using DataBaseManager.HelperClass;
 using Windows.Foundation;
 using Windows.Media;
-using Windows.Media.Core;
 using Windows.Media.Playback;
 using Windows.Storage;
 using Windows.Storage.Streams;
-using Windows.UI.Popups;
 using Windows.UI.Xaml;
-using Windows.UI.Xaml.Media.Imaging;
-using DataBaseManager.OFFLINE_TABLE;
-using DataBaseManager.ONLINE_TABLE;
 using Newtonsoft.Json;
 using Windows.Foundation.Collections;
 
@@ -21,7 +16,7 @@ namespace JalleVik.BackgroundAudioTask
    /// Holds one AudioPlayerService in a static field, so every PlaylistHolder returns the same
    /// service.
    /// </summary>
-   public sealed class PlaylistHolder
+   internal sealed class PlaylistHolder
     {
         static AudioPlayerService instance;
 
