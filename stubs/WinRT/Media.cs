@@ -283,10 +283,11 @@ namespace Windows.Media.Playback
                 opened = true;
                 duration = length;
                 play = AutoPlay;
+                if (!play) state = MediaPlayerState.Paused;
             }
+            if (!play) Raise(() => CurrentStateChanged);
             Raise(() => MediaOpened);
             if (play) Play();
-            else SetState(MediaPlayerState.Paused);
         }
 
         /// <summary>The playing time of a PCM WAV file: its data bytes over its bytes per second.</summary>
