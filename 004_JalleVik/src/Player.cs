@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using JalleVik.Api.DataClass;
 using JalleVik.Controls;
 using JalleVik.localDatabase.Helpers;
-using JalleVik.Pages;
 using JalleVik.Utility;
 using Windows.ApplicationModel;
 using Windows.ApplicationModel.Resources;

@@ -9,14 +9,12 @@ using JalleVik.Api.ApiHelper;
 using JalleVik.Api.DataClass;
 using JalleVik.Api.MethodClass;
 using System.Threading;
-using JalleVik.localDatabase.SchemaClass;
 
 using System.Linq.Expressions;
 using JalleVik.localDatabase.Helpers;
 using JalleVik.localDatabase;
 using System.Net.NetworkInformation;
 
-using JalleVikWindowsPhone.Utility;
 using Windows.UI.Xaml;
 
 namespace JalleVik.Utility

@@ -6,13 +6,8 @@ namespace JalleVik.Views
 {
     #region Classes
 
-    public sealed partial class mainFrame : global::Windows.UI.Xaml.Controls.Page, global::Windows.UI.Xaml.Markup.IComponentConnector
+    public sealed partial class mainFrame : global::Windows.UI.Xaml.Controls.Page
     {
-        private async void RunOnDispatcher()
-        {
-            await global::Windows.UI.Core.CoreWindow.GetForCurrentThread().Dispatcher.RunAsync(global::Windows.UI.Core.CoreDispatcherPriority.Normal, new global::Windows.UI.Core.DispatchedHandler(ta));
-        }
-
         /// <summary>
         /// The button state is set from Downloadstatus before the request and again after it, so
         /// the icon follows whatever the helper leaves on the song.
@@ -41,6 +36,14 @@ namespace JalleVik.Views
         }
 
         /// <summary>
+        /// The player's previous, play/pause and next images; their Tag names the action.
+        /// </summary>
+        private void PlayerButton_Tapped(object sender, global::Windows.UI.Xaml.Input.TappedRoutedEventArgs e)
+        {
+            PlayNextOrPrevious(sender);
+        }
+
+        /// <summary>
         /// This is async void, so callers cannot await it, and errors thrown after the first await
         /// never reach them.
         /// </summary>
@@ -57,7 +60,7 @@ namespace JalleVik.Views
                     string action = (sender as global::Windows.UI.Xaml.Controls.Image).Tag.ToString();
                     // FindIndex returns -1 when no entry matches, and the switch below starts from
                     // that value.
-                    int index = _viewModel.PlayList.ToList().FindIndex(new global::System.Predicate<global::JalleVik.Api.DataClass.ItemData>(td));
+                    int index = _viewModel.PlayList.ToList().FindIndex(x => x.Id == _viewModel.CurrentSong.Id);
                     global::DataBaseManager.HelperClass.SongRepeatMode repeatMode = new global::DataBaseManager.HelperClass.TracksHelper().SongRepeat;
                     global::JalleVik.Api.DataClass.ItemData song = new global::JalleVik.Api.DataClass.ItemData();
                     switch (repeatMode)
@@ -347,23 +350,6 @@ namespace JalleVik.Views
                 _viewModel.updatedata = new global::JalleVik.Utility.ContentHelper().GetAllList();
                 App.ExecutePlayerAction(null, new global::System.Collections.Generic.KeyValuePair<global::JalleVik.Utility.PlayActionType, object>(global::JalleVik.Utility.PlayActionType.UpdateTrack, new global::DataBaseManager.HelperClass.PlayAllHelper() { tracks = _viewModel.updatedata, current = "" }));
             }
-        }
-
-        [global::System.Runtime.InteropServices.StructLayoutAttribute(global::System.Runtime.InteropServices.LayoutKind.Auto)]
-        private partial struct kq : global::System.Runtime.CompilerServices.IAsyncStateMachine
-        {
-            public int bmx;
-            public global::System.Runtime.CompilerServices.AsyncVoidMethodBuilder bmy;
-            public string msg;
-            public string title;
-            public string oktext;
-            public string canceltext;
-            public string actiontype;
-            public int actionno;
-            public global::JalleVik.Views.mainFrame bmz;
-            public string url;
-            private global::Windows.UI.Popups.MessageDialog bna;
-            private global::System.Runtime.CompilerServices.TaskAwaiter<global::Windows.UI.Popups.IUICommand> bnb;
         }
     }
 

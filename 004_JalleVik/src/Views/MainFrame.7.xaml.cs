@@ -4,11 +4,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices.WindowsRuntime;
 using DataBaseManager.HelperClass;
-using Q42.WinRT.Data;
 using JalleVik.Api.DataClass;
-using JalleVik.Api.Model;
+using JalleVik.Controls;
 using JalleVik.Utility;
-using JalleVik.ViewModels;
 using Windows.ApplicationModel.Resources;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
@@ -23,7 +21,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Navigation;
 using System.Windows.Input;
-using JalleVik.Sliding;
 using Windows.ApplicationModel.Core;
 using JalleVik.localDatabase.Helpers;
 using Windows.UI.Core;
@@ -32,30 +29,6 @@ namespace JalleVik.Views
 {
     public sealed partial class mainFrame : Page
     {
-        /// <summary>
-        /// Player events can arrive off the UI thread, so the refresh is marshalled onto the main
-        /// view's dispatcher before it touches any controls.
-        /// </summary>
-        private async void OnPlayerStateChanged(object sender, object o)
-        {
-            await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, UpdateUi);
-        }
-
-        private async void RefreshPlayerUi()
-        {
-            await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, UpdateUi);
-        }
-
-        /// <summary>
-        /// Unlike the other handlers, this uses the dispatcher of the thread that raises the event,
-        /// not the main view's dispatcher. It only reaches the UI thread when the event is raised
-        /// on that thread.
-        /// </summary>
-        private async void OnMarkerReached(object sender, PlaybackMediaMarkerReachedEventArgs playbackMediaMarkerReachedEventArgs)
-        {
-            await CoreWindow.GetForCurrentThread().Dispatcher.RunAsync(CoreDispatcherPriority.Normal, CurrrentPlaying);
-        }
-
         /// <summary>
         /// This is the central handler for player actions. Some cases recurse with a Prepare action
         /// to load the song named in the event value. All exceptions are swallowed, so a failing
@@ -77,14 +50,17 @@ namespace JalleVik.Views
                         _viewModel.MediaLongTime = 0;
                         break;
                     case PlayActionType.Pause:
-                        await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, UpDatePlayPauseImage);
+                        await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, _viewModel.SetPlayImage);
                         break;
                     case PlayActionType.Play:
                         await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, new DispatchedHandler(() =>
                         {
                             _viewModel.MediaLongTime = 0;
                             _viewModel.SetPauseImage();
+                            _viewModel.TotalDuration = BackgroundMediaPlayer.Current.NaturalDuration.TotalSeconds;
+                            _viewModel.TotalDurationDisplay = calculateTotalduration(_viewModel.TotalDuration);
                         }));
+                        StartTimer();
                         break;
                     case PlayActionType.UpdateSongList:
                         await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, new DispatchedHandler(async () =>
@@ -167,7 +143,7 @@ namespace JalleVik.Views
                                             // found (IndexOf gives -1), "up next" wraps around.
                                             // With 5 songs and index 4, it shows PlayList[0]. With
                                             // index -1, it shows PlayList[0] as well.
-                                            var nextsong = _viewModel.PlayList.FirstOrDefault(MatchesPlayingSong);
+                                            var nextsong = _viewModel.PlayList.FirstOrDefault(MatchesCurrentSong);
                                             int indexofnextsong = _viewModel.PlayList.IndexOf(nextsong);
                                             if (indexofnextsong < _viewModel.PlayList.Count - 1)
                                             {
@@ -217,6 +193,7 @@ namespace JalleVik.Views
                                 {
                                     _viewModel.CurrentSong = prepareitem;
                                     _viewModel.IsDownloaded = prepareitem.Downloadstatus;
+                                    _viewModel.PlayerMargin = Visibility.Visible;
                                 }));
                             }
                         }
@@ -234,12 +211,13 @@ namespace JalleVik.Views
                                 {
                                     _viewModel.CurrentSong = prepareitem;
                                     _viewModel.IsDownloaded = prepareitem.Downloadstatus;
+                                    _viewModel.PlayerMargin = Visibility.Visible;
                                 }));
                             }
                         }
                         break;
                     case PlayActionType.InternetError:
-                        await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, inter);
+                        await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () => new AlertPop(ResourceLoader.GetForCurrentView("Resources").GetString("no_internet_msg"), AlertType.Info, 0));
                         break;
                     case PlayActionType.ShowMiniPlayer:
                         // The mini player is restored only when a track name was saved in
@@ -311,9 +289,9 @@ namespace JalleVik.Views
                     // A song that cannot be found is skipped by advancing the player. The call
                     // runs on the UI dispatcher like the other player calls.
                     case PlayActionType.SongNotExist:
-                        await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, new DispatchedHandler(async () =>
+                        await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, new DispatchedHandler(() =>
                         {
-                            await PlayerController.Current.NextAsync();
+                            App.ExecutePlayerAction(this, PlayerActionHelper.Next());
                         }));
                         break;
                     default:
@@ -323,6 +301,20 @@ namespace JalleVik.Views
             catch (Exception exception)
             {
             }
+        }
+
+        /// <summary>
+        /// Queue rows against the song being played: its own row, and a row still flagged from the
+        /// song before it.
+        /// </summary>
+        private bool MatchesCurrentSong(ItemData x)
+        {
+            return x.Id == _viewModel.CurrentSong.Id;
+        }
+
+        private bool WasPlayingSong(ItemData x)
+        {
+            return x.CurrenPlayingSong && x.Id != _viewModel.CurrentSong.Id;
         }
     }
 }

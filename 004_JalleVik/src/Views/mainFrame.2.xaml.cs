@@ -18,17 +18,12 @@ using Windows.UI.Xaml.Navigation;
 using Windows.Networking.BackgroundTransfer;
 using JalleVik.Utility;
 using JalleVik.ViewModel;
-using JalleVik.Api.Helpers;
 using Windows.Phone.UI.Input;
 using Windows.UI.Popups;
 using JalleVik.Api.DataClass;
-using JalleVik.Api.Services;
 using DataBaseManager.HelperClass;
 using Windows.ApplicationModel.Activation;
 using Windows.ApplicationModel.Store;
-using JalleVik.Api.Managers;
-using JalleVik.WindowsPhone.Views;
-using JalleVik.Api.Common;
 using Windows.ApplicationModel.Resources;
 
 namespace JalleVik.Views
@@ -246,7 +241,7 @@ namespace JalleVik.Views
 
         private async void DownloadCurrentSong_Tapped(object sender, TappedRoutedEventArgs e)
         {
-            await MusicOperationsHelper.DownloadSongAsync(_viewModel.CurrentSong,null);
+            DownloadCurrentSong();
         }
 
         /// <summary>
@@ -276,129 +271,6 @@ namespace JalleVik.Views
                 footerBarMain.ManageSongListMenuVisibility(false);
             }
             footerBarMain.ResetSelection((baseFrame.Content as Page).Name);
-        }
-
-        private async void PlayerActionImage_Tapped(object sender, TappedRoutedEventArgs e)
-        {
-            // The action is picked by the tapped control's Name, so these strings must match the
-            // names in the XAML.
-            switch ((sender as Control).Name)
-            {
-                case "Favourites":
-                    try
-                    {
-                        // Liking needs a signed-in user. Each toggle logs the event, calls the
-                        // like or dislike service, flips IsLiked and sets the icon to opacity 1
-                        // for liked or 0.2 for not liked.
-                        if (_viewModel.CurrentSong != null && UserHelper.IsUserLogin())
-                        {
-                            if (_viewModel.CurrentSong.IsLiked)
-                            {
-                                EventTrackServices.logMusicEvent(_viewModel.CurrentSong.Id, _viewModel.CurrentSong.Type, MusicEvents.NOT_LIKE.ToString());
-                                SetSongDisLikes(_viewModel.CurrentSong.Id, Constant.SONG);
-                                _viewModel.CurrentSong.LikeAdded = "++";
-                                _viewModel.CurrentSong.IsLiked = false;
-                                (sender as Control).Opacity = 0.2;
-                            }
-                            else
-                            {
-                                EventTrackServices.logMusicEvent(_viewModel.CurrentSong.Id, _viewModel.CurrentSong.Type, MusicEvents.LIKE.ToString());
-                                SetSongLikes(_viewModel.CurrentSong.Id, Constant.SONG);
-                                _viewModel.CurrentSong.LikeAdded = "buffering";
-                                _viewModel.CurrentSong.IsLiked = true;
-                                (sender as Control).Opacity = 1;
-                            }
-                        }
-                        else
-                        {
-                            // If not signed in, the song is wrapped so the like can be handled
-                            // after login in the dialog. Any exception in this case is swallowed.
-                            LikeSongClass objForLaterProcessing = new LikeSongClass()
-                            {
-                                Description = _viewModel.CurrentSong.Title + "|" + _viewModel.CurrentSong.Artist,
-                                imageUrl = _viewModel.CurrentSong.ArtistImage,
-                                itemId = _viewModel.CurrentSong.Id,
-                                itemType = _viewModel.CurrentSong.Type,
-                                Name = _viewModel.CurrentSong.Title
-                            };
-                            await Api.CyvilioService.ShowLoginDialogBoxAsync(objForLaterProcessing);
-                        }
-                    }
-                    catch (Exception) { }
-                    break;
-                case "Share":
-                    {
-                        if (_viewModel.CurrentSong != null)
-                            DataTransferManager.ShareSongAsync(_viewModel.CurrentSong.Id, _viewModel.CurrentSong.Type, _viewModel.CurrentSong.Title + " - " + _viewModel.CurrentSong.Artist);
-                    }
-                    break;
-                case "Equalizer":
-                    {
-                        // Opens the system equalizer settings for this app by its store app id.
-                        await
-Launcher.LaunchUriAsync(new Uri(string.Format("zune-settings:clientsettings?appid=" + CurrentApp.AppId, UriKind.Absolute)));
-                    }
-                    break;
-                case "AddSongToPlaylist":
-                    {
-                        // The popup's bottom margin scales 62 units of a 1280-high layout to the
-                        // real window, plus 5. For example, a height of 640 gives 31 + 5 = 36.
-                        Thickness margin = new Thickness(0, 0, 0, ((Window.Current.Bounds.Height * 62) / 1280) + 5);
-                        if (CommonHelper.IsUserLogin())
-                        {
-                            // The playlist popup receives the song id taken from its uri together
-                            // with its type, as a list of one pair.
-                            PlaylistPopup popup = new PlaylistPopup(_viewModel.User, new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>(new CarouselHelper().GetIdFromUri(_viewModel.CurrentSong.Id), _viewModel.CurrentSong.Type) })
-                            {
-                                Margin = margin
-                            };
-                            popup.SuccessEvent += popup_SuccessEvent;
-                        }
-                        else
-                        {
-                            LikeSongClass objForLaterProcessing = new LikeSongClass()
-                            {
-                                Description = _viewModel.CurrentSong.Id + "|" + _viewModel.CurrentSong.Artist,
-                                itemType = _viewModel.CurrentSong.Type,
-                                imageUrl = _viewModel.CurrentSong.ArtistImage,
-                                itemId = _viewModel.CurrentSong.Id,
-                                Name = _viewModel.CurrentSong.Title
-                            };
-                            // Without login, a login popup opens instead and carries the song for
-                            // later handling.
-                            LoginPopup popup = new LoginPopup(1, objForLaterProcessing)
-                            {
-                                Margin = margin
-                            };
-                            popup.SuccessEvent += popup_SuccessEvent;
-                        }
-                    }
-                    break;
-                case "toggleVisualizer":
-                    {
-                        // The visualizer toggles. If NowPlay is already in the back stack, the app
-                        // goes back to it and drops the back entry. Otherwise it navigates there
-                        // and adds a back entry that closes the player.
-                        if ((Window.Current.Content as Frame).BackStack.Where(x => x.SourcePageType == typeof(NowPlay)).Count() > 0)
-                        {
-                            App.CurrentNavigationHelper.GoBack();
-                            BackManager.RemoveBack();
-                        }
-                        else
-                        {
-                            NavigationService.NavigateDefaultAnimationServices(typeof(NowPlay));
-                            BackManager.AddBack().Backs+=mainFrame_Backs;
-                        }
-
-                    }
-                    break;
-                case "EditProfile":
-                    {
-                        App.CurrentNavigationHelper.Navigate(typeof(ProfileSetup));
-                    }
-                    break;
-                default: break;
-            }
         }
 
         private void CyvilioLogo_Tapped(object sender, TappedRoutedEventArgs e)

@@ -14,7 +14,8 @@ namespace JalleVik.Views
     {
         /// <summary>
         /// Handles view-model property changes: track details reload only while the full player is
-        /// shown, and the next/previous controls refresh whenever the play queue changes.
+        /// shown, and the next/previous controls refresh whenever the play queue or the up-next
+        /// visibility changes.
         /// </summary>
         async void _viewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -46,7 +47,7 @@ namespace JalleVik.Views
                     }
                 }
             }
-            if (e.PropertyName == "PlayList")
+            if (e.PropertyName == "PlayList" || e.PropertyName == "upnextvisible")
             {
                 ManageNextPrev();
             }

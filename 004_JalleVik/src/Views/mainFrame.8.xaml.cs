@@ -14,13 +14,10 @@ using Windows.UI.Xaml.Documents;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
-using JalleVik.Api.Communication;
 using JalleVik.Utility;
 using JalleVik.Api.DataClass;
 using DataBaseManager;
 using DataBaseManager.HelperClass;
-using DataBaseManager.SessionHelper;
-using Microsoft.Phone.UI.Input;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;
 using Windows.Media.Playback;
@@ -34,8 +31,6 @@ using JalleVik.Views.MySettings;
 
 using Windows.Media.Core;
 using System.Net.Http.Headers;
-using JalleVik.Controls.FlyoutControl;
-using JalleVik.TVClassControl;
 
 namespace JalleVik.Views
 {
@@ -190,6 +185,7 @@ namespace JalleVik.Views
                             URL = "",
                             NotificationReceivedDateTime = DateTime.Now,
                             ActionType = "AO",
+                            ActionNo = 5,
                             Message = data.Msg,
                             Title = data.Title,
                             OkText = data.Aok,
@@ -206,6 +202,7 @@ namespace JalleVik.Views
                             URL = data.Meta.Url,
                             NotificationReceivedDateTime = DateTime.Now,
                             ActionType = "AO",
+                            ActionNo = 6,
                             Message = data.Msg,
                             Title = data.Title,
                             OkText = data.Aok,
@@ -234,6 +231,7 @@ namespace JalleVik.Views
                             URL = "",
                             NotificationReceivedDateTime = DateTime.Now,
                             ActionType = "AC",
+                            ActionNo = 3,
                             Message = data.Msg,
                             Title = data.Title,
                             OkText = data.Aok,
@@ -250,6 +248,7 @@ namespace JalleVik.Views
                             URL = data.Meta.Url,
                             NotificationReceivedDateTime = DateTime.Now,
                             ActionType = "AC",
+                            ActionNo = 4,
                             Message = data.Msg,
                             Title = data.Title,
                             OkText = data.Aok,

@@ -10,18 +10,12 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Navigation;
-using JalleVik.DataProvider.API;
-using JalleVik.DataProvider.ContentProvider;
 using JalleVik.ViewModel;
 using DataBaseManager.HelperClass;
 using Windows.ApplicationModel.Resources.Core;
 using Windows.UI;
-using JalleVik.UserControl;
 using Windows.Phone.UI.Input;
-using DataBaseManager.DbProvider;
-using JalleVik.Helpers;
 using JalleVik.Api.DataClass;
-using JalleVik.Api.Session;
 using JalleVik.Utility;
 
 namespace JalleVik.Views

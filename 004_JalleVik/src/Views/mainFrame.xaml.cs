@@ -23,7 +23,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Navigation;
 using JalleVik.Api.DataClass;
-using JalleVik.Api.ModelBase;
+using static JalleVik.Api.ModelBase;
 using JalleVik.Utility;
 using JalleVik.ViewModel;
 using JalleVik.Views;
@@ -44,7 +44,6 @@ namespace JalleVik.Views
         BottomNavigationBarPlayer footerBarPlayer;
 
         private DispatcherTimer _mediaSeeking;
-        private int i;
         public NotificationClass data;
 
         public mainFrame()
@@ -69,8 +68,8 @@ namespace JalleVik.Views
 
             footerBarMain = new BottomNavigationBarMainBar("");
             footerBarPlayer = new BottomNavigationBarPlayer();
-            footerBarMain.command += footerBar_command;
-            footerBarPlayer.command += footerBar_command;
+            footerBarMain.command += (s, e) => MenuOption_Selected(e);
+            footerBarPlayer.command += (s, e) => MenuOption_Selected(e);
 
             this.BottomAppBar = footerBarMain;
             _viewModel.updatedata = new List<string>();
@@ -81,6 +80,7 @@ namespace JalleVik.Views
             // media timer
             _mediaSeeking = new DispatcherTimer();
             this._mediaSeeking.Interval = new TimeSpan(0, 0, 1);
+            this._mediaSeeking.Tick += _mediaSeeking_Tick;
             _viewModel.pageEvent += _viewModel_pageEvent;
 
             baseFrame.SizeChanged += mainFrame_SizeChanged;
@@ -92,25 +92,6 @@ namespace JalleVik.Views
             {
                 Hub.IsLocked = true;
             }
-        }
-
-        /// <summary>
-        /// Exceptions from the button update are swallowed, so a failed update leaves the buttons
-        /// as they were.
-        /// </summary>
-        async void _viewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-        {
-            try
-            {
-                if (e.PropertyName == "upnextvisible")
-                {
-                    if ((e.PropertyName == "upnextvisible"))
-                    {
-                        ManageNextPrev();
-                    }
-                }
-            }
-            catch { }
         }
 
         private void ManageNextPrev()
@@ -243,63 +224,6 @@ namespace JalleVik.Views
 
         }
 
-        async void footerBar_command(object sender, string e)
-        {
-            switch (e)
-            {
-                case "DOWNLOAD":
-                    {
-                        if (_viewModel.CurrentSong != null)
-                        {
-                            // The download handler reads the song being downloaded from
-                            // SharingData, so it is filled before the page event is raised.
-                            SharingData.Id = _viewModel.CurrentSong.Id;
-                            SharingData.Title = _viewModel.CurrentSong.Title;
-                            SharingData.ShortUrl = _viewModel.CurrentSong.Share_Url;
-                            AnalyticHelper.SetAction("PLAYER_DOWNLOAD");
-                            var p = new KeyValuePair<string, object>("DOWNLOAD".ToString(), _viewModel.CurrentSong);
-                            await _viewModel.Current_pageEvent(p);
-                        }
-                        else
-                        {
-                            string s = "Song is not available at the moment.Please try again in sometime";
-                            var msgdialog = new MessageDialog(s, "Cyvilio");
-                            msgdialog.Commands.Add(new UICommand("Ok", null));
-
-                            await msgdialog.ShowAsync();
-                        }
-                    }
-                    break;
-                case "SHARE":
-                    {
-                        if (_viewModel.CurrentSong != null)
-                        {
-                            SharingData.Id = _viewModel.CurrentSong.Id;
-                            SharingData.Title = _viewModel.CurrentSong.Title;
-                            SharingData.ShortUrl = _viewModel.CurrentSong.Share_Url;
-                            AnalyticHelper.SetItemClicked("PLAYER", "SHARE", "SONG", "HOME");
-                            AnalyticHelper.SetItemShareInitiated(_viewModel.CurrentSong.Id.ToString(), "PLAYER", "HOME", "SONG");
-                            AnalyticHelper.SetAction("Share");
-                            // SharingData must be filled before ShowShareUI, because
-                            // OnDataRequested reads the title and link from it.
-                            DataTransferManager.ShowShareUI();
-                        }
-                        else
-                        {
-                            string s = "Song is not available at the moment.Please try again in sometime";
-                            var msgdialog = new MessageDialog(s, "Cyvilio");
-                            msgdialog.Commands.Add(new UICommand("Ok", null));
-
-                            await msgdialog.ShowAsync();
-                        }
-
-                    }
-                    break;
-                default:
-                    break;
-            }
-        }
-
         void MiniPlayer_ManipulationDelta(object sender, ManipulationDeltaRoutedEventArgs e)
         {
 
@@ -385,25 +309,6 @@ namespace JalleVik.Views
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
-            DispatcherTimer _timer = new DispatcherTimer();
-            _timer.Interval = new TimeSpan(0, 0, 1);
-            _timer.Tick += new EventHandler<object>((ss, ee) =>
-            {
-                // i is a field that is never reset here. On the first navigation PrepareData runs
-                // on the fourth one-second tick (i goes 0, 1, 2, 3). On any later navigation i is
-                // already above 2, so it runs on the first tick.
-                if (i > 2)
-                {
-                    _timer.Stop();
-                    PrepareData();
-                    // Clearing the captured variable after Stop lets this closure's timer go. A
-                    // fresh timer is still created on every navigation.
-                    _timer = null;
-                }
-                i++;
-            });
-            _timer.Start();
-
             DownloadManager m = new DownloadManager();
             m.Current.DownloadAction += _viewModel.Current_DownloadAction;
             DataTransferManager dtManager = DataTransferManager.GetForCurrentView();
@@ -434,279 +339,6 @@ namespace JalleVik.Views
                              .Replace("#", SharingData.ShortUrl));
             }
 
-        }
-
-        async void PrepareData()
-        {
-            DataBaseManager.HelperClass.AppSetting.IsPlayerStarted = DataBaseManager.HelperClass.AppSetting.IsPlayerStarted;
-            // Artists are fetched only when none are stored. Fetch errors are swallowed, so
-            // startup goes on without them.
-            if (DataBaseManager.HelperClass.Favoutites.GetAllArtists() == null)
-            {
-                try
-                {
-                    var objsonglist = await (new ArtistRequestData(new CancellationTokenSource())).GetArtistData();
-                    if (objsonglist != null && objsonglist.data.Count() > 0)
-                    {
-                        DataBaseManager.HelperClass.Favoutites.Insert(objsonglist.data, DataBaseManager.HelperClass.ItemType.Artist);
-                    }
-                }
-                catch
-                {
-                }
-            }
-
-
-            DataBaseManager.HelperClass.Favoutites.SetClickEventFlags();
-            LastPlayedData objHomeData = DataBaseManager.HelperClass.Home.GetHomeData();
-
-            _viewModel.lblAppVersion.Value = (new ApplicationManifestViewModel()).GetMobileAppVersion();
-
-            //First Time
-            if (objHomeData == null)
-            {
-                // On the first run, empty home data is saved, and the menu uses the helper's tab
-                // names.
-                objHomeData = new LastPlayedData();
-                DataBaseManager.HelperClass.Home.InsertOrReplace(objHomeData, "TabInfo");
-                lvHomeMenu.ItemsSource = DataBaseManager.HelperClass.Home.TabName;
-            }
-            else
-            {
-                lvHomeMenu.ItemsSource = objHomeData.TabName;
-
-            }
-            _viewModel.txtHello.Message = ResourceLoader.GetForCurrentView("Resources").GetString("Hi");
-
-            //App Setting Exists?
-            AppSetting objData = DataBaseManager.HelperClass.AppSetting.GetAppSetting();
-
-            if (objData == null)
-            {
-                objData = new AppSetting();
-            }
-            // Only positive stored values replace the values already held in SharingData. Zero or
-            // negative stored values leave those values in place.
-            if (objData.Buffer_Duration > 0)
-            {
-                SharingData.BufferDuration = objData.Buffer_Duration;
-            }
-            if (objData.MediaBitrate > 0)
-            {
-                SharingData.MediaBitrate = objData.MediaBitrate;
-            }
-
-            if (objData.SongAnalyticsInterval > 0)
-            {
-                SharingData.SongAnalyticsInterval = objData.SongAnalyticsInterval;
-            }
-
-            if (objData.WaitTimer > 0)
-            {
-                SharingData.WaitTimer = objData.WaitTimer;
-            }
-
-            if (objData.RecentSearchLimit > 0)
-            {
-                SharingData.RecentSearchLimit = objData.RecentSearchLimit;
-            }
-            // A stored playlist id of 0 counts as no playlist, so later checks against null treat
-            // it as absent.
-            if (objData.CurrentPlayListId == 0)
-                objData.CurrentPlayListId = null;
-            SharingData.CurrentPlayListId = objData.CurrentPlayListId;
-            SharingData.IsAutoDownload = objData.IsAutoDownload;
-            SharingData.IsTrailer = objData.IsTrailer;
-            SharingData.IsMoveToBackWhenBackPressedTriple = objData.IsMoveToBackWhenBackPressedTriple;
-            SharingData.IsDataPopup = objData.IsDataPopup;
-            SharingData.IsNotification = objData.IsNotification;
-            SharingData.IsRadioDetachedPlaylist = objData.IsRadioDetachedPlaylist;
-            SharingData.StreamQuality = objData.StreamQuality;
-            SharingData.DownloadQuality = objData.DownloadQuality;
-            SharingData.IsPortrait = objData.IsPortrait;
-
-            SharingData.VendorId = objData.VendorId;
-
-            //   Set Globlal Properties
-
-
-            objData.Buffer_Duration = SharingData.BufferDuration;
-            objData.MediaBitrate = SharingData.MediaBitrate;
-            objData.SongAnalyticsInterval = SharingData.SongAnalyticsInterval;
-            objData.WaitTimer = SharingData.WaitTimer;
-            objData.RecentSearchLimit = SharingData.RecentSearchLimit;
-
-
-
-
-            if (objData.IsAutoDownload != SharingData.IsAutoDownload)
-            {
-                objData.IsAutoDownload = SharingData.IsAutoDownload;
-            }
-
-            if (objData.IsDataPopup != SharingData.IsDataPopup)
-            {
-                objData.IsDataPopup = SharingData.IsDataPopup;
-            }
-
-            if (objData.IsTrailer != SharingData.IsTrailer)
-            {
-                objData.IsTrailer = SharingData.IsTrailer;
-            }
-
-            if (objData.IsNotification != SharingData.IsNotification)
-            {
-                objData.IsNotification = SharingData.IsNotification;
-            }
-
-            if (objData.IsMoveToBackWhenBackPressedTriple != SharingData.IsMoveToBackWhenBackPressedTriple)
-            {
-                objData.IsMoveToBackWhenBackPressedTriple = SharingData.IsMoveToBackWhenBackPressedTriple;
-            }
-
-            if (objData.IsRadioDetachedPlaylist != SharingData.IsRadioDetachedPlaylist)
-            {
-                objData.IsRadioDetachedPlaylist = SharingData.IsRadioDetachedPlaylist;
-            }
-
-            if (objData.StreamQuality != SharingData.StreamQuality)
-            {
-                objData.StreamQuality = SharingData.StreamQuality;
-            }
-
-            if (objData.DownloadQuality != SharingData.DownloadQuality)
-            {
-                objData.DownloadQuality = SharingData.DownloadQuality;
-            }
-
-            if (objData.IsPortrait != SharingData.IsPortrait)
-            {
-                objData.IsPortrait = SharingData.IsPortrait;
-            }
-
-            if (objData.VendorId != SharingData.VendorId)
-            {
-                objData.VendorId = SharingData.VendorId;
-            }
-
-            objData.LastUpdateDate = DateTime.Now.AddDays(-2);
-
-            //Update New App setting
-            DataBaseManager.HelperClass.AppSetting.InsertOrReplace(objData);
-
-            //Intialize device data
-
-            if (objData.DeviceCode == null)
-            {
-                // Create Device Base Code
-
-                DeviceHelper devicehelper = new DeviceHelper();
-
-                string devicecode = devicehelper.CreateBaseCode();
-                SharingData.DeviceCode = devicecode;
-                // The device code and vendor are stored before the registration call, so both are
-                // persisted even if registration fails.
-                await DataBaseManager.HelperClass.AppSetting.InsertOrReplace(new DeviceOperatorModel()
-                {
-                    DeviceCode = SharingData.DeviceCode,
-                    VendorId = SharingData.VendorId
-                });
-                _viewModel.Setbackground();
-                await DataBaseManager.HelperClass.AppSetting.InitializeDeviceData(new InitializeDevice()
-                   {
-                       NetworkType = (new NetworkManager()).CheckNetworkAvailability(AppEnum.NetworkInterfaceType.Cellular).ToString(),
-                       DeviceCode = devicecode,
-                       DeviceId = SharingData.DeviceId,
-                       AppVersion = DataBaseManager.HelperClass.DeviceDetails.VAppVersion,
-                       DeviceMake = DataBaseManager.HelperClass.DeviceDetails.VDeviceMake,
-                       DeviceModel = DataBaseManager.HelperClass.DeviceDetails.VDeviceModel,
-                       IPAddress = DataBaseManager.HelperClass.DeviceDetails.VIPAdress,
-                       MachineKey = SharingData.DeviceId,
-                       OS = DataBaseManager.HelperClass.DeviceDetails.VDeviceOS,
-                       OSVersion = DataBaseManager.HelperClass.DeviceDetails.VDeviceOSversion,
-                       RegistrationId = SharingData.DeviceId,
-                       SalesChannel = DataBaseManager.HelperClass.DeviceDetails.VSalesChannel,
-                       SAlesMedium = DataBaseManager.HelperClass.DeviceDetails.VSAlesMedium,
-                       CyvilioAPS = DataBaseManager.HelperClass.DeviceDetails.WYNKAPS,
-                       CyvilioOperator = DataBaseManager.HelperClass.DeviceDetails.WYNKOPERATOR,
-                       VendorId = SharingData.VendorId
-                   });
-            }
-            else
-            {
-                SharingData.VendorId = objData.VendorId;
-                SharingData.IsRadioDetachedPlaylist = objData.IsRadioDetachedPlaylist;
-
-                SharingData.DeviceCode = objData.DeviceCode;
-            }
-
-            PlayerControl player = new PlayerControl();
-
-            // The last song is looked up by id only when the stored id is positive and the home
-            // data has no previous song yet.
-            if (DataBaseManager.HelperClass.AppSetting.CurrentSong.HasValue && DataBaseManager.HelperClass.AppSetting.CurrentSong > 0 && objHomeData.PreviousSong == null)
-            {
-                objHomeData.PreviousSong = DataBaseManager.HelperClass.Tracks.GetSong(DataBaseManager.HelperClass.AppSetting.CurrentSong.Value);
-
-            }
-
-            _viewModel.MiniPlayerImgSource = objHomeData.PreviousSong != null ? objHomeData.PreviousSong.MThumb : SharingData.NoPhoto;
-            _viewModel.MiniPlayerWithShuffle = Visibility.Collapsed;
-
-            if (objHomeData.PreviousSong != null)
-            {
-                MiniPlayerTitle.Text = (objHomeData.PreviousSong.Title != null) ? objHomeData.PreviousSong.Title : "";
-                MiniPlayerDesc.Text = (true) ? (objHomeData.PreviousSong.Album != null) ? objHomeData.PreviousSong.Album : ResourceLoader.GetForCurrentView("Resources").GetString("UnknownAlbum") : "";
-                _viewModel.MiniPlayerImgSource = (objHomeData.PreviousSong.MThumb != null) ? objHomeData.PreviousSong.Image : SharingData.NoPhoto;
-            }
-            else if (objData.CurrentPlayListId != null)
-            {
-                _viewModel.MiniPlayerWithShuffle = Visibility.Visible;
-                // In this branch SharingData.CurrentPlayListId was copied from
-                // objData.CurrentPlayListId, which is non-null here, so .Value does not throw.
-                PlayList objPlaylist = DataBaseManager.HelperClass.Playlist.GetPlaylist(SharingData.CurrentPlayListId.Value);
-
-                MiniPlayerTitle.Text = (objPlaylist.PlayListName != null) ? objPlaylist.PlayListName : "";
-                MiniPlayerDesc.Text = (objPlaylist.IsCustom)
-                    ? ResourceLoader.GetForCurrentView("Resources").GetString("UserPlaylistTitle")
-                    : (objPlaylist.IsRecentlyPlayed == true)
-                        ? ResourceLoader.GetForCurrentView("Resources").GetString("Menu2")
-                        : ResourceLoader.GetForCurrentView("Resources").GetString("Menu1");
-
-                _viewModel.MiniPlayerImgSource = (objPlaylist.Image != null) ? objPlaylist.Image : SharingData.NoPhoto;
-                _viewModel.MiniPlayerWithShuffle = Visibility.Collapsed;
-            }
-            // The app launch is reported with the stored song id, only when one exists.
-            if (DataBaseManager.HelperClass.AppSetting.CurrentSong != null)
-                JsCallHelper.AppLaunch(DataBaseManager.HelperClass.AppSetting.CurrentSong.ToString()); // Notify Js of app launch.
-        }
-
-        async void Current_PlaylistChanged(object sender, KeyValuePair<PlayActionType, object> e)
-        {
-            switch (e.Key)
-            {
-                case PlayActionType.ShuffleStatus:
-                    _viewModel.ShuffleSrc = (bool)e.Value ? "/Assets/Shuffle-Blue-26.png" : "/Assets/Shuffle-White-26.png";
-                    break;
-                case PlayActionType.RepeatStatus:
-                    // The repeat status arrives as an int: 0 uses the white icon, 1 the blue icon
-                    // and 2 the blue repeat-one icon. Any other value leaves the icon unchanged.
-                    switch ((int)e.Value)
-                    {
-                        case 0:
-                            _viewModel.Repeatsrc = "/Assets/Repeat-White-26.png";
-                            break;
-                        case 1:
-                            _viewModel.Repeatsrc = "/Assets/Repeat-Blue-26.png";
-                            break;
-                        case 2:
-                            _viewModel.Repeatsrc = "/Assets/Repeat-Blue-One-26.png";
-                            break;
-                    }
-                    break;
-            }
-
-            _viewModel.IsPlaylistEnable = true;
         }
 
         public async void hidedata()
