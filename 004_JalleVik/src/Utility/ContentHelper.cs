@@ -722,9 +722,10 @@ namespace JalleVik.Utility
                                             return 0;
                                         break;
                                     case NetworkMode.Mobile:
-                                        // The setting is compared as the string "false"; any other
-                                        // value counts as wifi-only.
-                                        if (AppSetting.DownloadOverWifiOnly == "false")
+                                        // The setting is stored as bool text ("False" from the app
+                                        // settings page, "false" by default); any other value counts
+                                        // as wifi-only.
+                                        if (AppSetting.DownloadOverWifiOnly.ToLower() == "false")
                                         {
                                             if (await this.DownloadSongs(Items, songid, local, screenid, type, collectionid, moduleid) == false)
                                                 return 0;

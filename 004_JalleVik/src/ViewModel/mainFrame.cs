@@ -673,8 +673,8 @@ namespace JalleVik.ViewModel
                     {
                         PlayerSlideDown();
                         // Buying opens the song's DownloadUrl in the web view. The title and tag
-                        // are fixed strings.
-                        App.CurrentNavigationHelper.GotoWebView(new PrameterHelperWebView() { URL = CurrentSong.DownloadUrl, Title = "Purchasing", Tag = "Buy" });
+                        // are fixed strings; the web view downloads SongId once the purchase succeeds.
+                        App.CurrentNavigationHelper.GotoWebView(new PrameterHelperWebView() { URL = CurrentSong.DownloadUrl, Title = "Purchasing", Tag = "Buy", SongId = CurrentSong.Id });
                     }
                     break;
                 case "Hello Tunes":
