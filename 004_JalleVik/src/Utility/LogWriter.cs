@@ -15,4 +15,15 @@ namespace JalleVik.Utility
             Debug.WriteLine(section+": "+message);
         }
     }
+
+    public static class DebugExtensions
+    {
+        /// <summary>
+        /// Writes a swallowed exception to the debug output.
+        /// </summary>
+        public static void perform_Step_IfInDebug(this System.Exception ex)
+        {
+            LogWriter.WriteLine("Exception", ex.ToString());
+        }
+    }
 }

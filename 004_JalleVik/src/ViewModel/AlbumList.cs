@@ -6,12 +6,10 @@ using System.Text;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Navigation;
 using JalleVik.Api;
-using JalleVik.Api.Sources;
 using JalleVik.Api.DataClass;
 using JalleVik.Utility;
 using Windows.UI.Xaml.Controls;
 using Windows.ApplicationModel.Resources;
-using JalleVik.Api.Helper;
 
 namespace JalleVik.ViewModel
 {

@@ -5,9 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using JalleVik.Api.DataClass;
 using JalleVik.Utility;
-using zalsaLix._01;
-using zalsaLix._02;
-using zalsaLix._05;
 
 namespace JalleVik.ViewModel
 {

@@ -18,13 +18,9 @@ using Windows.Networking.BackgroundTransfer;
 using DataBaseManager.HelperClass;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.Media.Playback;
-using JalleVik.ViewModel.MyAccountView;
 using Newtonsoft.Json;
-using JalleVik.Helpers;
 using Windows.UI.Popups;
 using Windows.ApplicationModel.Core;
-using JalleVik.Api.Session;
-using JalleVik.ZenvaLor;
 
 namespace JalleVik.Views
 {

@@ -7,7 +7,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using Windows.Networking.Connectivity;
 using JalleVik.ViewModel;
-using JalleVik.ViewModel.Common;
 using Windows.UI.Popups;
 
 // The Basic Page item template is documented at http://go.microsoft.com/fwlink/?LinkId=234237

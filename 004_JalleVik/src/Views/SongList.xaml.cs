@@ -12,20 +12,15 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Facebook;
 using System.Linq;
 using JalleVik.Utility;
 using System.Windows.Input;
 using JalleVik.Controls;
 using JalleVik.Api.DataClass;
-using JalleVik.Api.Services;
 using JalleVik.Api;
-using DataBaseManager.Helpers;
 using Windows.Storage;
-using DataBaseManager.Helper;
 using DataBaseManager;
 using DataBaseManager.HelperClass;
-using DataBaseManager.ManagerCore;
 
 namespace JalleVik.Views
 {

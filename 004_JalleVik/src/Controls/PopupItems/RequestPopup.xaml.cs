@@ -16,7 +16,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using JalleVik.Api.MethodClass;
 using JalleVik.Utility;
-using static JalleVik.Utility.DefaultResourceString;
 
 namespace JalleVik.Controls.PopupItems
 {

@@ -8,7 +8,6 @@ using JalleVik.Utility;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 using JalleVik.Views.MyMusic;
-using JalleVik.Views.UserProfile;
 using System.Threading;
 using Windows.UI.Xaml;
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Linq;
-using JalleVik.View.Helper;
 using JalleVik.Utility;
-using JalleVik.ViewModel.APIViewModel;
-using JalleVik.Api.APIHelper;
 using JalleVik.Api.DataClass;
 
 namespace JalleVik.ViewModel.MyMusic

@@ -10,10 +10,8 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 using JalleVik.Api.DataClass;
-using JalleVik.localDatabase.ApplicationModels;
 using JalleVik.localDatabase.Helpers;
 using JalleVik.Utility;
-using JalleVik.View.MyMusic;
 
 namespace JalleVik.ViewModel.MyMusic
 {
@@ -329,84 +327,6 @@ namespace JalleVik.ViewModel.MyMusic
             }
         }
 
-        private RelayCommand downloadandPlayButton_Command;
-        public RelayCommand DownloadandPlayButton_Command
-        {
-            get
-            {
-                if (this.downloadandPlayButton_Command == null)
-                {
-                    this.downloadandPlayButton_Command = new RelayCommand(
-                        async obj =>
-                        {
-
-                            if (_playAllSong.Count > 0)
-                            {
-                                // Only the "download all" state starts work. In the other states a
-                                // tap does nothing in this handler.
-                                if (DownloadandCancelVisibility.ToLower() == "download all" && Items != null)
-                                {
-
-
-                                    QueueData _data = new QueueData();
-                                    _data.IsCurrentList = false;
-                                    _data.PlayList = new List<QueueItemData>();
-                                    _data.Queueflag = false;
-                                    _data.Repeat = RepeatType.None;
-                                    _data.Shuffle = ShuffleType.Off;
-                                    _data.Source = "PURCHASED";
-                                    string[] playAllValue = _playAllSong.ToArray();
-                                    // ListId starts at 1 and advances only for queued songs, so
-                                    // positions stay contiguous when some ids are skipped.
-                                    int count = 1;
-                                    foreach (string item in playAllValue)
-                                    {
-
-
-                                        // Only ids whose rows are already loaded into Items are
-                                        // queued. Ids from pages not yet fetched are skipped.
-                                        ItemData mediaitem = Items.FirstOrDefault(x => x.Id == item.ToString());
-                                        if (mediaitem != null)
-                                        {
-                                            _data.PlayList.Add(new QueueItemData()
-                                            {
-                                                Id = item,
-                                                Image = mediaitem.LargeImage,
-                                                Name = mediaitem.Title,
-                                                Type = mediaitem.Type,
-                                                SubTitle = mediaitem.SubTitle,
-                                                Rights = mediaitem.Restrictions,
-                                                ListId = count++,
-                                                IsPlay = 0
-                                            });
-                                        }
-                                    }
-                                    // The queue is written before the download is requested.
-                                    new DataBaseManager.HelperClass.QueueHelper().Current.InsertSongs(_data);
-
-                                    await new DownloadManager().Current.Download(new DownloadPrameter(null)
-                                    {
-                                        DownloadFlag = true,
-                                        DownloadProperty = DownloadType.MULTIPLESONG,
-                                        Message = "",
-                                        DownloadValue = null,
-                                        ImageUrl = param.Image,
-                                        Title = param.Title,
-                                        SubTitle = param.SubTitle,
-                                        PageType = "Collection-Album-Offline",
-                                        QueueFlag = false
-                                    });
-
-                                    // The label changes only after the download call has returned.
-                                    DownloadandCancelVisibility = "cancel all";
-                                }
-                            }
-                        });
-                }
-                return this.downloadandPlayButton_Command;
-            }
-            set { this.downloadandPlayButton_Command = value; }
-        }
         #endregion
 
         private Visibility _isloading = Visibility.Collapsed;

@@ -7,9 +7,7 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using JalleVik.Api.DataClass;
 using JalleVik.Api.MethodClass;
-using JalleVik.Api.Throttle;
 using JalleVik.Controls;
-using JalleVik.NavigationServices;
 using JalleVik.Utility;
 
 namespace JalleVik.ViewModel.MySettings

@@ -15,25 +15,23 @@ using Windows.UI.Xaml.Navigation;
 using Windows.ApplicationModel.DataTransfer;
 using JalleVik.localDatabase.Helpers;
 using JalleVik.Api.DataClass;
-using APIJsonDownload.Model.ContentManagement;
 using JalleVik.Controls;
 using Windows.UI.Xaml.Media.Imaging;
 using JalleVik.ViewModel.MyMusic;
 using JalleVik.Utility;
-using JalleVik.BackGroundAudio;
 using JalleVik.Api;
 
 namespace JalleVik.Views.MyMusic
 {
     public sealed partial class LikeCollection : Page
     {
-        private MusicCollectons viewmodel;
+        private ViewModel.MyMusic.MusicCollectons viewmodel;
         public LikeCollection()
         {
             this.InitializeComponent();
             // The XAML creates the view model as the DataContext, so it exists once
             // InitializeComponent has run.
-            viewmodel = this.DataContext as MusicCollectons;
+            viewmodel = this.DataContext as ViewModel.MyMusic.MusicCollectons;
             viewmodel.Init(this);
             viewmodel.pageEvent += viewmodel_pageEvent;
         }

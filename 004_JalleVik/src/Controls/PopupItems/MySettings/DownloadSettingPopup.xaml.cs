@@ -11,7 +11,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using JalleVik.Api.MethodClass;
-using static JalleVik.Utility.DefaultResourceString;
 
 namespace JalleVik.Controls.PopupItems.MySettings
 {
