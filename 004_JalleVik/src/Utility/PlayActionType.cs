@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace JalleVik.Utility
 {
     /// <summary>
-    /// Keys of the player's messages. PlaySong to UpdateTrack are commands sent to the Player
+    /// Keys of the player's messages. PlaySong to PlayRadio are commands sent to the Player
     /// through App.ExecutePlayerAction; Play to LanguageChanged are what the Player reports back
     /// through PlaylistChanged; ShuffleStatus and RepeatStatus are read by the shell.
     /// </summary>
@@ -21,6 +21,7 @@ namespace JalleVik.Utility
         RemoveSong,
         RemoveAllSong,
         UpdateTrack,
+        PlayRadio,
         Play,
         Pause,
         Prepare,

@@ -754,7 +754,7 @@ namespace JalleVik.ViewModel
                     PlayerSlideDown();
                     // Requires SetBaseFrame to have been called first, or this throws
                     // NullReferenceException. A failed navigation is turned into an exception.
-                    if (!baseFrame.Navigate(typeof(RadioStation))) throw new Exception("Failed to Radio Station"); 
+                    if (!baseFrame.Navigate(typeof(Views.RadioStation))) throw new Exception("Failed to Radio Station"); 
                     break;
                 case "Search":
                     PlayerSlideDown();
