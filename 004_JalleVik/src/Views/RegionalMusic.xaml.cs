@@ -11,7 +11,6 @@ using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Navigation;
 using Windows.UI.Xaml.Media;
 using DataBaseManager.HelperClass;
-using DataBaseManager.Models;
 using Windows.UI.Popups;
 using Windows.UI;
 using JalleVik.Api.MethodClass;
@@ -179,6 +178,15 @@ namespace JalleVik.Views
             }
         }
 
+
+        private void FlipView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The dot of the tour page shown is full, the others faint.
+            int index = (sender as FlipView).SelectedIndex;
+            eclipse1.Opacity = index == 0 ? 1 : 0.4;
+            eclipse2.Opacity = index == 1 ? 1 : 0.4;
+            eclipse3.Opacity = index == 2 ? 1 : 0.4;
+        }
 
         private void skipButton_Tapped(object sender, TappedRoutedEventArgs e)
         {

@@ -132,10 +132,9 @@ namespace JalleVik.Views
                         new CancellationTokenSource());
             if (info.ResponseStatus)
             {
-                // Reads the ItemData from the item's Tag, not the Id string from the data context.
                 // ModelBase.SharingData must be set before ShowShareUI, because the share request
                 // is answered from it.
-                ModelBase.SharingData = (sender as FrameworkElement).Tag as ItemData;
+                ModelBase.SharingData = info;
                 DataTransferManager.ShowShareUI();
 
             }
@@ -177,7 +176,7 @@ namespace JalleVik.Views
 
         private void listViewItem_Holding(object sender, HoldingRoutedEventArgs e)
         {
-            // The row Grid's Tag is bound to IsSong, so only song rows open the menu. Album and
+            // The row Grid's Tag is bound to IsHolding, so only song rows open the menu. Album and
             // other rows ignore the hold. The cast throws if the binding gives no bool.
             if ((bool)(sender as FrameworkElement).Tag)
             {

@@ -60,6 +60,7 @@ namespace JalleVik.Views
             {
                 _viewmodel.ItemList = null;
             }
+            _viewmodel.navigationHelper.OnNavigatedTo(e);
         }
 
         protected override void OnNavigatedFrom(NavigationEventArgs e)
@@ -102,7 +103,7 @@ namespace JalleVik.Views
 
         private async void DownloadSongFromQueue_Click(object sender, RoutedEventArgs e)
         {
-            if (await new ContentHelper().GetSubscriptionAndDownload(null, ((sender as MenuFlyoutItem).Tag).ToString(), showAlert: true, page: "PLAYER", ItemType: "SONG", itemid: ((sender as MenuFlyoutItem).Tag).ToString(), OperationScreen: "DOWNLOAD") != 0)
+            if (await new ContentHelper().GetSubscriptionAndDownload(null, ((sender as MenuFlyoutItem).Tag).ToString(), true, "PLAYER", "SONG", ((sender as MenuFlyoutItem).Tag).ToString(), "DOWNLOAD") != 0)
             {
             }
         }

@@ -1,5 +1,4 @@
 using DataBaseManager.HelperClass;
-using Facebook;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,7 +112,7 @@ namespace JalleVik.Views.MyMusic
                 // GetFileAsync throws when the exported file is missing from the music library.
                 // Only then does the catch open the purchase web view; an existing file means
                 // nothing happens.
-                var file = await KnownFolders.MusicLibrary.GetFileAsync(ApiUtility.getSaveExportFormat(tappedsong.Title, tappedsong.Album) + ".mp3");
+                var file = await KnownFolders.MusicLibrary.GetFileAsync(ApiUtility.getSaveExportFormat(tappedsong.Title, tappedsong.Album));
             }
             catch { viewmodel.navigationHelper.GotoWebView(new PrameterHelperWebView() { Title = "Purchasing ...", Tag = "Download", URL = tappedsong.DownloadUrl, SongId = tappedsong.Id}); }
         }
