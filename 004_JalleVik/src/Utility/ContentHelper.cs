@@ -557,9 +557,8 @@ namespace JalleVik.Utility
                     return null;
                 }
             }
-            // Items.Count is never negative, so any cached record is returned and the later fetch
-            // is never reached.
-            if (response.Items.Count >= 0)
+            // A stored record with no items on this page means the page is not cached yet.
+            if (response.Items.Count > 0)
             {
                 return response;
             }
@@ -1141,6 +1140,7 @@ namespace JalleVik.Utility
                                     if (!Response.hasError && Response.Total > 0)
                                     {
                                         CurrentPlayLists = this.Insert(Response.Items.Select(x => x.Id).ToList(), CurrentPlayLists);
+                                        App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack, new PlayAllHelper { tracks = CurrentPlayLists, current = "" }));
                                         new AlertPop(Response.Items.Count + " " + ResourceLoader.GetForCurrentView("Resources").GetString("SongAddedToQueueMsg"),
                                                     AlertType.Info, 0);
                                     }
@@ -1159,6 +1159,9 @@ namespace JalleVik.Utility
                             if (!Response.hasError && Response.Total > 0)
                             {
                                 CurrentPlayLists = this.Insert(Response.Items.Select(x => x.Id).ToList(), CurrentPlayLists);
+                                // The player and the background task get the grown queue, as when a song is
+                                // removed from it.
+                                App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack, new PlayAllHelper { tracks = CurrentPlayLists, current = "" }));
                                 new AlertPop(Response.Items.Count + " " + ResourceLoader.GetForCurrentView("Resources").GetString("SongAddedToQueueMsg"),
                                                     AlertType.Info, 0);
                             }

@@ -225,7 +225,14 @@ namespace JalleVik.ViewModel
                 return searchText;
             }
 
-            
+            set
+            {
+                // Each edit of the text starts the timer, or clears the results when it is empty,
+                // as Retry does.
+                searchText = value;
+                RaisePropertyChanged("SearchText");
+                RetryButton_Command.Execute(null);
+            }
         }
         /// <summary>
         /// Runs on the UI thread every second until the timer is stopped. A new query is added to

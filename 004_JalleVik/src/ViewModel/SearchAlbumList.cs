@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using JalleVik.Api.DataClass;
-using JalleVik.Api.Interface;
 using JalleVik.Api.MethodClass;
 using JalleVik.Utility;
 using Windows.UI.Xaml;
@@ -272,7 +271,7 @@ namespace JalleVik.ViewModel
                                         else
                                         {
                                             IsDataAvailable = false;
-                                            imgSource = ResourceLoader.GetForCurrentView("Resources").GetString("NoContentImageString");
+                                            ImgSource = ResourceLoader.GetForCurrentView("Resources").GetString("NoContentImageString");
                                             TextContent = ResourceLoader.GetForCurrentView("Resources").GetString("NetworkMsgString");
                                             BtnParameter = "Retry";
                                             BtnContent = "Retry";
@@ -287,7 +286,7 @@ namespace JalleVik.ViewModel
                                         else
                                         {
                                             IsDataAvailable = false;
-                                            imgSource = ResourceLoader.GetForCurrentView("Resources").GetString("ErrorFaceString");
+                                            ImgSource = ResourceLoader.GetForCurrentView("Resources").GetString("ErrorFaceString");
                                             TextContent = ResourceLoader.GetForCurrentView("Resources").GetString("OopsContentString");
                                             BtnParameter = "Explore";
                                             BtnContent = "Explore";
@@ -364,7 +363,7 @@ namespace JalleVik.ViewModel
 
                 // datacount is 0 on the first request and afterwards holds the Total from the last
                 // successful page.
-                Data = await new Search().getSearch(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, AppSetting.UserLanguage, myparameter["Query"].ToString(), id, pageSize, pageIndex, datacount, "false", "", new CancellationTokenSource());
+                Data = await new JalleVik.Api.MethodClass.Search().getSearch(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, AppSetting.UserLanguage, myparameter["Query"].ToString(), id, pageSize, pageIndex, datacount, "false", "", new CancellationTokenSource());
                 // Returns null rather than an empty sequence when the response is missing, has an
                 // error or reports no albums, and datacount then stays unchanged.
                 if (Data != null && !Data.hasError && Data.Total > 0)

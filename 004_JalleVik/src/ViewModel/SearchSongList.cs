@@ -62,7 +62,7 @@ namespace JalleVik.ViewModel
             public async Task<IEnumerable<ItemData>> GetPagedItems(int pageIndex, int pageSize, string type, string id, CancellationToken token, object parameter)
             {
                 Dictionary<string, object> data = (Dictionary<string, object>)parameter;
-                Data = await new Search().getSearch(DataBaseManager.HelperClass.AppSetting.UserProfile.Token, DataBaseManager.HelperClass.AppSetting.UserProfile.Uid, DataBaseManager.HelperClass.AppSetting.UserLanguage, data["Query"].ToString(), id, pageSize, pageIndex, datacount, "false", "", new CancellationTokenSource());
+                Data = await new JalleVik.Api.MethodClass.Search().getSearch(DataBaseManager.HelperClass.AppSetting.UserProfile.Token, DataBaseManager.HelperClass.AppSetting.UserProfile.Uid, DataBaseManager.HelperClass.AppSetting.UserLanguage, data["Query"].ToString(), id, pageSize, pageIndex, datacount, "false", "", new CancellationTokenSource());
 
 
                 if (Data != null && Data.hasError == false && Data.Total > 0)
@@ -455,7 +455,7 @@ namespace JalleVik.ViewModel
                                        else
                                        {
                                        IsDataAvailable = false;
-                                        imgSource = ResourceLoader.GetForCurrentView("Resources").GetString("NoContentImageString");
+                                        ImgSource = ResourceLoader.GetForCurrentView("Resources").GetString("NoContentImageString");
                                        TextContent = ResourceLoader.GetForCurrentView("Resources").GetString("NetworkMsgString");
                                        BtnParameter = "Retry";
                                        BtnContent = "Retry";
@@ -471,7 +471,7 @@ namespace JalleVik.ViewModel
                                        else
                                        {
                                        IsDataAvailable = false;
-                                        imgSource = ResourceLoader.GetForCurrentView("Resources").GetString("ErrorFaceString");
+                                        ImgSource = ResourceLoader.GetForCurrentView("Resources").GetString("ErrorFaceString");
                                        TextContent = ResourceLoader.GetForCurrentView("Resources").GetString("OopsContentString");
                                        BtnParameter = "Explore";
                                        BtnContent = "Explore";

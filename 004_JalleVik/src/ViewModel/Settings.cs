@@ -17,7 +17,6 @@ using JalleVik.Api.MethodClass;
 using JalleVik.Controls;
 using JalleVik.Utility;
 using JalleVik.Views;
-using JalleVik.Views.common;
 namespace JalleVik.ViewModel
 {
     /// <summary>
@@ -114,12 +113,11 @@ namespace JalleVik.ViewModel
                 // ReadFully runs synchronously before the await. Task.FromResult only wraps the
                 // finished array.
                 byte[] data = await Task.FromResult<byte[]>(ReadFully(fileStream));
-                // FileType is the extension with its leading dot, for example ".png". The upload
-                // uses a fresh ProfileData, so it does not depend on Profiledata being set.
-                AvatarData response = await new ProfileData().PostAvatarAsync(data, continueEvent.Files[0].FileType);
-                // A null response leaves the current picture unchanged.
-                if (response != null)
-                    UserImage = response.url;
+                // The picture goes to the service as Base64 for the stored profile.
+                AvatarData response = await new Account().postAvatar(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, Convert.ToBase64String(data), new System.Threading.CancellationTokenSource());
+                // A failed upload leaves the current picture unchanged.
+                if (response.ResponseStatus)
+                    UserImage = response.Avatar;
             }
         }
         /// <summary>
@@ -278,9 +276,9 @@ namespace JalleVik.ViewModel
                             Isloading = Visibility.Visible;
                             // Any choice other than "Staging" selects the second URL.
                             if ((dlgresult.Data as DropdownData).DisplayText == "Staging")
-                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = "http://203.0.113.80:8080";
+                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = JalleVik.Api.ApiHelper.ApiUtility.m_url_stag;
                             else
-                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = "http://api.music.example";
+                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = JalleVik.Api.ApiHelper.ApiUtility.m_url_prod;
                             
                             // Resets before the window content is replaced by the new frame.
                             new ContentHelper().ResetApp();

@@ -160,7 +160,7 @@ namespace JalleVik.Views
                 if (args.Uri.ToString().Contains("success.html"))
                 {
                     WebViewProgressRing.IsActive = true;
-                    if (parameter.Tag == "SUBSCRIPTION")
+                    if (string.Equals(parameter.Tag, "SUBSCRIPTION", StringComparison.OrdinalIgnoreCase))
                     {
                         // Refreshes the cached packs so the new subscription shows at once; on a
                         // failed response the timer is not started and the page stays open.

@@ -125,9 +125,9 @@ namespace JalleVik.ViewModel.MySettings
                                            case "1":
                                                #region reset app code
 
-                                               isloading = Visibility.Visible;
+                                               Isloading = Visibility.Visible;
                                                new ContentHelper().ResetApp();
-                                               isloading = Visibility.Collapsed;
+                                               Isloading = Visibility.Collapsed;
                                                // Replacing the window content with a new Frame
                                                // drops the old back stack, so the user cannot
                                                // navigate back into pages from before the reset.
@@ -282,10 +282,10 @@ namespace JalleVik.ViewModel.MySettings
                         DataBaseManager.HelperClass.AppSetting.UserProfile.Notifications = result1.Notifications;
                         break;
                     case "Network usage":
-                        // Saved as bool.ToString ("True" or "False"), which LoadState reads back
-                        // with Convert.ToBoolean.
+                        // Saved as "true" or "false", as ContentHelper compares it before a download;
+                        // LoadState reads it back with Convert.ToBoolean.
                         if (!Network) Network = true; else Network = false;
-                        DataBaseManager.HelperClass.AppSetting.DownloadOverWifiOnly = Network.ToString();
+                        DataBaseManager.HelperClass.AppSetting.DownloadOverWifiOnly = Network.ToString().ToLower();
                         break;
                     case "Playlist":
                         if (Playlist) Playlist = false; else Playlist = true;

@@ -19,11 +19,10 @@ namespace JalleVik.ViewModel.MySettings
             get { return isopen; }
             set
             {
-                // Unsubscribe only on a true-to-false change, so the back handler added by "App
-                // Tour" is removed once. Setting false while already closed leaves the back
-                // handlers alone.
+                // Only a true-to-false change drops the back entry added by "App Tour", so it is
+                // removed once. Setting false while already closed leaves the back entries alone.
                 if (Isopen && !value)
-                    BackManager.AddBack().Backs -= mainFrame_Backs;
+                    BackManager.RemoveBack();
                 isopen = value;
                 RaisePropertyChanged("Isopen");
             }
