@@ -282,10 +282,10 @@ namespace JalleVik.ViewModel.MySettings
                         DataBaseManager.HelperClass.AppSetting.UserProfile.Notifications = result1.Notifications;
                         break;
                     case "Network usage":
-                        // Saved as "true" or "false", as ContentHelper compares it before a download;
-                        // LoadState reads it back with Convert.ToBoolean.
+                        // Saved as bool.ToString ("True" or "False"), which LoadState reads back
+                        // with Convert.ToBoolean.
                         if (!Network) Network = true; else Network = false;
-                        DataBaseManager.HelperClass.AppSetting.DownloadOverWifiOnly = Network.ToString().ToLower();
+                        DataBaseManager.HelperClass.AppSetting.DownloadOverWifiOnly = Network.ToString();
                         break;
                     case "Playlist":
                         if (Playlist) Playlist = false; else Playlist = true;
