@@ -1,5 +1,3 @@
-using JalleVik.Core;
-
 namespace JalleVik.Utility
 {
     public class DownloadFile
