@@ -170,7 +170,9 @@ namespace JalleVik.ViewModel.MySettings
                                             else
                                             {
                                                 DropdownStreamData = popup.Data as DropdownData;
-                                                if (!DropdownStreamData.IsSelected)
+                                                // The popup flips the tapped entry's IsSelected, so a newly
+                                                // chosen quality comes back selected.
+                                                if (DropdownStreamData.IsSelected)
                                                 {
                                                     var result = await new Account().postProfile(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, null, null, null, DropdownStreamData.ValueData, null, null, null, new CancellationTokenSource());
                                                     if (result != null && result.ResponseStatus)
@@ -208,7 +210,7 @@ namespace JalleVik.ViewModel.MySettings
                                             {
                                                 Isloading = Visibility.Visible;
                                                 DropdownDownloadData = popup.Data as DropdownData;
-                                                if (!dropdownDownloadData.IsSelected)
+                                                if (dropdownDownloadData.IsSelected)
                                                 {
                                                     var result = await new Account().postProfile(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, null, null, null, null, DropdownDownloadData.ValueData, null, null, new CancellationTokenSource());
                                                     if (result != null && result.ResponseStatus)
