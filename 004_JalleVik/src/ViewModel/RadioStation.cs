@@ -150,7 +150,8 @@ namespace JalleVik.ViewModel
             new DatabaseHelperClass().InsertSongIfNotExsist(songs.Items);
             await new SettingHelper<List<string>>().SaveAsync(RadioList, songs.Items.Select(x => x.Id).ToList());
             AppSetting.PlayerMode = "RADIO";
-            App.ExecutePlayerAction(this, new KeyValuePair<PlayActionType, object>(PlayActionType.PlayRadio, radio.Id));
+            // The value is the song the radio starts with, which the shell prepares in radio mode.
+            App.ExecutePlayerAction(this, new KeyValuePair<PlayActionType, object>(PlayActionType.PlayRadio, songs.Items[0].Id));
         }
 
         public override void ClearCache()
