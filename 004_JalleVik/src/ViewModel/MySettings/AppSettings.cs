@@ -125,9 +125,9 @@ namespace JalleVik.ViewModel.MySettings
                                            case "1":
                                                #region reset app code
 
-                                               isloading = Visibility.Visible;
+                                               Isloading = Visibility.Visible;
                                                new ContentHelper().ResetApp();
-                                               isloading = Visibility.Collapsed;
+                                               Isloading = Visibility.Collapsed;
                                                // Replacing the window content with a new Frame
                                                // drops the old back stack, so the user cannot
                                                // navigate back into pages from before the reset.
