@@ -138,6 +138,11 @@ namespace JalleVik
                 case PlayActionType.UpdateTrack:
                     MessageSender("UpdateTracks", e.Value);
                     break;
+                case PlayActionType.PlayRadio:
+                    // The shell prepares the radio's first song; the task plays the stored radio list.
+                    TriggerPlayListChanged(new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateSongList, e.Value));
+                    MessageSender("UpdateAndPlayRadio", e.Value);
+                    break;
                 default:
                     break;
             }

@@ -57,9 +57,11 @@ namespace JalleVik.Views
                             {
                                 // Insert gets the new ids and the ids already queued, and runs
                                 // before the loop below grows PlayList.
-                                new ContentHelper().Insert(litemdata.Select(
+                                var queue = new ContentHelper().Insert(litemdata.Select(
                                         (x) => x.Id).ToList(), _viewModel.PlayList.Select(
                                     (x) => x.Id).ToList());
+                                // The player and the background task get the grown queue.
+                                App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack, new PlayAllHelper { tracks = queue, current = "" }));
 
                                 foreach (var data in litemdata)
                                 {
@@ -81,9 +83,10 @@ namespace JalleVik.Views
                         ContentHelper updateFav;
                         updateFav = new ContentHelper();
 
-                        updateFav.Insert(ContentHelper.SLItemData.Select(
+                        var queue = updateFav.Insert(ContentHelper.SLItemData.Select(
                                 (x) => x.Id).ToList(), _viewModel.PlayList.Select(
                             (x) => x.Id).ToList());
+                        App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack, new PlayAllHelper { tracks = queue, current = "" }));
 
                         foreach (var data in ContentHelper.SLItemData)
                         {
