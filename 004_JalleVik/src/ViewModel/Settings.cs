@@ -276,9 +276,9 @@ namespace JalleVik.ViewModel
                             Isloading = Visibility.Visible;
                             // Any choice other than "Staging" selects the second URL.
                             if ((dlgresult.Data as DropdownData).DisplayText == "Staging")
-                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = JalleVik.Api.ApiHelper.ApiUtility.m_url_stag;
+                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = "http://203.0.113.80:8080";
                             else
-                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = JalleVik.Api.ApiHelper.ApiUtility.m_url_prod;
+                                JalleVik.Api.ApiHelper.ApiUtility.m_base_url = "http://api.music.example";
                             
                             // Resets before the window content is replaced by the new frame.
                             new ContentHelper().ResetApp();
