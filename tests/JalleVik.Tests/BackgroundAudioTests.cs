@@ -132,6 +132,18 @@ namespace JalleVik.Tests
         }
 
         [Fact]
+        public async Task ARadioPlaysItsStoredListFromTheFirstSong()
+        {
+            await StartAsTheAppDoes("so_03", "so_01");
+            await new RadioHelper().SaveAllList(new List<string> { "so_03", "so_01" });
+
+            Send("UpdateAndPlayRadio", "so_03");
+            await Playing("so_03", 2);
+            // The radio's list is the queue: when its first song ends, the next one plays.
+            await Playing("so_01", 3);
+        }
+
+        [Fact]
         public async Task ADownloadedSongIsPlayedFromItsFile()
         {
             await StartAsTheAppDoes("so_01");

@@ -37,5 +37,15 @@ namespace DataBaseManager.HelperClass
 
        }
        #endregion
+
+       #region SaveAllList async
+       /// <summary>
+       /// Stores the radio's song list in place of the one stored before.
+       /// </summary>
+       public async Task SaveAllList(List<string> tracks)
+       {
+           await new SettingHelper<List<string>>().SaveAsync(TableName, tracks);
+       }
+       #endregion
     }
 }
