@@ -6,15 +6,13 @@ using Windows.Storage.Streams;
 
 namespace Windows.Security.Cryptography
 {
-    public enum BinaryStringEncoding { Utf8 = 0, Utf16LE = 1, Utf16BE = 2 }
+    public enum BinaryStringEncoding { Utf8 = 0 }
 
     public static class CryptographicBuffer
     {
         public static IBuffer ConvertStringToBinary(string value, BinaryStringEncoding encoding)
         {
-            var enc = encoding == BinaryStringEncoding.Utf8 ? Encoding.UTF8
-                : encoding == BinaryStringEncoding.Utf16LE ? Encoding.Unicode : Encoding.BigEndianUnicode;
-            return new ByteBuffer(enc.GetBytes(value));
+            return new ByteBuffer(Encoding.UTF8.GetBytes(value));
         }
 
         public static string EncodeToBase64String(IBuffer buffer) { return Convert.ToBase64String(buffer.ToArray()); }

@@ -35,7 +35,7 @@ namespace Windows.Networking.Connectivity
     public enum WwanDataClass : uint
     {
         None = 0, Gprs = 1, Edge = 2, Umts = 4, Hsdpa = 8, Hsupa = 16, LteAdvanced = 32,
-        Cdma1xRtt = 65536, Cdma1xEvdo = 131072, Cdma1xEvdoRevA = 262144, Cdma1xEvdv = 524288,
-        Cdma3xRtt = 1048576, Cdma1xEvdoRevB = 2097152, CdmaUmb = 4194304, Custom = 2147483648
+        Cdma1xRtt = 65536, Cdma1xEvdo = 131072, Cdma1xEvdoRevA = 262144,
+        Cdma3xRtt = 1048576, Cdma1xEvdoRevB = 2097152, Custom = 2147483648
     }
 }

@@ -14,8 +14,8 @@ using Windows.Storage.Streams;
 
 namespace Windows.Storage
 {
-    public enum CreationCollisionOption { GenerateUniqueName = 0, ReplaceExisting = 1, FailIfExists = 2, OpenIfExists = 3 }
-    public enum StorageDeleteOption { Default = 0, PermanentDelete = 1 }
+    public enum CreationCollisionOption { ReplaceExisting = 1 }
+    public enum StorageDeleteOption { PermanentDelete = 1 }
     public enum FileAccessMode { Read = 0, ReadWrite = 1 }
 
     public sealed class ApplicationData
@@ -152,15 +152,15 @@ namespace Windows.Storage
             return Task.CompletedTask;
         }
 
-        public Task DeleteAsync() { return DeleteAsync(StorageDeleteOption.Default); }
-
-        public Task DeleteAsync(StorageDeleteOption option)
+        public Task DeleteAsync()
         {
             if (!File.Exists(Path))
                 throw new FileNotFoundException("The file does not exist.", Path);
             File.Delete(Path);
             return Task.CompletedTask;
         }
+
+        public Task DeleteAsync(StorageDeleteOption option) { return DeleteAsync(); }
     }
 
     public sealed class StorageFolder : IStorageFolder
@@ -177,29 +177,11 @@ namespace Windows.Storage
             return global::System.IO.Path.Combine(Path, name.Replace('\\', global::System.IO.Path.DirectorySeparatorChar));
         }
 
-        public Task<StorageFile> CreateFileAsync(string desiredName)
-        {
-            return CreateFileAsync(desiredName, CreationCollisionOption.FailIfExists);
-        }
-
+        /// <summary>Creates the file, and the sub-folders its name holds; an existing file is replaced (the one option the code uses).</summary>
         public Task<StorageFile> CreateFileAsync(string desiredName, CreationCollisionOption options)
         {
             var path = Resolve(desiredName);
             Directory.CreateDirectory(global::System.IO.Path.GetDirectoryName(path));
-            if (File.Exists(path))
-            {
-                if (options == CreationCollisionOption.FailIfExists)
-                    throw new IOException("The file already exists: " + desiredName);
-                if (options == CreationCollisionOption.OpenIfExists)
-                    return Task.FromResult(new StorageFile(path));
-                if (options == CreationCollisionOption.GenerateUniqueName)
-                {
-                    var stem = global::System.IO.Path.Combine(global::System.IO.Path.GetDirectoryName(path), global::System.IO.Path.GetFileNameWithoutExtension(path));
-                    var ext = global::System.IO.Path.GetExtension(path);
-                    for (int i = 2; File.Exists(path); i++)
-                        path = stem + " (" + i + ")" + ext;
-                }
-            }
             File.WriteAllBytes(path, new byte[0]);
             return Task.FromResult(new StorageFile(path));
         }
@@ -231,8 +213,6 @@ namespace Windows.Storage
             IReadOnlyList<StorageFolder> folders = Directory.GetDirectories(Path).OrderBy(p => p, StringComparer.Ordinal).Select(p => new StorageFolder(p)).ToList();
             return Task.FromResult(folders);
         }
-
-        public Task DeleteAsync() { return DeleteAsync(StorageDeleteOption.Default); }
 
         public Task DeleteAsync(StorageDeleteOption option)
         {
