@@ -4,8 +4,6 @@ namespace JalleVik.ViewModel
     using global::System.Collections.Generic;
     using global::System.Linq;
     using global::System.Text;
-    using global::JalleVik.Api.DataClass;
-    using global::JalleVik.Api.MethodClass;
     using global::Windows.UI.Popups;
     using global::Windows.UI.Xaml.Controls;
     using global::Windows.UI.Xaml.Data;
