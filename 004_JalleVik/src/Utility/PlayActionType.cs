@@ -5,7 +5,7 @@ namespace JalleVik.Utility
     /// <summary>
     /// Keys of the player's messages. PlaySong to PlayRadio are commands sent to the Player
     /// through App.ExecutePlayerAction; Play to LanguageChanged are what the Player reports back
-    /// through PlaylistChanged; ShuffleStatus and RepeatStatus are read by the shell.
+    /// through PlaylistChanged.
     /// </summary>
     public enum PlayActionType
     {
@@ -28,9 +28,7 @@ namespace JalleVik.Utility
         InternetError,
         SongNotExist,
         ShowMiniPlayer,
-        LanguageChanged,
-        ShuffleStatus,
-        RepeatStatus
+        LanguageChanged
     }
 
     /// <summary>
