@@ -29,7 +29,7 @@ namespace JalleVik.ViewModel.MyMusic
         Visibility _isloading = Visibility.Collapsed;
         bool isDataAvailable = true;
         string downloadandCancelVisibility = "download all";
-        RelayCommand retryButton_Command, homePageButton;
+        RelayCommand homePageButton;
 
         public IncrementalLoadingCollection<PurchaseByFilterSource, ItemData> Items
         {
@@ -132,12 +132,6 @@ namespace JalleVik.ViewModel.MyMusic
             set { downloadandCancelVisibility = value; RaisePropertyChanged("DownloadandCancelVisibility"); }
         }
 
-        public RelayCommand RetryButton_Command
-        {
-            get { return retryButton_Command ?? (retryButton_Command = new RelayCommand(obj => loaddata())); }
-            set { retryButton_Command = value; }
-        }
-
         public RelayCommand HomePageButton
         {
             get { return homePageButton ?? (homePageButton = new RelayCommand(obj => navigationHelper.GoDashBoard(false))); }
@@ -173,8 +167,8 @@ namespace JalleVik.ViewModel.MyMusic
         }
 
         /// <summary>
-        /// Replaces the list, so Retry starts again from the first page. The source reads the
-        /// collection id as its type and the whole parameter for Total and lastmodified.
+        /// Pages the collection in from its first page. The source reads the collection id as its
+        /// type and the whole parameter for Total and lastmodified.
         /// </summary>
         public void loaddata()
         {
