@@ -37,5 +37,13 @@ namespace DataBaseManager.HelperClass
 
        }
        #endregion
+
+       /// <summary>
+       /// Replaces the radio's song list.
+       /// </summary>
+       public Task SaveList(List<string> tracks)
+       {
+           return new SettingHelper<List<string>>().SaveAsync(TableName, tracks);
+       }
     }
 }

@@ -21,11 +21,6 @@ namespace JalleVik.ViewModel
     /// </summary>
     public class RadioStation : IviewModel
     {
-        /// <summary>
-        /// The key under which RadioHelper reads the radio's song ids.
-        /// </summary>
-        const string RadioList = "dbRadioHelper";
-
         public Page _page;
         IncrementalLoadingCollection<ViewAllRadioByFilterSource, ItemData> data;
         ItemData selectedItem;
@@ -148,7 +143,7 @@ namespace JalleVik.ViewModel
             foreach (ItemData song in songs.Items)
                 new ItemDataHelper().WriteToFile(song);
             new DatabaseHelperClass().InsertSongIfNotExsist(songs.Items);
-            await new SettingHelper<List<string>>().SaveAsync(RadioList, songs.Items.Select(x => x.Id).ToList());
+            await new RadioHelper().SaveList(songs.Items.Select(x => x.Id).ToList());
             AppSetting.PlayerMode = "RADIO";
             // The value is the song the radio starts with, which the shell prepares in radio mode.
             App.ExecutePlayerAction(this, new KeyValuePair<PlayActionType, object>(PlayActionType.PlayRadio, songs.Items[0].Id));
