@@ -1,7 +1,6 @@
 // Stand-in for the phone OS: background tasks (Windows.ApplicationModel.Background). The OS's side is
 // BackgroundTaskInstance: the phone creates one for each run of a task, hands it to IBackgroundTask.Run,
 // and cancels it (Cancel) when it takes the task's resources back.
-using System;
 using System.Threading.Tasks;
 
 namespace Windows.ApplicationModel.Background
