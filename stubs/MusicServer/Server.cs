@@ -84,7 +84,8 @@ namespace MusicServer
                 u.DownloadQuality = (string)b["downloadQuality"] ?? u.DownloadQuality;
                 u.AutoPlaylists = (bool?)b["autoPlaylists"] ?? u.AutoPlaylists;
                 u.Notifications = (bool?)b["notifications"] ?? u.Notifications;
-                if (b["contentLang"] is JsonArray langs) u.ContentLangs = langs.Select(l => (string)l).Where(music.ContentLangs.Contains).ToList();
+                // An empty list (the client sends one with every change that is not a language choice) keeps the languages.
+                if (b["contentLang"] is JsonArray langs && langs.Count > 0) u.ContentLangs = langs.Select(l => (string)l).Where(music.ContentLangs.Contains).ToList();
                 return music.Profile(u, false);
             });
             my.MapPost("/account/avatar", (HttpContext c, JsonObject b) => new { uid = Me(c).Uid, avatar = Me(c).Avatar = (string)b["avatar"] });
@@ -111,8 +112,9 @@ namespace MusicServer
             // Catalogue
             api.MapGet("/featured", (HttpContext c, string contentLang) =>
                 music.List("featured", "Featured", music.Featured(contentLang), Me(c), Host(c), int.MaxValue, 0, int.MaxValue));
+            // The signed-in user's own playlists and collections are content too (the app queues from them).
             api.MapGet("/content", (HttpContext c, string id, string type, int count = 0, int offset = 0) =>
-                music.Get(type, id) is Item i ? Results.Ok(music.Json(i, Me(c), Host(c), count, offset)) : Results.NotFound());
+                (music.Get(type, id) ?? Mine(Me(c), id)) is Item i ? Results.Ok(music.Json(i, Me(c), Host(c), count, offset)) : Results.NotFound());
             api.MapGet("/radios", (HttpContext c, string detailed, int count = 10, int offset = 0) =>
                 music.List("radios", "Radios", music.All("RADIO"), Me(c), Host(c), count, offset, detailed == "true" ? int.MaxValue : 0));
             api.MapGet("/trendingartists", (HttpContext c, int count = 10, int offset = 0) =>
@@ -178,13 +180,20 @@ namespace MusicServer
 
         static User Me(HttpContext c) => c.Items["user"] as User;
 
+        static Item Mine(User u, string id) =>
+            u == null ? null : new Item[] { u.Rentals, u.Downloads, u.Favorites }.Concat(u.Playlists.Items).FirstOrDefault(i => i.Id == id);
+
         /// <summary>This server's own address, as the request reached it.</summary>
         static string Host(HttpContext c) => "http://" + c.Request.Host;
 
         static IResult SendCode(Music music, JsonObject b, bool byCall)
         {
             var msisdn = (string)b["msisdn"];
-            return music.SendCode(msisdn, byCall) == null ? Results.BadRequest() : Results.Ok(new { msisdn, status = true });
+            var code = music.SendCode(msisdn, byCall);
+            if (code == null) return Results.BadRequest();
+            // The stand-in's SMS and call: the code is told on the console.
+            Console.WriteLine((byCall ? "call to " : "SMS to ") + msisdn + ": code " + code);
+            return Results.Ok(new { msisdn, status = true });
         }
 
         static object MyMusic(Music music, HttpContext c, bool all, int count)

@@ -105,7 +105,8 @@ namespace JalleVik.Tests
             var read = await account.getProfile(me.Token, me.Uid, Cts());
             Assert.Equal(("Asha", "h", "m"), (read.Name, read.SongQuality, read.DownloadQuality));
             Assert.Equal(new[] { "ta" }, read.SelectedContentLangs);
-            Assert.Empty((await account.postProfile(me.Token, me.Uid, null, null, null, null, null, null, null, Cts())).SelectedContentLangs);
+            // A change that is not a language choice sends no language and keeps the chosen one.
+            Assert.Equal(new[] { "ta" }, (await account.postProfile(me.Token, me.Uid, null, "Ravi", null, null, null, null, null, Cts())).SelectedContentLangs);
 
             var avatar = await account.postAvatar(me.Token, me.Uid, "", Cts());
             Assert.True(avatar.ResponseStatus, avatar.Error);

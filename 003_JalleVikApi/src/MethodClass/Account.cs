@@ -154,8 +154,8 @@ namespace JalleVik.Api.MethodClass
             }
 
             // contentLang is always present in the request. One language is sent as a one-element
-            // array, and no language is sent as an empty array. So contentLang cannot be left
-            // unchanged through this call.
+            // array, and no language is sent as an empty array, which leaves the user's languages
+            // as they are.
             if (!String.IsNullOrEmpty(contentLang))
             {
                 List<string> langs = new List<string>();
