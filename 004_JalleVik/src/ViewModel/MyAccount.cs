@@ -208,15 +208,15 @@ namespace JalleVik.ViewModel
                                                    switch (res)
                                                    {
                                                        case "1":
-                                                           ContentVisibility = Visibility.Visible;
+                                                           ContentVisibility = Visibility.Collapsed;
                                                            await CheckUpdate();
                                                            
-                                                           ContentVisibility = Visibility.Collapsed;
+                                                           ContentVisibility = Visibility.Visible;
                                                            break;
                                                        case "0":
-                                                           ContentVisibility = Visibility.Visible;
-                                                           await CheckUpdate();
                                                            ContentVisibility = Visibility.Collapsed;
+                                                           await CheckUpdate();
+                                                           ContentVisibility = Visibility.Visible;
                                                            break;
                                                    }
                                                }
