@@ -280,6 +280,7 @@ namespace JalleVik.ViewModel.MySettings
                             await new CustomDialogs().InfoDialog(result1.Error, ResourceLoader.GetForCurrentView("Resources").GetString("AppNameTitle"));
                         }
                         DataBaseManager.HelperClass.AppSetting.UserProfile.Notifications = result1.Notifications;
+                        DataBaseManager.HelperClass.AppSetting.UserProfile = DataBaseManager.HelperClass.AppSetting.UserProfile;
                         break;
                     case "Network usage":
                         // Saved as bool.ToString ("True" or "False"), which LoadState reads back
@@ -297,6 +298,7 @@ namespace JalleVik.ViewModel.MySettings
                             await new CustomDialogs().InfoDialog(result.Error, ResourceLoader.GetForCurrentView("Resources").GetString("AppNameTitle"));
                         }
                         DataBaseManager.HelperClass.AppSetting.UserProfile.AutoPlaylists = result.AutoPlaylists;
+                        DataBaseManager.HelperClass.AppSetting.UserProfile = DataBaseManager.HelperClass.AppSetting.UserProfile;
                         break;
                     default:
                         break;
