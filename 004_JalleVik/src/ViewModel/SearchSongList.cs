@@ -447,7 +447,7 @@ namespace JalleVik.ViewModel
                                    // BtnParameter strings must match the cases in RetryOrHome.
                                    if (Data.ResponseStatus)
                                    {
-                                       if (Data.Total > 0)
+                                       if (TotalSongs > 0)
                                        {
                                            IsDataAvailable = true;
                                            
@@ -463,7 +463,7 @@ namespace JalleVik.ViewModel
                                    }
                                    else
                                    {
-                                        if (Data.Total > 0)
+                                        if (TotalSongs > 0)
                                         {
                                             IsDataAvailable = true;
                 
@@ -519,6 +519,7 @@ namespace JalleVik.ViewModel
                 Isloading = Visibility.Collapsed;
                 SongsAvailable = false;
                 Param = null;
+                TotalSongs = 0;
                IsDataAvailable= true;         
             }
         }
