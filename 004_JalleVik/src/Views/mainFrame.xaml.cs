@@ -319,12 +319,14 @@ namespace JalleVik.Views
 
         void dtManager_TargetApplicationChosen(DataTransferManager sender, TargetApplicationChosenEventArgs args)
         {
+            if (SharingData == null) return;
             // SharingData.Id is the id set when sharing started from the share command.
             AnalyticHelper.SetItemShared(args.ApplicationName, "PLAYER", SharingData.Id, "App");
         }
 
         private void OnDataRequested(DataTransferManager sender, DataRequestedEventArgs args)
         {
+            if (SharingData == null) return;
             args.Request.Data.Properties.Title = ResourceLoader.GetForCurrentView("Resources").GetString("ShareTitle");
             // A song without a short link is shared with the fixed app link instead. In the
             // ShareMsg resource, "@" is replaced by the title and "#" by the link.
