@@ -181,6 +181,7 @@ namespace JalleVik.Views
 
         private void FlipView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (eclipse3 == null) return;
             // The dot of the tour page shown is full, the others faint.
             int index = (sender as FlipView).SelectedIndex;
             eclipse1.Opacity = index == 0 ? 1 : 0.4;
