@@ -77,8 +77,12 @@ namespace JalleVik
             new SettingHelper().SaveSettingsValue("appstate", "Active");
             tracks = new ContentHelper().GetAllList();
 
+            // A rebuilt shell activates the shared player again; detaching first keeps one of each.
+            App.HandlePlayer -= App_HandlePlayer;
             App.HandlePlayer += App_HandlePlayer;
+            Application.Current.Suspending -= ForegroundApp_Suspending;
             Application.Current.Suspending += ForegroundApp_Suspending;
+            Application.Current.Resuming -= ForegroundApp_Resuming;
             Application.Current.Resuming += ForegroundApp_Resuming;
 
             // This must be true before StartBackgroundAudioTask, because MessageSender drops every
