@@ -217,13 +217,15 @@ namespace JalleVik
         void ForegroundApp_Resuming(object sender, object e)
         {
             new SettingHelper().SaveSettingsValue("appstate", "Active");
+            // MessageSender drops every message while forgroundStatus is false, so it is set
+            // before "appresumed" and before any later play command starts the task.
+            forgroundStatus = true;
             // Nothing is restarted unless the task was known to be running. Otherwise the next
             // play command starts it.
             if (IsMyBackgroundTaskRunning)
             {
                 StartBackgroundAudioTask();
                 MessageSender("appresumed", DateTime.Now.ToString());
-                forgroundStatus = true;
             }
         }
         /// <summary>
