@@ -312,6 +312,7 @@ namespace JalleVik
         #endregion
         void AddMediaPlayerEventHandlers()
         {
+            RemoveMediaPlayerEventHandlers();
             BackgroundMediaPlayer.Current.CurrentStateChanged += MediaPlayer_CurrentStateChanged;
             BackgroundMediaPlayer.MessageReceivedFromBackground += BackgroundMediaPlayer_MessageReceivedFromBackground;
             BackgroundMediaPlayer.Current.MediaOpened += Current_MediaOpened;
@@ -323,8 +324,8 @@ namespace JalleVik
             BackgroundMediaPlayer.Current.MediaOpened -= Current_MediaOpened;
         }
         /// <summary>
-        /// Handlers are added on every call, including each resume and each play command issued
-        /// while the task is not running.
+        /// Runs on every Activate, each resume and each play command issued while the task is not
+        /// running; the media handlers are detached before they are added, so they stay single.
         /// </summary>
         void StartBackgroundAudioTask()
         {
