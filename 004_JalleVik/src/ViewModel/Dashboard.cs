@@ -78,6 +78,9 @@ namespace JalleVik.ViewModel
         public override void Init(Page page)
         {
             Initialize(page);
+            // Required keeps this page and its view model, so a non-fresh LoadState (home from
+            // another page) finds the loaded Media; ClearCache drops it when the page is left back.
+            page.NavigationCacheMode = Windows.UI.Xaml.Navigation.NavigationCacheMode.Required;
             navigationHelper.LoadState += navigationHelper_LoadState;
             navigationHelper.SaveState += navigationHelper_SaveState;
         }
