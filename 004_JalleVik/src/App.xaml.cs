@@ -6,6 +6,7 @@ using JalleVik.Api.ApiHelper;
 using JalleVik.Utility;
 using Windows.ApplicationModel;
 using Windows.ApplicationModel.Activation;
+using Windows.Networking.Connectivity;
 using Windows.Phone.UI.Input;
 using Windows.Storage;
 using Windows.UI.Xaml;
@@ -50,6 +51,8 @@ namespace JalleVik
             if (rootFrame == null)
             {
                 SetDeviceDetails();
+                SetNetworkDetails(null);
+                NetworkInformation.NetworkStatusChanged += SetNetworkDetails;
                 rootFrame = new Frame();
                 Window.Current.Content = rootFrame;
             }
@@ -73,6 +76,18 @@ namespace JalleVik
             ApiUtility.buildVersion = version.Build.ToString();
             ApiUtility.userAgent = "Mozilla/5.0 (Windows Phone 8.1; ARM; Trident/7.0; Touch; rv:11.0; IEMobile/11.0; "
                 + device.SystemManufacturer + "; " + device.SystemProductName + ") like Gecko";
+        }
+
+        /// <summary>
+        /// The connection kind, at the start and on each change: downloads read it against the
+        /// "download over Wi-Fi only" setting, the API client sends it with every request.
+        /// </summary>
+        static void SetNetworkDetails(object sender)
+        {
+            ConnectionProfile profile = NetworkInformation.GetInternetConnectionProfile();
+            bool wifi = profile != null && profile.IsWlanConnectionProfile;
+            new TracksHelper().SetNetworkMode(wifi ? NetworkMode.Wifi : NetworkMode.Mobile);
+            ApiUtility.network_type = wifi ? NetworkType.WiFi : NetworkType.Mobile;
         }
 
         /// <summary>
