@@ -61,6 +61,8 @@ namespace JalleVik
                 bool firstRun = new AppSetting().FirstTime || await AppSetting.GetUserProfile() == null;
                 rootFrame.Navigate(firstRun ? typeof(Views.Language) : typeof(Views.mainFrame), e.Arguments);
             }
+            else if (rootFrame.Content is Views.mainFrame)
+                ((Views.mainFrame)rootFrame.Content).ShowLaunchNotification(e.Arguments);
             Window.Current.Activate();
         }
 

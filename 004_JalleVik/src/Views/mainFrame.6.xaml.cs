@@ -223,6 +223,12 @@ namespace JalleVik.Views
 				// Subscribing last means downloads finishing before startup completes, or after a
 				// failed startup, are not logged here.
 				new DownloadManager().Current.DownloadAction += Current_DownloadAction;
+
+				// Push: a notification stored for later, then a toast tapped while the app was
+				// closed, then raw pushes while it is open, on the channel Dashboard registers.
+				await ShowStoredNotification();
+				ShowLaunchNotification(launchArguments);
+				(await Windows.Networking.PushNotifications.PushNotificationChannelManager.CreatePushNotificationChannelForApplicationAsync()).PushNotificationReceived += PushChannel_PushNotificationReceived;
 			}
 			catch (Exception)
 			{

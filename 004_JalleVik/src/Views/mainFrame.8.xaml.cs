@@ -3,6 +3,7 @@ using Windows.ApplicationModel.Background;
 using Windows.ApplicationModel.Store;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
+using Windows.Networking.PushNotifications;
 using Windows.Storage;
 using Windows.System;
 using Windows.UI.Popups;
@@ -68,8 +69,8 @@ namespace JalleVik.Views
                             {
                                 case 1:
                                     // Navigation reads the shared data field, not the msg and
-                                    // title parameters. It reflects whatever notification was
-                                    // parsed last.
+                                    // title parameters; ShowStoredNotification sets it from the
+                                    // stored notification.
                                     ScreenNavigationCode(data.Scr, data.Meta.Id, data.Title);
                                     break;
                             }
@@ -106,6 +107,47 @@ namespace JalleVik.Views
                     break;
             }
 
+        }
+
+        /// <summary>
+        /// The launch arguments the shell was navigated with: a toast tapped while the app was
+        /// closed carries its payload there. Page_Loaded hands them on once the shell is ready.
+        /// </summary>
+        string launchArguments;
+
+        /// <summary>
+        /// A toast tapped while the app was closed ("AC"): Page_Loaded passes the cold-start
+        /// arguments, App the arguments of a launch while the shell is already showing.
+        /// </summary>
+        public void ShowLaunchNotification(string arguments)
+        {
+            if (!String.IsNullOrEmpty(arguments))
+                ForceNotificationShowDialog(arguments, "AC");
+        }
+
+        /// <summary>
+        /// A notification stored for later (AO 5/6, AC 3/4) is shown once when the shell loads,
+        /// then dropped from the store. data is set from it, since ShowDialog's OK navigates by
+        /// data.
+        /// </summary>
+        private async System.Threading.Tasks.Task ShowStoredNotification()
+        {
+            NotificationData stored = await new MyMusicHelper().GetPushNotification();
+            if (stored == null) return;
+            await new MyMusicHelper().SavePushNotification(null);
+            data = new NotificationClass() { Scr = stored.TargetScreen, Title = stored.Title, Meta = new MetaDataClass() { Id = stored.Id, Url = stored.URL } };
+            ShowDialog(stored.Message, stored.Title, stored.OkText, stored.CancelText, stored.ActionType, stored.ActionNo, stored.URL);
+        }
+
+        /// <summary>
+        /// A raw push received while the app is open ("AO") on the app's channel, which Dashboard
+        /// registers; it is shown on the UI thread.
+        /// </summary>
+        private async void PushChannel_PushNotificationReceived(PushNotificationChannel sender, PushNotificationReceivedEventArgs args)
+        {
+            if (args.NotificationType != PushNotificationType.Raw) return;
+            string content = args.RawNotification.Content;
+            await CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () => ForceNotificationShowDialog(content, "AO"));
         }
 
         /// <summary>

@@ -309,6 +309,7 @@ namespace JalleVik.Views
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
+            launchArguments = e.Parameter as string;
             DownloadManager m = new DownloadManager();
             m.Current.DownloadAction += _viewModel.Current_DownloadAction;
             DataTransferManager dtManager = DataTransferManager.GetForCurrentView();
