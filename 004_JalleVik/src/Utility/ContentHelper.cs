@@ -288,6 +288,17 @@ namespace JalleVik.Utility
         }
 
         /// <summary>
+        /// Stores songs handed to the player as a list the way getSong stores one: the song file
+        /// the background task plays from, and the database the queue is shown from.
+        /// </summary>
+        public void StoreSongs(List<ItemData> songs)
+        {
+            foreach (ItemData song in songs)
+                new ItemDataHelper().WriteToFile(song);
+            new DatabaseHelperClass().InsertSongIfNotExsist(songs);
+        }
+
+        /// <summary>
         /// Lookup order is memory cache, then local file, then the service. Only a service hit is
         /// written to file and database.
         /// </summary>
@@ -1140,6 +1151,7 @@ namespace JalleVik.Utility
                                     List<string> CurrentPlayLists = this.GetAllList();
                                     if (!Response.hasError && Response.Total > 0)
                                     {
+                                        this.StoreSongs(Response.Items);
                                         CurrentPlayLists = this.Insert(Response.Items.Select(x => x.Id).ToList(), CurrentPlayLists);
                                         App.ExecutePlayerAction(null, new KeyValuePair<PlayActionType, object>(PlayActionType.UpdateTrack, new PlayAllHelper { tracks = CurrentPlayLists, current = "" }));
                                         new AlertPop(Response.Items.Count + " " + ResourceLoader.GetForCurrentView("Resources").GetString("SongAddedToQueueMsg"),
@@ -1159,6 +1171,7 @@ namespace JalleVik.Utility
                             List<string> CurrentPlayLists = this.GetAllList();
                             if (!Response.hasError && Response.Total > 0)
                             {
+                                this.StoreSongs(Response.Items);
                                 CurrentPlayLists = this.Insert(Response.Items.Select(x => x.Id).ToList(), CurrentPlayLists);
                                 // The player and the background task get the grown queue, as when a song is
                                 // removed from it.

@@ -55,6 +55,7 @@ namespace JalleVik.Views
                             // nor played.
                             if (Windows.Media.Playback.BackgroundMediaPlayer.Current.CurrentState == MediaPlayerState.Playing)
                             {
+                                new ContentHelper().StoreSongs(litemdata);
                                 // Insert gets the new ids and the ids already queued, and runs
                                 // before the loop below grows PlayList.
                                 var queue = new ContentHelper().Insert(litemdata.Select(
@@ -83,6 +84,7 @@ namespace JalleVik.Views
                         ContentHelper updateFav;
                         updateFav = new ContentHelper();
 
+                        updateFav.StoreSongs(ContentHelper.SLItemData);
                         var queue = updateFav.Insert(ContentHelper.SLItemData.Select(
                                 (x) => x.Id).ToList(), _viewModel.PlayList.Select(
                             (x) => x.Id).ToList());
@@ -100,6 +102,7 @@ namespace JalleVik.Views
                     {
                         // With nothing playing, the loaded songs start playback instead of being
                         // appended.
+                        new ContentHelper().StoreSongs(ContentHelper.SLItemData);
                         App.CurrentNavigationHelper.PlaySongs(ContentHelper.SLItemData.Select(
                                 (x) => x.Id).ToList());
                     }
