@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DataBaseManager.HelperClass;
 using JalleVik.Api.DataClass;
 using JalleVik.localDatabase.Helpers;
@@ -14,7 +15,8 @@ namespace JalleVik.ViewModel.MyMusic
     /// <summary>
     /// View model for one of the user's collections: rented songs, liked songs or a playlist. It
     /// pages the songs in through PurchaseByFilterSource (the collection id picks the call), plays
-    /// a tapped song, and removes a song from the collection.
+    /// a tapped song, removes a song from the collection, and hands the loaded songs to the bottom
+    /// bar's add to queue and add to playlist (ContentHelper.SLItemData).
     /// </summary>
     public class MusicCollectons : IviewModel
     {
@@ -164,6 +166,8 @@ namespace JalleVik.ViewModel.MyMusic
             Title = param.Title;
             if (Items == null)
                 loaddata();
+            else
+                SetBarSongs();
         }
 
         /// <summary>
@@ -189,7 +193,21 @@ namespace JalleVik.ViewModel.MyMusic
                     // Nothing loaded at all shows the empty view.
                     IsDataAvailable = TotalSongs > 0;
                     PageContentVisibility = TotalSongs > 0 ? Visibility.Visible : Visibility.Collapsed;
+                    SetBarSongs();
                 }), async (o, i) => await _page.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => Isloading = i ? Visibility.Visible : Visibility.Collapsed));
+        }
+
+        /// <summary>
+        /// The bottom bar's add to queue and add to playlist take the songs loaded so far and fetch
+        /// the rest of the collection by its id, type and total, as on SongList.
+        /// </summary>
+        void SetBarSongs()
+        {
+            ContentHelper.SLItemData = Items.ToList();
+            ContentHelper.sCurrentTotalSong = Items.Count;
+            ContentHelper.sTotalSong = TotalSongs;
+            ContentHelper.sAlbumID = param.Id;
+            ContentHelper.sAlbumType = param.Type;
         }
 
         /// <summary>
