@@ -77,8 +77,12 @@ namespace JalleVik
             new SettingHelper().SaveSettingsValue("appstate", "Active");
             tracks = new ContentHelper().GetAllList();
 
+            // A rebuilt shell activates the shared player again; detaching first keeps one of each.
+            App.HandlePlayer -= App_HandlePlayer;
             App.HandlePlayer += App_HandlePlayer;
+            Application.Current.Suspending -= ForegroundApp_Suspending;
             Application.Current.Suspending += ForegroundApp_Suspending;
+            Application.Current.Resuming -= ForegroundApp_Resuming;
             Application.Current.Resuming += ForegroundApp_Resuming;
 
             // This must be true before StartBackgroundAudioTask, because MessageSender drops every
@@ -213,13 +217,15 @@ namespace JalleVik
         void ForegroundApp_Resuming(object sender, object e)
         {
             new SettingHelper().SaveSettingsValue("appstate", "Active");
+            // MessageSender drops every message while forgroundStatus is false, so it is set
+            // before "appresumed" and before any later play command starts the task.
+            forgroundStatus = true;
             // Nothing is restarted unless the task was known to be running. Otherwise the next
             // play command starts it.
             if (IsMyBackgroundTaskRunning)
             {
                 StartBackgroundAudioTask();
                 MessageSender("appresumed", DateTime.Now.ToString());
-                forgroundStatus = true;
             }
         }
         /// <summary>
@@ -306,6 +312,7 @@ namespace JalleVik
         #endregion
         void AddMediaPlayerEventHandlers()
         {
+            RemoveMediaPlayerEventHandlers();
             BackgroundMediaPlayer.Current.CurrentStateChanged += MediaPlayer_CurrentStateChanged;
             BackgroundMediaPlayer.MessageReceivedFromBackground += BackgroundMediaPlayer_MessageReceivedFromBackground;
             BackgroundMediaPlayer.Current.MediaOpened += Current_MediaOpened;
@@ -317,8 +324,8 @@ namespace JalleVik
             BackgroundMediaPlayer.Current.MediaOpened -= Current_MediaOpened;
         }
         /// <summary>
-        /// Handlers are added on every call, including each resume and each play command issued
-        /// while the task is not running.
+        /// Runs on every Activate, each resume and each play command issued while the task is not
+        /// running; the media handlers are detached before they are added, so they stay single.
         /// </summary>
         void StartBackgroundAudioTask()
         {
