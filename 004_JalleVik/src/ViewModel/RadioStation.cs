@@ -4,7 +4,6 @@ using System.Linq;
 using DataBaseManager.HelperClass;
 using JalleVik.Api.DataClass;
 using JalleVik.Controls;
-using JalleVik.localDatabase.Helpers;
 using JalleVik.Utility;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
@@ -140,9 +139,7 @@ namespace JalleVik.ViewModel
                 new AlertPop(ResourceLoader.GetForCurrentView("Resources").GetString("no_internet_msg"), AlertType.Info);
                 return;
             }
-            foreach (ItemData song in songs.Items)
-                new ItemDataHelper().WriteToFile(song);
-            new DatabaseHelperClass().InsertSongIfNotExsist(songs.Items);
+            new ContentHelper().StoreSongs(songs.Items);
             await new RadioHelper().SaveAllList(songs.Items.Select(x => x.Id).ToList());
             AppSetting.PlayerMode = "RADIO";
             // The value is the song the radio starts with, which the shell prepares in radio mode.
