@@ -139,8 +139,10 @@ namespace JalleVik.Controls
 
         public Task<IPopupResult> ShowAsync(string ErrorMessage = null)
         {
-            // A fresh source on each call, so the helper can be shown again after it closes.
+            // A fresh source and a fresh Cancel result on each call, so the helper can be shown
+            // again after it closes without handing back the previous choice.
             asynsource = new TaskCompletionSource<IPopupResult>();
+            result = new IPopupResult(IPopupResultType.Cancel, null);
 
             popup.IsOpen = true;
 
