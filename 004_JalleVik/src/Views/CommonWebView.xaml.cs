@@ -111,7 +111,7 @@ namespace JalleVik.Views
             if (!string.IsNullOrEmpty(AppSetting.UserProfile.Token) && !string.IsNullOrEmpty(AppSetting.UserProfile.Uid))
             {
                 string nurl = "";
-                if (parameter.URL.ToLower().Contains("http://") && parameter.URL.ToLower().Contains("/music"))
+                if ((parameter.URL.ToLower().Contains("http://") || parameter.URL.ToLower().Contains("https://")) && parameter.URL.ToLower().Contains("/music"))
                 {
                     string[] urlarry = parameter.URL.Split(new string[] { "/music" }, StringSplitOptions.RemoveEmptyEntries);
                     nurl = "/music" + urlarry[1];
@@ -266,6 +266,13 @@ namespace JalleVik.Views
             navigationurls = null;
             WebViewCyvilio.Stop();            
             WebViewCyvilio.Visibility = Windows.UI.Xaml.Visibility.Collapsed;
+            // Stopped and dropped so a pending go-back cannot fire from another page and a late
+            // success page cannot start it; OnNavigatedTo makes a fresh one on the next visit.
+            if (successTimer != null)
+            {
+                successTimer.Stop();
+                successTimer = null;
+            }
 
             if (parameter.Tag == "Download")
             {
