@@ -124,9 +124,10 @@ namespace JalleVik.Views
                                                 new KeyValuePair<PlayActionType, object>(PlayActionType.Prepare, e.Value.ToString()));
                                         }
                                         // This marks the current song in the rebuilt list. The "up
-                                        // next" lookup is only reached when a current song exists,
-                                        // so an empty queue never indexes PlayList[0] from here.
-                                        if (_viewModel.CurrentSong != null)
+                                        // next" lookup is only reached when a current song exists
+                                        // and the list is not empty, so an empty queue never
+                                        // indexes PlayList[0] from here.
+                                        if (_viewModel.CurrentSong != null && _viewModel.PlayList.Count > 0)
                                         {
                                             var cursong = _viewModel.PlayList.Where(MatchesCurrentSong).FirstOrDefault();
                                             if (cursong != null)
