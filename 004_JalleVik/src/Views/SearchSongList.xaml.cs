@@ -90,6 +90,9 @@ namespace JalleVik.Views
             {
                 // This item's Tag binds the song Id, so the full song is fetched first.
                 var song = await new ContentHelper().getSong(((sender as MenuFlyoutItem).Tag).ToString());
+                // getSong gives null when the song cannot be fetched; the purchase is then skipped.
+                if (song == null)
+                    return;
 
                 App.CurrentNavigationHelper.GotoWebView(new PrameterHelperWebView()
                 {

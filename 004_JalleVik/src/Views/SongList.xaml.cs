@@ -122,6 +122,9 @@ namespace JalleVik.Views
             // The buy, play and download entries bind Tag to the song Id, so ToString gives the id
             // string.
             var item = await new ContentHelper().getSong(((sender as MenuFlyoutItem).Tag.ToString()));
+            // getSong gives null when the song cannot be fetched; the purchase is then skipped.
+            if (item == null)
+                return;
 
             App.CurrentNavigationHelper.GotoWebView(new PrameterHelperWebView()
             {
