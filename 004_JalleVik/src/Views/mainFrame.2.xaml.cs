@@ -300,7 +300,7 @@ namespace JalleVik.Views
             #region Analytics Code
 
             // Whole seconds, with the fraction dropped. For example, 45.7 gives 45.
-            int currentPosition = Convert.ToInt32(BackgroundMediaPlayer.Current.Position.TotalSeconds.ToString().Split('.')[0]);
+            int currentPosition = (int)BackgroundMediaPlayer.Current.Position.TotalSeconds;
 
             // Listening is reported at the 10, 30, 60 and 90 second marks. MediaLongTime holds the
             // highest mark already sent, so each mark is sent at most once per song. Marks skipped
