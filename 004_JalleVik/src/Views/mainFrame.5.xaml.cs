@@ -51,8 +51,8 @@ namespace JalleVik.Views
                             ContentHelper.sCurrentTotalSong = ContentHelper.SLItemData.Count;
 
                             // Songs are only appended while the background player is playing;
-                            // otherwise the fetched list is kept in SLItemData but neither queued
-                            // nor played.
+                            // otherwise the fetched list starts playback, as below when nothing
+                            // needs fetching.
                             if (Windows.Media.Playback.BackgroundMediaPlayer.Current.CurrentState == MediaPlayerState.Playing)
                             {
                                 new ContentHelper().StoreSongs(litemdata);
@@ -73,6 +73,12 @@ namespace JalleVik.Views
                                         _viewModel.PlayList.Add(data);
                                     }
                                 }
+                            }
+                            else
+                            {
+                                new ContentHelper().StoreSongs(ContentHelper.SLItemData);
+                                App.CurrentNavigationHelper.PlaySongs(ContentHelper.SLItemData.Select(
+                                        (x) => x.Id).ToList());
                             }
                         }
                     }
@@ -247,9 +253,11 @@ namespace JalleVik.Views
                         // flag is left alone.
                         if (DataBaseManager.HelperClass.AppSetting.PlayerMode != "RADIO")
                         {
-                            // FirstOrDefault returns null when the current song is not queued, and
-                            // setting Liked on it then throws.
-                            _viewModel.PlayList.Where(sn => sn.Id == _viewModel.CurrentSong.Id).FirstOrDefault().Liked = menuItemName == "Like" || menuItemName == "पसंद" ? true : false;
+                            // When the current song is not queued, or the queue is null, no row
+                            // is updated.
+                            var likedsong = _viewModel.PlayList == null ? null : _viewModel.PlayList.Where(sn => sn.Id == _viewModel.CurrentSong.Id).FirstOrDefault();
+                            if (likedsong != null)
+                                likedsong.Liked = menuItemName == "Like" || menuItemName == "पसंद" ? true : false;
                         }
                     }
                     break;
