@@ -44,6 +44,9 @@ namespace JalleVik.Views
         /// </summary>
         private async void ShowDialog(string msg, string title, string oktext, string canceltext, string actiontype, int actionno, string url)
         {
+            // The notification this prompt is for, taken before it awaits: a launch or raw push
+            // parsed while the prompt is open replaces (or nulls) the shared data field.
+            NotificationClass shown = data;
             var dialog = new MessageDialog(msg, title);
             // Command ids 1 and 0 are what the switches below read back through res.Id, so OK maps
             // to 1 and cancel to 0. Changing these ids changes which branch runs.
@@ -70,7 +73,8 @@ namespace JalleVik.Views
                                 case 1:
                                     // Navigation reads the shared data field, not the msg and
                                     // title parameters; ShowStoredNotification sets it from the
-                                    // stored notification.
+                                    // stored notification, and it is set back to that one here.
+                                    data = shown;
                                     ScreenNavigationCode(data.Scr, data.Meta.Id, data.Title);
                                     break;
                             }
@@ -93,6 +97,7 @@ namespace JalleVik.Views
                             switch (Key)
                             {
                                 case 1:
+                                    data = shown;
                                     ScreenNavigationCode(data.Scr, data.Meta.Id, data.Title);
                                     break;
                             }
