@@ -111,8 +111,8 @@ namespace JalleVik.Views
 		}
 
 		/// <summary>
-		/// Startup sequence. Any exception ends it silently, so a failure partway leaves the
-		/// progress bar showing and the app bar in its XAML state.
+		/// Startup sequence. Any exception ends it; the catch then hides the progress bar and shows
+		/// the app bar as a completed startup does, but the steps after the failure do not run.
 		/// </summary>
 		private async void Page_Loaded(object sender, RoutedEventArgs e)
 		{
@@ -232,6 +232,11 @@ namespace JalleVik.Views
 			}
 			catch (Exception)
 			{
+				// As at the end of the try, so a failed step does not leave the shell on the
+				// progress bar without its app bar.
+				this.pbDownload.IsEnabled = false;
+				this.pbDownload.Visibility = Visibility.Collapsed;
+				this.BottomAppBar.Visibility = Visibility.Visible;
 			}
 		}
 	}
