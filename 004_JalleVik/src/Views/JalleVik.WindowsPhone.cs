@@ -82,7 +82,7 @@ namespace JalleVik.Views
 
                                     break;
                                 case "Previous":
-                                    if ((_viewModel.PlayList.Count() - 1) <= index || index == 0)
+                                    if ((_viewModel.PlayList.Count() - 1) < index || index == 0)
                                     {
                                         index = _viewModel.PlayList.Count() - 1;
                                     }
@@ -228,12 +228,13 @@ namespace JalleVik.Views
 
                     bool isDownloaded = await new global::JalleVik.Utility.ContentHelper().isSongDownloaded(song.Id);
                     // The alert is shown only when the track has no local copy and there is no
-                    // network. A downloaded track may play offline.
+                    // network. A downloaded track may play offline. Otherwise the action is sent,
+                    // unless the player is still opening a track.
                     if (!isDownloaded && !global::JalleVik.Utility.ContentHelper.IsNetworkAvailable())
                     {
                         new global::JalleVik.Controls.AlertPop(global::Windows.ApplicationModel.Resources.ResourceLoader.GetForCurrentView("Resources").GetString("no_internet_msg"), global::JalleVik.Controls.AlertType.Info, 0);
                     }
-                    else if (global::Windows.Media.Playback.BackgroundMediaPlayer.Current.CurrentState == global::Windows.Media.Playback.MediaPlayerState.Opening)
+                    else if (global::Windows.Media.Playback.BackgroundMediaPlayer.Current.CurrentState != global::Windows.Media.Playback.MediaPlayerState.Opening)
                     {
                         _viewModel.SongAction((sender as global::Windows.UI.Xaml.Controls.Image).Tag.ToString());
                     }
