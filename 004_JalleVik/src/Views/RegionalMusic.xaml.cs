@@ -196,8 +196,9 @@ namespace JalleVik.Views
             // the main dashboard.
             if (AppSetting.UserProfile.Carrier != null && AppSetting.UserProfile.Carrier.ToLower() == "airtel" && AppSetting.UserProfile.Msisdn !=null)
             {
-                Frame.BackStack.Clear();
+                // Cleared after navigating, since the navigation itself pushes this page.
                 GoToProfile(AppSetting.UserProfile);
+                Frame.BackStack.Clear();
             }
             else
             {
