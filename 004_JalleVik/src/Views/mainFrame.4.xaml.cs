@@ -29,11 +29,16 @@ namespace JalleVik.Views
                     if (AppSetting.PlayerMode != "RADIO")
                     {
                         // Copies the like state fetched for the current track onto its queue
-                        // entry, so the queue and the player agree.
-                        if (item.Liked)
-                            _viewModel.PlayList.Where(x => x.Id == item.Id).FirstOrDefault().Liked = true;
-                        else
-                            _viewModel.PlayList.Where(x => x.Id == item.Id).FirstOrDefault().Liked = false;
+                        // entry, so the queue and the player agree. A track not in the queue, or
+                        // a null queue, has no entry to update.
+                        ItemData queued = _viewModel.PlayList == null ? null : _viewModel.PlayList.Where(x => x.Id == item.Id).FirstOrDefault();
+                        if (queued != null)
+                        {
+                            if (item.Liked)
+                                queued.Liked = true;
+                            else
+                                queued.Liked = false;
+                        }
                     }
                     // A null result clears any tune left over from the previous track.
                     HelloTuneData helloTune = await footerBarPlayer.manageHelloTuneVisibility(item);
