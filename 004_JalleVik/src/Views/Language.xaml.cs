@@ -66,9 +66,9 @@ namespace JalleVik.Views
                     DisplayInformation displayInfo = DisplayInformation.GetForCurrentView();
                     double scale = displayInfo.RawPixelsPerViewPixel;
 
-                    // Width is used as is and only the height is rounded, e.g. 400 x 2.4 and
+                    // Width and height are both rounded to whole pixels, e.g. 400 x 2.4 and
                     // 666.67 x 2.4 give "960x1600".
-                    ApiUtility.resolution = (Window.Current.Bounds.Width * scale) +
+                    ApiUtility.resolution = (Math.Round(Window.Current.Bounds.Width * scale)) +
                         "x" + (Math.Round(Window.Current.Bounds.Height * scale));
 
                 });
