@@ -147,6 +147,7 @@ namespace JalleVik.Views.MyMusic
                 viewmodel.DownloadedSong -= 1;
             }
             viewmodel.TotalSongs -= 1;
+            viewmodel.MissingSongs = viewmodel.TotalSongs - viewmodel.DownloadedSong;
             // When the last song is removed, the content is hidden and the page is marked as
             // having no data.
             if (viewmodel.TotalSongs == 0)
