@@ -25,15 +25,24 @@ namespace JalleVik.Controls.PopupItems
         public event EventHandler<IPopupResult> Result;
         /// <summary>
         /// Starts the box with the given number so the user can edit it. Handlers go on the shared
-        /// InputPane, so they outlive the popup unless removed.
+        /// InputPane, so they outlive the popup unless removed: they are added each time the popup
+        /// loads and removed when it unloads.
         /// </summary>
         public RequestPopup(string Mobilenumber)
         {
             this.InitializeComponent();
             txtMobileMumber.KeyUp += txtMobileMumber_KeyUp;
             this.txtMobileMumber.Text = Mobilenumber;
-            InputPane.GetForCurrentView().Showing += RequestPopup_Showing;
-            InputPane.GetForCurrentView().Hiding += RequestPopup_Hiding;
+            this.Loaded += (s, e) =>
+            {
+                InputPane.GetForCurrentView().Showing += RequestPopup_Showing;
+                InputPane.GetForCurrentView().Hiding += RequestPopup_Hiding;
+            };
+            this.Unloaded += (s, e) =>
+            {
+                InputPane.GetForCurrentView().Showing -= RequestPopup_Showing;
+                InputPane.GetForCurrentView().Hiding -= RequestPopup_Hiding;
+            };
         }
 
         private void RequestPopup_Hiding(InputPane sender, InputPaneVisibilityEventArgs args)
