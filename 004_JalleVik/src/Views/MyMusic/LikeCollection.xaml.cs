@@ -108,6 +108,9 @@ namespace JalleVik.Views.MyMusic
             // Here the Tag is the song Id, not the ItemData.
             var data = await new ContentHelper().getSong((sender as MenuFlyoutItem).Tag.ToString());
             ItemData song = data;
+            // getSong gives null when the song cannot be fetched; the purchase is then skipped.
+            if (song == null)
+                return;
             App.CurrentNavigationHelper.GotoWebView(new PrameterHelperWebView { URL = song.DownloadUrl, Title = "Purchasing", Tag = "Buy", SongId = song.Id });
         }
 
