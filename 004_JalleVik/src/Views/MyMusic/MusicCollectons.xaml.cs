@@ -103,6 +103,9 @@ namespace JalleVik.Views.MyMusic
             {
                 // This menu item's Tag binds to Id, so ToString yields the song id.
                 var detail = await new ContentHelper().getSong((sender as MenuFlyoutItem).Tag.ToString());
+                // getSong gives null when the song cannot be fetched; the purchase is then skipped.
+                if (detail == null)
+                    return;
                 App.CurrentNavigationHelper.GotoWebView(new Utility.PrameterHelperWebView() { URL = detail.DownloadUrl, Title = "Purchasing", Tag = "Buy",SongId=detail.Id });
             }
         }
