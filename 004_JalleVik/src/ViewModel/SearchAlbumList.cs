@@ -233,10 +233,10 @@ namespace JalleVik.ViewModel
         {
             try
             {
-                // A collection is built only when none exists, so calling this again keeps the
-                // current list. ClearCache sets ItemList to null, which lets the next load start a
-                // new query.
-                if (ItemList == null)
+                // A collection is built only when none exists or the last one stayed empty, so
+                // calling this again keeps a loaded list while Retry after an empty result loads
+                // anew. ClearCache sets ItemList to null, which lets the next load start a new query.
+                if (ItemList == null || ItemList.Count == 0)
                 {
                     paramter = new Dictionary<string, object>();
                     paramter.Add("Type", Param.Type);
