@@ -246,9 +246,9 @@ namespace JalleVik.ViewModel.MyMusic
             ItemData data = await new UserContent().getPlaylists(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, AppSetting.UserLanguage, 50, 0, 0, "", cancellationSource);
             if (data.ResponseStatus)
             {
-                // This writes the field directly, so no property change is raised for
-                // SongsAvailable here.
-                songsAvailable = false;
+                // Set through the property so a retry state shown by an earlier failed load is
+                // hidden once playlists arrive.
+                SongsAvailable = false;
                 // A successful response with Count 0 shows the empty state rather than the error
                 // state.
                 if (data.Count == 0)
