@@ -560,7 +560,7 @@ namespace JalleVik.ViewModel.MyMusic
                 await new RentIds().removeSong(songid);
                 new DatabaseHelperClass().removeItemFromCollection(param.Id, songid);
 
-                new DataBaseManager.HelperClass.RentIdsHelper().Current.removesongfromrent(param.Id, param.Type, songid);
+                new DataBaseManager.HelperClass.RentIdsHelper().Current.removesongfromrent(param.Id, param.Type.ToLower(), songid);
             }
             catch (Exception exp)
             {
@@ -623,7 +623,7 @@ namespace JalleVik.ViewModel.MyMusic
                             // Records the finished song under the album key, then recounts offline
                             // songs from the store rather than incrementing, so repeated events
                             // cannot over-count.
-                            rentedItems = new DataBaseManager.HelperClass.RentIdsHelper().Current.InsertIfNotExsist(param.Id + "-" + param.Type, Value.DownloadValue.ToString());
+                            rentedItems = new DataBaseManager.HelperClass.RentIdsHelper().Current.InsertIfNotExsist(param.Id + "-" + param.Type.ToLower(), Value.DownloadValue.ToString());
 
                             List<string> downloadedItems = await new DataBaseManager.HelperClass.RentIdsHelper().Current.CheckDownload(rentedItems);
                             // A null result counts as zero downloaded.
