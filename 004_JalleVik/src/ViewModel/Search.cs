@@ -330,11 +330,11 @@ namespace JalleVik.ViewModel
                                         Items = result;
                                     }
                                     // Only successful, non-empty responses are cached, keyed by
-                                    // SearchText as it reads when the response arrives. Empty and
-                                    // failed searches are requested again next time.
-                                    if (!searchData.ContainsKey(SearchText))
+                                    // the query text that was sent, whatever the box reads now.
+                                    // Empty and failed searches are requested again next time.
+                                    if (!searchData.ContainsKey(text))
                                     {
-                                        searchData.Add(SearchText, result);
+                                        searchData.Add(text, result);
                                     }
                                 }
                                 else
