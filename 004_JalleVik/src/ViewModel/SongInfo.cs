@@ -100,6 +100,8 @@ namespace JalleVik.ViewModel
         {
             AppSetting.ScreenId = "SONG_INFO";
             AnalyticHelper.SetScreenClosed();
+            // LoadState attaches the back-button handler again on return.
+            HardwareButtons.BackPressed -= HardwareButtons_BackPressed;
             Distroy();
 
         }
@@ -122,18 +124,21 @@ namespace JalleVik.ViewModel
                 ItemData itemdata = await new ContentHelper().getSong(_data.Id);
                 ItemData data = itemdata;
                 // A song without LastUpdated is fetched again with the extra flag. If that second
-                // call returns null, the first result is kept.
-                if (data.LastUpdated == null)
+                // call returns null, the first result is kept. A failed first fetch leaves Data
+                // null, so the next LoadState fetches again.
+                if (data != null && data.LastUpdated == null)
                 {
                     ItemData newdata = await new ContentHelper().getSong(_data.Id, true);
                     if (newdata != null)
                         data = newdata;
                 }
                 Data = data;
-                ImageUrl = Data.MediumImage;
+                if (Data != null)
+                    ImageUrl = Data.MediumImage;
                 Isloading = Visibility.Collapsed;
             }
-            // Attached on every LoadState, including when the cached Data skips the fetch.
+            // Attached on every LoadState, including when the cached Data skips the fetch; SaveState
+            // detaches it.
             HardwareButtons.BackPressed += HardwareButtons_BackPressed;
         }
 
