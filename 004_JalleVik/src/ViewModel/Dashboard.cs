@@ -198,15 +198,19 @@ namespace JalleVik.ViewModel
                 Featured f = (await new AppSetting().GetFeatured());
                 DateTime lastModified;
                 // Data is fetched when none is stored or it has no timestamp, and refetched when it
-                // is more than 24 hours old. Example: a stamp 25 hours old gives TotalHours 25 >
-                // 24, so it is refetched. A stamp that fails to parse is not refetched.
+                // is more than 24 hours old; either way the stored data is read again so the fresh
+                // sections are shown. Example: a stamp 25 hours old gives TotalHours 25 > 24, so it
+                // is refetched. A stamp that fails to parse is not refetched.
                 if (f == null || string.IsNullOrEmpty(f.LastModified))
                 {
                     await new ContentHelper().setDashboardData(true);
                     f = await new AppSetting().GetFeatured();
                 }
                 else if (DateTime.TryParse(f.LastModified, out lastModified) && DateTime.Now.Subtract(lastModified).TotalHours > 24)
+                {
                     await new ContentHelper().setDashboardData(true);
+                    f = await new AppSetting().GetFeatured();
+                }
                 // Sections are replaced only when none are shown or the first section Id differs,
                 // so a refresh that keeps the same first section leaves the bound list as it is.
                 if (media == null)
