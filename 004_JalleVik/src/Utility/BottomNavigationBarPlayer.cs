@@ -73,8 +73,7 @@ namespace JalleVik.Utility
 
 
         /// <summary>
-        /// Shows the stored like state without changing or saving the song, and leaves the button
-        /// background as it is.
+        /// Shows the stored like state, background included, without changing or saving the song.
         /// </summary>
         public void getLikeVisbility(ItemData currentSong)
         {
@@ -84,6 +83,7 @@ namespace JalleVik.Utility
                 {
                     likeButton.Icon = new BitmapIcon() { UriSource = new Uri("ms-appx:///Assets/footer/Unlike.png") };
                     likeButton.Tag = "Unlike";
+                    likeButton.Background = new SolidColorBrush(Colors.Red);
                     likeButton.Label = ResourceLoader.GetForCurrentView("Resources").GetString("AppBarUnlikeButton");
 
                 }
@@ -92,6 +92,7 @@ namespace JalleVik.Utility
 
                     likeButton.Icon = new BitmapIcon() { UriSource = new Uri("ms-appx:///Assets/footer/like.png") };
                     likeButton.Tag = "Like";
+                    likeButton.Background = new SolidColorBrush(Colors.Transparent);
                     likeButton.Label = ResourceLoader.GetForCurrentView("Resources").GetString("AppBarLikeButton");
 
 
@@ -114,8 +115,8 @@ namespace JalleVik.Utility
                 currentSong = await new ContentHelper().getSong(currentSong.Id);
                 if (AppSetting.UserProfile.Carrier != null && AppSetting.UserProfile.Carrier.ToLower() == "taltanex")
                 {
-                    // A successful response with an empty or null tune list changes nothing, so
-                    // the button keeps whatever visibility it had before.
+                    // A successful response with an empty or null tune list hides the button, as a
+                    // failed one does.
                     if (currentSong.ResponseStatus)
                     {
                         if (currentSong.Hellotunes != null && currentSong.Hellotunes.Count != 0)
@@ -125,6 +126,7 @@ namespace JalleVik.Utility
                             // offer.
                             return currentSong.Hellotunes[0];
                         }
+                        helloTuneButton.Visibility = Windows.UI.Xaml.Visibility.Collapsed;
                     }
                     else
                     {
