@@ -66,18 +66,12 @@ namespace JalleVik.ViewModel.MySettings
                                         DataTransferManager dataTransferManager = DataTransferManager.GetForCurrentView();
                                         // The title and text are filled in only when the share UI
                                         // asks for data, so the handler has to be attached before
-                                        // ShowShareUI.
-                                        dataTransferManager.DataRequested += (s, x) =>
-                                        {
-                                            x.Request.Data.Properties.Title = Windows.ApplicationModel.Resources.ResourceLoader.GetForCurrentView("Resources").GetString("AppShareTitle");
-                                            x.Request.Data.SetText(Windows.ApplicationModel.Resources.ResourceLoader.GetForCurrentView("Resources").GetString("AppShareMsg"));
-                                        };
-                                        dataTransferManager.TargetApplicationChosen += (s, f) =>
-                                        {
-                                            // Records which target app the user picked for the
-                                            // share.
-                                            AnalyticHelper.SetItemShared(f.ApplicationName, "ABOUT_US", "", "App");
-                                        };
+                                        // ShowShareUI. Each is removed first, so repeated taps and
+                                        // visits keep one of each on the view's manager.
+                                        dataTransferManager.DataRequested -= dataTransferManager_DataRequested;
+                                        dataTransferManager.DataRequested += dataTransferManager_DataRequested;
+                                        dataTransferManager.TargetApplicationChosen -= dataTransferManager_TargetApplicationChosen;
+                                        dataTransferManager.TargetApplicationChosen += dataTransferManager_TargetApplicationChosen;
                                         DataTransferManager.ShowShareUI();
                                     }
                                     break;
@@ -142,6 +136,16 @@ namespace JalleVik.ViewModel.MySettings
         {
             DataBaseManager.HelperClass.AppSetting.ScreenId = "SETTINGS";
             AnalyticHelper.SetScreenOpen();
+        }
+        private static void dataTransferManager_DataRequested(DataTransferManager s, DataRequestedEventArgs x)
+        {
+            x.Request.Data.Properties.Title = Windows.ApplicationModel.Resources.ResourceLoader.GetForCurrentView("Resources").GetString("AppShareTitle");
+            x.Request.Data.SetText(Windows.ApplicationModel.Resources.ResourceLoader.GetForCurrentView("Resources").GetString("AppShareMsg"));
+        }
+        private static void dataTransferManager_TargetApplicationChosen(DataTransferManager s, TargetApplicationChosenEventArgs f)
+        {
+            // Records which target app the user picked for the share.
+            AnalyticHelper.SetItemShared(f.ApplicationName, "ABOUT_US", "", "App");
         }
         private void mainFrame_Backs(object sender, object e)
         {
