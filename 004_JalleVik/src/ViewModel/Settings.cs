@@ -89,14 +89,17 @@ namespace JalleVik.ViewModel
             fileOpenPicker.FileTypeFilter.Add(".jpeg");
             fileOpenPicker.FileTypeFilter.Add(".jpg");
             // On Windows Phone 8.1 the picker result arrives later, through app activation, and
-            // not as a return value. Subscribing after this call still catches it.
+            // not as a return value. Subscribing after this call still catches it. A handler still
+            // attached from an earlier pick is removed first, so one pick uploads once.
             fileOpenPicker.PickSingleFileAndContinue(); 
+            view.Activated -= viewActivated;
             view.Activated += viewActivated;
         }
 
         /// <summary>
-        /// Only a picker continuation that carries at least one file detaches this handler. A
-        /// cancel or any other activation returns early and leaves it attached.
+        /// A picker continuation detaches this handler, whether it carries a file or was cancelled.
+        /// Any other activation returns early and leaves it attached until the next OpenImageFile
+        /// replaces it.
         /// </summary>
         private async void viewActivated(CoreApplicationView sender, IActivatedEventArgs args)
         {
@@ -104,9 +107,9 @@ namespace JalleVik.ViewModel
             // Do nothing if user cancels     
             if (continueEvent == null)
                 return;
-            else if ((continueEvent.Files == null) || (continueEvent.Files.Count == 0))
-                return;
             view.Activated -= viewActivated;
+            if ((continueEvent.Files == null) || (continueEvent.Files.Count == 0))
+                return;
             // Only the first file is used, since the picker returns a single file.
             using (Stream fileStream = await continueEvent.Files[0].OpenStreamForReadAsync())
             {
