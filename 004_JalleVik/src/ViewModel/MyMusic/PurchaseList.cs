@@ -595,9 +595,9 @@ namespace JalleVik.ViewModel.MyMusic
                         {
                             if (Items != null)
                             {
-                                // For progress events the value's text is split on '|' into song
-                                // id, bytes received and total bytes, in that order.
-                                string[] items = e.Value.ToString().Split('|');
+                                // For progress events the DownloadValue text is split on '|' into
+                                // song id, bytes received and total bytes, in that order.
+                                string[] items = Value.DownloadValue.ToString().Split('|');
                                 ItemData DownloadSelectedItem = (ItemData)Items.Where(x => x.Id == items[0]).FirstOrDefault();
 
                                 if (DownloadSelectedItem != null)
