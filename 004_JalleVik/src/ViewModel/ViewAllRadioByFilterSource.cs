@@ -41,7 +41,7 @@ namespace JalleVik.ViewModel
             Data = new ItemData();
             // The count from the previous page is passed back to the service; it stays zero until
             // a page comes back with a positive total.
-            Data = await (new Account()).getRadios(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, AppSetting.UserLanguage, pageSize, pageIndex, this.datacount, "", new CancellationTokenSource());
+            Data = await (new Account()).getRadios(AppSetting.UserProfile.Token, AppSetting.UserProfile.Uid, AppSetting.UserLanguage, pageSize, pageIndex, this.datacount, "", CancellationTokenSource.CreateLinkedTokenSource(token));
 
             // An error or an empty total returns null rather than an empty list, and leaves the
             // stored count unchanged.
