@@ -682,7 +682,8 @@ namespace JalleVik.ViewModel
                     // popup can play, and restores MUSIC afterwards. The restore and the PlayPause
                     // below run on every path after the popup, including cancel and failure. An
                     // exception thrown in between leaves the mode at HELLOTUNE.
-                    if (BackgroundMediaPlayer.Current.CurrentState == MediaPlayerState.Playing)
+                    bool wasPlaying = BackgroundMediaPlayer.Current.CurrentState == MediaPlayerState.Playing;
+                    if (wasPlaying)
                     {
                         BackgroundMediaPlayer.Current.Pause();
                     }
@@ -741,10 +742,11 @@ namespace JalleVik.ViewModel
                         }
                     }
                     AppSetting.PlayerMode = "MUSIC";
-                    // PlayPause toggles the player, so it resumes music paused at the start of
-                    // this case. If the music was already paused, this starts it. CurrentSong must
-                    // be non-null.
-                    App.ExecutePlayerAction(this, new KeyValuePair<PlayActionType, object>(PlayActionType.PlayPause, CurrentSong.Id));
+                    // PlayPause toggles the player, so it is sent only to resume music paused at
+                    // the start of this case; music the user had paused stays paused. CurrentSong
+                    // must be non-null.
+                    if (wasPlaying)
+                        App.ExecutePlayerAction(this, new KeyValuePair<PlayActionType, object>(PlayActionType.PlayPause, CurrentSong.Id));
                     break;
                 case "Song Info":
                     PlayerSlideDown();
