@@ -135,10 +135,8 @@ namespace JalleVik.Utility
 
                                 dbHelper.AppendCollecton(Response);
                                 ItemList = Response.Items;
-                                // Inserts before the last existing element, not after it, so the
-                                // previously last song ends up at the end. An empty
-                                // SongIdCollection gives index -1, and InsertRange throws.
-                                SongIdCollection.InsertRange(SongIdCollection.Count() - 1, ItemList);
+                                // The fetched songs follow the loaded ones, in order.
+                                SongIdCollection.AddRange(ItemList);
                                 ItemList = SongIdCollection;
                             }
                             else
@@ -162,7 +160,7 @@ namespace JalleVik.Utility
                         {
                             dbHelper.AppendCollecton(Response);
                             ItemList = Response.Items;
-                            SongIdCollection.InsertRange(SongIdCollection.Count() - 1, ItemList);
+                            SongIdCollection.AddRange(ItemList);
                             ItemList = SongIdCollection;
                         }
                         else
@@ -224,7 +222,7 @@ namespace JalleVik.Utility
 
                                 dbHelper.AppendCollecton(Response);
                                 ItemList = Response.Items;
-                                SongIdCollection.InsertRange(SongIdCollection.Count() - 1, ItemList);
+                                SongIdCollection.AddRange(ItemList);
                                 ItemList = SongIdCollection;
                             }
                             else
@@ -246,7 +244,7 @@ namespace JalleVik.Utility
                         {
                             dbHelper.AppendCollecton(Response);
                             ItemList = Response.Items;
-                            SongIdCollection.InsertRange(SongIdCollection.Count() - 1, ItemList);
+                            SongIdCollection.AddRange(ItemList);
                             ItemList = SongIdCollection;
                         }
                         else
