@@ -14,6 +14,7 @@ namespace JalleVik.Utility
     {
 
         static DispatcherTimer _timer;
+        static bool _pushing;
 
         public const string LANG_CHANGED = "LANG_CHANGED";
         public const string RADIO = "RADIO";
@@ -183,6 +184,7 @@ namespace JalleVik.Utility
         public static void SetAppClosed()
         {
             AnylyticsEventData data = new AnylyticsEventData();
+            data.timestamp = DateTime.Now.Ticks;
             data.lang = AppSetting.UserLanguage;
             data.event_type = "APP_CLOSED";
 
@@ -226,8 +228,7 @@ namespace JalleVik.Utility
             data.event_type = "CLICK";
             data.priority = 0;
             data.meta = new MetaData();
-            data.meta.id = screenid;
-            // Both meta.id and meta.screen_id are set from screenid here.
+            data.meta.id = id;
             data.meta.type = type;//Type to Log        
             data.meta.module_id = moduleid;
             data.meta.screen_id = screenid;
@@ -243,8 +244,8 @@ namespace JalleVik.Utility
             data.event_type = "CLICK";
             data.priority = 0;
             data.meta = new MetaData();
-            // This differs from SetItemClicked: the item id goes into meta.id, and the screen goes
-            // only into screen_id.
+            // As in SetItemClicked, the item id goes into meta.id, and the screen goes only into
+            // screen_id.
             data.meta.id = id;
             data.meta.type = type;//Type to Log        
             data.meta.module_id = moduleid;
@@ -818,7 +819,8 @@ namespace JalleVik.Utility
         /// <summary>
         /// Every event is written to the local table first, so it is kept even if the upload fails
         /// or the app closes. With forceUpload the event just written goes out in the same push,
-        /// together with everything else that is queued.
+        /// together with everything else that is queued; while another push is still running, it
+        /// goes out in a push on the next timer tick.
         /// </summary>
         private static void SetAnalytics(string info, bool forceUpload = false)
         {
@@ -832,10 +834,19 @@ namespace JalleVik.Utility
 
         /// <summary>
         /// The count is reset to 240 before the first await. This holds for both timed and forced
-        /// pushes, so the 20 minute countdown restarts after every push.
+        /// pushes, so the 20 minute countdown restarts after every push. A push asked for while
+        /// another is running sets the count to 0 instead, so the timer pushes on its next tick.
         /// </summary>
         private async static void PushDataToServer()
         {
+            // A second push while one is still posting would read the same rows and post them
+            // again; it is left to the next timer tick instead.
+            if (_pushing)
+            {
+                AppSetting.AnalyticsPushCount = 0;
+                return;
+            }
+            _pushing = true;
             AppSetting.AnalyticsPushCount = 240;
 
             // Events held in the file store are moved into the temp table first, so they take part
@@ -873,7 +884,7 @@ namespace JalleVik.Utility
                     }
                 }
             }
-
+            _pushing = false;
 
         }
 
