@@ -38,7 +38,9 @@ namespace JalleVik.Utility
 
         public async void CancelAllDownload()
         {
-            updateTimer.Stop();
+            // The timer exists only once checkedResumeDownload has loaded the queue.
+            if (updateTimer != null)
+                updateTimer.Stop();
 
             if (downloadRequest != null)
                 downloadRequest.Clear();
@@ -65,7 +67,8 @@ namespace JalleVik.Utility
             // All slots are freed at once because every running download was just cancelled.
             currentDownloadingCount = 0;
 
-            updateTimer.Start();
+            if (updateTimer != null)
+                updateTimer.Start();
         }
 
         public List<DownloadFile> CurrentQueue()
@@ -115,9 +118,9 @@ namespace JalleVik.Utility
                 {
                     foreach (DownloadOperation download in discoveredDownloads)
                     {
-                        // Each resumed download is awaited until it ends, so the queue and timer
-                        // below are set up only after all earlier downloads finish.
-                        await ResumeDownloadAsync(download);
+                        // Resumed downloads are not awaited, so the queue and timer below are set
+                        // up at once and a resumed download that fails cannot stop them.
+                        ResumeDownloadAsync(download);
                     }
                 }
 
@@ -137,13 +140,17 @@ namespace JalleVik.Utility
                     { }
                 }
 
-                downloadRequest = await new SettingHelper<List<DownloadFile>>().LoadAsync(SettingDownloadList);
+                List<DownloadFile> savedRequest = await new SettingHelper<List<DownloadFile>>().LoadAsync(SettingDownloadList);
 
                 if (downloadRequest == null)
                     downloadRequest = new List<DownloadFile>();
 
-                // The timer is created only here, after the queue has loaded; CancelAllDownload
-                // and CheckForNewDownload assume it exists.
+                // Songs requested while the saved queue was loading stay queued, after the saved ones.
+                if (savedRequest != null)
+                    downloadRequest.InsertRange(0, savedRequest.FindAll(x => downloadRequest.Find(y => y.songid == x.songid && y.local == x.local) == null));
+
+                // The timer is created only here, after the queue has loaded; CheckForNewDownload
+                // runs only from its ticks, so it can assume the timer exists.
                 updateTimer = new DispatcherTimer();
 
                 updateTimer.Tick += updateTimer_Tick;
@@ -246,9 +253,11 @@ namespace JalleVik.Utility
 
         public void Request(List<ItemData> items, bool local)
         {
+            if (downloadRequest == null)
+                downloadRequest = new List<DownloadFile>();
+
             foreach (ItemData item in items)
             {
-                // Unlike the single-item overload, this assumes the queue list already exists.
                 if (downloadRequest.Find(x => x.songid == item.Id && x.local == local) == null)
                 {
                     downloadRequest.Add(new DownloadFile
