@@ -82,9 +82,9 @@ namespace JalleVik.Utility
             {
                 try
                 {
-                    // Whenever an in-memory queue exists, the saved copy is deleted; a later save
-                    // in CheckForNewDownload writes it again.
-                    await new SettingHelper<List<DownloadFile>>().DeleteAsync(SettingDownloadList);
+                    // Whenever an in-memory queue exists, the saved copy is rewritten from it, so
+                    // the pending songs survive a restart.
+                    await new SettingHelper<List<DownloadFile>>().SaveAsync(SettingDownloadList, downloadRequest);
                 }
                 catch
                 { }
