@@ -169,11 +169,27 @@ namespace JalleVik.Utility
 
         private async Task ResumeDownloadAsync(DownloadOperation downloadOperation)
         {
-            Progress<DownloadOperation> progressCallback = new Progress<DownloadOperation>(ProgressCallback);
-            downloadOperation = await downloadOperation.AttachAsync().AsTask(progressCallback);
+            bool reachedTotal = false;
+            Progress<DownloadOperation> progressCallback = new Progress<DownloadOperation>(d => { reachedTotal |= d.Progress.TotalBytesToReceive > 0 && d.Progress.BytesReceived >= d.Progress.TotalBytesToReceive; ProgressCallback(d); });
+            try
+            {
+                downloadOperation = await downloadOperation.AttachAsync().AsTask(progressCallback);
+            }
+            catch (OperationCanceledException)
+            {
+                // CancelAllDownload frees every slot itself.
+                throw;
+            }
+            catch
+            {
+                // A resumed download that ends in error never completes, so its slot is freed here.
+                currentDownloadingCount--;
+                throw;
+            }
             // A download that had already finished before attaching reports no further progress,
-            // so its completion is handled by calling the callback directly.
-            if (downloadOperation.Progress.Status == BackgroundTransferStatus.Completed)
+            // so its completion is handled by calling the callback directly; one whose progress
+            // already reached the full size was completed by the callback.
+            if (downloadOperation.Progress.Status == BackgroundTransferStatus.Completed && !reachedTotal)
             {
                 ProgressCallback(downloadOperation);
             }
@@ -399,7 +415,8 @@ namespace JalleVik.Utility
                         }
 
                         // Freeing a slot here lets the next timer tick start another queued song;
-                        // this is the only place the count goes down apart from CancelAllDownload.
+                        // apart from CancelAllDownload, the count otherwise goes down only when a
+                        // transfer fails.
                         currentDownloadingCount--;
                         break;
                     }
@@ -439,7 +456,21 @@ namespace JalleVik.Utility
             // The slot is counted before the transfer starts, so the next tick sees it as taken
             // even while the transfer is still running.
             currentDownloadingCount++;
-            await downloadOperation.StartAsync().AsTask(progressCallback);
+            try
+            {
+                await downloadOperation.StartAsync().AsTask(progressCallback);
+            }
+            catch (OperationCanceledException)
+            {
+                // CancelAllDownload frees every slot itself.
+                throw;
+            }
+            catch
+            {
+                // A transfer that fails never completes, so its slot is freed here.
+                currentDownloadingCount--;
+                throw;
+            }
         }
 
 
