@@ -38,7 +38,9 @@ namespace JalleVik.Utility
 
         public async void CancelAllDownload()
         {
-            updateTimer.Stop();
+            // The timer exists only once checkedResumeDownload has loaded the queue.
+            if (updateTimer != null)
+                updateTimer.Stop();
 
             if (downloadRequest != null)
                 downloadRequest.Clear();
@@ -65,7 +67,8 @@ namespace JalleVik.Utility
             // All slots are freed at once because every running download was just cancelled.
             currentDownloadingCount = 0;
 
-            updateTimer.Start();
+            if (updateTimer != null)
+                updateTimer.Start();
         }
 
         public List<DownloadFile> CurrentQueue()
@@ -79,9 +82,9 @@ namespace JalleVik.Utility
             {
                 try
                 {
-                    // Whenever an in-memory queue exists, the saved copy is deleted; a later save
-                    // in CheckForNewDownload writes it again.
-                    await new SettingHelper<List<DownloadFile>>().DeleteAsync(SettingDownloadList);
+                    // Whenever an in-memory queue exists, the saved copy is rewritten from it, so
+                    // the pending songs survive a restart.
+                    await new SettingHelper<List<DownloadFile>>().SaveAsync(SettingDownloadList, downloadRequest);
                 }
                 catch
                 { }
@@ -115,9 +118,9 @@ namespace JalleVik.Utility
                 {
                     foreach (DownloadOperation download in discoveredDownloads)
                     {
-                        // Each resumed download is awaited until it ends, so the queue and timer
-                        // below are set up only after all earlier downloads finish.
-                        await ResumeDownloadAsync(download);
+                        // Resumed downloads are not awaited, so the queue and timer below are set
+                        // up at once and a resumed download that fails cannot stop them.
+                        ResumeDownloadAsync(download);
                     }
                 }
 
@@ -137,13 +140,17 @@ namespace JalleVik.Utility
                     { }
                 }
 
-                downloadRequest = await new SettingHelper<List<DownloadFile>>().LoadAsync(SettingDownloadList);
+                List<DownloadFile> savedRequest = await new SettingHelper<List<DownloadFile>>().LoadAsync(SettingDownloadList);
 
                 if (downloadRequest == null)
                     downloadRequest = new List<DownloadFile>();
 
-                // The timer is created only here, after the queue has loaded; CancelAllDownload
-                // and CheckForNewDownload assume it exists.
+                // Songs requested while the saved queue was loading stay queued, after the saved ones.
+                if (savedRequest != null)
+                    downloadRequest.InsertRange(0, savedRequest.FindAll(x => downloadRequest.Find(y => y.songid == x.songid && y.local == x.local) == null));
+
+                // The timer is created only here, after the queue has loaded; CheckForNewDownload
+                // runs only from its ticks, so it can assume the timer exists.
                 updateTimer = new DispatcherTimer();
 
                 updateTimer.Tick += updateTimer_Tick;
@@ -162,11 +169,27 @@ namespace JalleVik.Utility
 
         private async Task ResumeDownloadAsync(DownloadOperation downloadOperation)
         {
-            Progress<DownloadOperation> progressCallback = new Progress<DownloadOperation>(ProgressCallback);
-            downloadOperation = await downloadOperation.AttachAsync().AsTask(progressCallback);
+            bool reachedTotal = false;
+            Progress<DownloadOperation> progressCallback = new Progress<DownloadOperation>(d => { reachedTotal |= d.Progress.TotalBytesToReceive > 0 && d.Progress.BytesReceived >= d.Progress.TotalBytesToReceive; ProgressCallback(d); });
+            try
+            {
+                downloadOperation = await downloadOperation.AttachAsync().AsTask(progressCallback);
+            }
+            catch (OperationCanceledException)
+            {
+                // CancelAllDownload frees every slot itself.
+                throw;
+            }
+            catch
+            {
+                // A resumed download that ends in error never completes, so its slot is freed here.
+                currentDownloadingCount--;
+                throw;
+            }
             // A download that had already finished before attaching reports no further progress,
-            // so its completion is handled by calling the callback directly.
-            if (downloadOperation.Progress.Status == BackgroundTransferStatus.Completed)
+            // so its completion is handled by calling the callback directly; one whose progress
+            // already reached the full size was completed by the callback.
+            if (downloadOperation.Progress.Status == BackgroundTransferStatus.Completed && !reachedTotal)
             {
                 ProgressCallback(downloadOperation);
             }
@@ -246,9 +269,11 @@ namespace JalleVik.Utility
 
         public void Request(List<ItemData> items, bool local)
         {
+            if (downloadRequest == null)
+                downloadRequest = new List<DownloadFile>();
+
             foreach (ItemData item in items)
             {
-                // Unlike the single-item overload, this assumes the queue list already exists.
                 if (downloadRequest.Find(x => x.songid == item.Id && x.local == local) == null)
                 {
                     downloadRequest.Add(new DownloadFile
@@ -390,7 +415,8 @@ namespace JalleVik.Utility
                         }
 
                         // Freeing a slot here lets the next timer tick start another queued song;
-                        // this is the only place the count goes down apart from CancelAllDownload.
+                        // apart from CancelAllDownload, the count otherwise goes down only when a
+                        // transfer fails.
                         currentDownloadingCount--;
                         break;
                     }
@@ -430,7 +456,21 @@ namespace JalleVik.Utility
             // The slot is counted before the transfer starts, so the next tick sees it as taken
             // even while the transfer is still running.
             currentDownloadingCount++;
-            await downloadOperation.StartAsync().AsTask(progressCallback);
+            try
+            {
+                await downloadOperation.StartAsync().AsTask(progressCallback);
+            }
+            catch (OperationCanceledException)
+            {
+                // CancelAllDownload frees every slot itself.
+                throw;
+            }
+            catch
+            {
+                // A transfer that fails never completes, so its slot is freed here.
+                currentDownloadingCount--;
+                throw;
+            }
         }
 
 
