@@ -132,7 +132,7 @@ namespace JalleVik.BackgroundAudioTask
                 return;
             }
             if (tracks.Count == 0) return;
-            // PlayAllTracks starts from the last element of the queue, not the first.
+            // PlayAllTracks starts from the first song of the queue.
             PlayAllTracks();
         }
 
@@ -494,7 +494,7 @@ namespace JalleVik.BackgroundAudioTask
 
         public void PlayAllTracks()
         {
-            StartTrackAt(tracks.LastOrDefault());
+            StartTrackAt(tracks.FirstOrDefault());
         }
 
         public void SkipToNext()

@@ -132,6 +132,15 @@ namespace JalleVik.Tests
         }
 
         [Fact]
+        public async Task PlayingAllOfANewQueueStartsAtItsFirstSong()
+        {
+            await StartAsTheAppDoes(Album);
+            new TracksHelper().SongRepeat = SongRepeatMode.None;
+            Send("startplayback", Album.ToList());
+            await Playing("so_01", 3);
+        }
+
+        [Fact]
         public async Task ARadioPlaysItsStoredListFromTheFirstSong()
         {
             await StartAsTheAppDoes("so_03", "so_01");
