@@ -149,8 +149,8 @@ namespace JalleVik.Tests
         {
             var root = TestSupport.FreshAppData();
             var rents = new RentIds();
-            rents.LoadRents();
-            Assert.True(await TestSupport.Eventually(() => { try { return rents.Rents("42", "album").Count == 0; } catch (NullReferenceException) { return false; } }));
+            await rents.LoadRents();
+            Assert.Empty(rents.Rents("42", "album"));
             Assert.False(rents.InsertIfNotExsist("42-album", new List<string>()));
             Assert.True(rents.InsertIfNotExsist("42-album", new List<string> { "s1" }));
             Assert.Equal(new[] { "s1", "s2" }, rents.InsertIfNotExsist("42-album", "s2"));
@@ -164,8 +164,8 @@ namespace JalleVik.Tests
             Assert.True(await TestSupport.Eventually(async () => (await new RentIds().getIdList("42-album")).SequenceEqual(new[] { "s2" })));
             Assert.Empty(await new RentIds().getIdList("7-playlist"));
             var again = new RentIds();
-            again.LoadRents();
-            Assert.True(await TestSupport.Eventually(() => { try { return again.Rents("42", "album").SequenceEqual(new[] { "s2" }); } catch (NullReferenceException) { return false; } }));
+            await again.LoadRents();
+            Assert.Equal(new[] { "s2" }, again.Rents("42", "album"));
             Assert.True(await again.CheckDownload("s2"));
             Assert.Equal(new[] { "s2" }, await again.CheckDownload(new List<string> { "s1", "s2" }));
 

@@ -10,12 +10,12 @@ namespace DataBaseManager.HelperClass
     {
 
         /// <summary>
-        /// async void: callers cannot await this, and GetRentsid is itself fire-and-forget, so
-        /// items may still be null when another method is called right after.
+        /// Awaiting this leaves the rents and the download list loaded, so Rents,
+        /// InsertIfNotExsist and removesongfromrent can be called right after.
         /// </summary>
-        public async void LoadRents()
+        public async Task LoadRents()
         {
-            GetRentsid();
+            await GetRentsid();
             await getSongDownloadList();
         }
 
