@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Windows.Storage;
 
@@ -40,6 +41,7 @@ namespace DataBaseManager.HelperClass
         const string settingRentids = "settingRentids";
         List<RentItems> items;
         List<string> SongDownloadList;
+        readonly SemaphoreSlim saving = new SemaphoreSlim(1);
         public void removesongfromrent(string collectionid, string collectiontype, string songid)
         {
             // Keys are built as collection id, a hyphen, then collection type, e.g. "42" and
@@ -172,11 +174,14 @@ namespace DataBaseManager.HelperClass
 
         
         /// <summary>
-        /// Not awaited by callers, so a save may still be running when the next change starts.
+        /// Not awaited by callers, so a save may still be running when the next change starts;
+        /// the next save waits for it, then writes the rents as they are then.
         /// </summary>
         private async void SaveUserProfile()
         {
-            await new SettingHelper<List<RentItems>>().SaveAsync(settingRentids, items);
+            await saving.WaitAsync();
+            try { await new SettingHelper<List<RentItems>>().SaveAsync(settingRentids, items); }
+            finally { saving.Release(); }
         }
 
         public async void InsertDownload(string filename)
