@@ -119,7 +119,7 @@ namespace JalleVik.Views
 			try
 			{
 				this.pbDownload.IsEnabled = true;
-				new RentIdsHelper().Current.LoadRents();
+				await new RentIdsHelper().Current.LoadRents();
 
 				var playermode = new SettingHelper().ReadSettingsValue("PlayerType");
 				if (playermode != null)
