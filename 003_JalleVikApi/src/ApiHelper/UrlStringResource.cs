@@ -34,11 +34,7 @@ namespace JalleVik.Api.ApiHelper
         public const string popularsearches = "/music/v2/popularsearches";
         public const string cscgw = "/music/v2/cscgw";
         public const string crcgw = "/music/v2/crcgw";
-        /// <summary>
-        /// This path uses "cdcgw" while the constant's name and its neighbours use "cscgw" and
-        /// "crcgw"; callers get the segment as written.
-        /// </summary>
-        public const string cscgwsong = "/music/v2/cdcgw/song";
+        public const string cscgwsong = "/music/v2/cscgw/song";
         public const string crcgwalbum = "/music/v2/crcgw/album";
         public const string subscribepack = "/music/v2/account/subscribepack";
         public const string subscription = "/music/v2/account/subscription";
