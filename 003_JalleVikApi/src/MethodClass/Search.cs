@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using JalleVik.Api.ApiHelper;
@@ -41,9 +42,9 @@ namespace JalleVik.Api.MethodClass
                     // ResponseStatus still false and no Error set.
                     if (resultBody != null)
                     {
-                        // Items and each group's Items are iterated without a null check here,
-                        // unlike getSearch.
-                        foreach (ItemData dataType in resultBody.Items)
+                        // An absent Items list, or an absent list in a group, gives no groups or
+                        // no entries, as in getSearch.
+                        foreach (ItemData dataType in resultBody.Items ?? new List<ItemData>())
                         {
                             var modType = new ModSearchList();
 
@@ -58,7 +59,7 @@ namespace JalleVik.Api.MethodClass
                             // 5 and Count 5 hides it.
                             modType.IsBottomBarVisible = dataType.Total > dataType.Count;
 
-                            foreach (ItemData dataItem in dataType.Items)
+                            foreach (ItemData dataItem in dataType.Items ?? new List<ItemData>())
                             {
                                 var modItem = new ModSearchListItem();
 
