@@ -16,10 +16,14 @@ namespace JalleVik.Tests
     /// <summary>003's jobs that need no server.</summary>
     public class ApiLocalTests
     {
+        /// <summary>Whether this process still holds a file under the folder open (Linux keeps them in /proc/self/fd).</summary>
+        static bool HoldsOpen(string folder) =>
+            Directory.GetFiles("/proc/self/fd").Any(fd => (new FileInfo(fd).LinkTarget ?? "").StartsWith(folder));
+
         [Fact]
         public async Task SongInfoIsWrittenAndReadBack()
         {
-            TestSupport.FreshAppData();
+            var root = TestSupport.FreshAppData();
             var helper = new ItemDataHelper();
             helper.WriteToFile(new ItemData { Id = "song1", Title = "First Song", Duration = 215 });
             ItemData read = null;
@@ -27,6 +31,9 @@ namespace JalleVik.Tests
             Assert.Equal("First Song", read.Title);
             Assert.Equal(215, read.Duration);
             Assert.True(read.ResponseStatus);
+            // Read again: the song's extracted copy is replaced, which the phone refuses while it is open.
+            Assert.Equal("First Song", (await helper.ReadFromFile("song1")).Title);
+            Assert.False(HoldsOpen(root));
             Assert.Null(await helper.ReadFromFile("unknown"));
 
             await helper.DeleteFile();
@@ -49,7 +56,17 @@ namespace JalleVik.Tests
             Assert.Equal(2, events.Count);
             Assert.Contains(events, e => e.Contains("\"event_type\":\"song_played\"") && e.Contains("\"timestamp\":100") && e.Contains("\"lang\":\"en\""));
             Assert.Contains(events, e => e.Contains("\"event_type\":\"app_start\"") && e.Contains("\"lang\":\"hi\""));
+            // Each file is closed before it is deleted, which the phone refuses while it is open.
+            Assert.False(HoldsOpen(root));
             Assert.Empty(await helper.ReadAnalyticFromFile());
+
+            // A file that does not read (one still being written is empty) keeps the events read before it, and itself stays queued.
+            var folder = Path.Combine(root, "LocalState", "Analytic");
+            helper.WriteToFile(new AnylyticsEventData { event_type = "song_liked", timestamp = new DateTime(1970, 1, 1).Ticks });
+            Assert.True(await TestSupport.Eventually(() => Directory.GetFiles(folder).Count(f => new FileInfo(f).Length > 0) == 1));
+            File.WriteAllText(Path.Combine(folder, "zz"), "");
+            Assert.Contains("song_liked", Assert.Single(await helper.ReadAnalyticFromFile()));
+            Assert.Equal(new[] { "zz" }, Directory.GetFiles(folder).Select(Path.GetFileName));
         }
 
         [Fact]

@@ -131,18 +131,21 @@ namespace JalleVik.Utility
         }
         public async Task<System.Collections.Generic.List<string>> ReadAnalyticFromFile()
         {
+            List<string> sb = new List<string>();
             try
             {
                 // If no event was ever queued, the folder does not exist. This throws, and the
                 // method returns an empty list.
                 var songsinfoFolder = await ApplicationData.Current.LocalFolder.GetFolderAsync("Analytic");
-                List<string> sb = new List<string>();
                 var fileList = await songsinfoFolder.GetFilesAsync();
                 foreach (var file in fileList)
                 {
-                    var strm = await file.OpenStreamForReadAsync().ConfigureAwait(false);
-                    var item = (Api.Anylytics.AnylyticsEventData)(new DataContractSerializer(typeof(Api.Anylytics.AnylyticsEventData))).ReadObject(strm.AsInputStream().AsStreamForRead());
-                    sb.Add(Api.Anylytics.Anylytics.AnylyticsJsonInString(item));
+                    // The stream is closed before the delete, which fails on an open file.
+                    using (var strm = await file.OpenStreamForReadAsync().ConfigureAwait(false))
+                    {
+                        var item = (Api.Anylytics.AnylyticsEventData)(new DataContractSerializer(typeof(Api.Anylytics.AnylyticsEventData))).ReadObject(strm.AsInputStream().AsStreamForRead());
+                        sb.Add(Api.Anylytics.Anylytics.AnylyticsJsonInString(item));
+                    }
                     // Each event file is deleted only after its JSON has been added, so every
                     // collected event is removed from the queue.
                     await file.DeleteAsync();
@@ -151,7 +154,9 @@ namespace JalleVik.Utility
             }
             catch (Exception ex)
             {
-                return new List<string>();
+                // Events collected (and deleted) before a file failed are still returned; that
+                // file and the ones after it stay queued.
+                return sb;
             }
         }
         public async Task<Api.DataClass.ItemData> ReadFromFile(string songid)
@@ -160,12 +165,16 @@ namespace JalleVik.Utility
             {
                 var file = await ApplicationData.Current.LocalFolder.GetFileAsync(@"songinfo\" + songid);
                 var openzip = await OpenZip(file);
-                var strm = await openzip.OpenStreamForReadAsync().ConfigureAwait(false);
-                var item = ((Api.DataClass.ItemData)(new DataContractSerializer(typeof(Api.DataClass.ItemData))).ReadObject(strm.AsInputStream().AsStreamForRead()));
-                // This marks the item as loaded from cache. Any failure along the way yields null
-                // instead.
-                item.ResponseStatus = true;
-                return item;
+                // The stream is closed on return, so the next read of this song can replace the
+                // extracted file.
+                using (var strm = await openzip.OpenStreamForReadAsync().ConfigureAwait(false))
+                {
+                    var item = ((Api.DataClass.ItemData)(new DataContractSerializer(typeof(Api.DataClass.ItemData))).ReadObject(strm.AsInputStream().AsStreamForRead()));
+                    // This marks the item as loaded from cache. Any failure along the way yields null
+                    // instead.
+                    item.ResponseStatus = true;
+                    return item;
+                }
             }
             catch (Exception ex)
             {
