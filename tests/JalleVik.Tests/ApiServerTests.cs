@@ -378,6 +378,27 @@ namespace JalleVik.Tests
             var profile = await new Account().getProfile(me.Token, me.Uid, Cts());
             Assert.Equal((false, noInternet), (profile.ResponseStatus, profile.Error));
             Assert.Equal(noInternet, (await new Account().postAvatar(me.Token, me.Uid, "x", Cts())).Error);
+
+            // A service that takes the post but does not answer in time.
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            ApiUtility.m_base_url = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port;
+            var timeout = ApiUtility.SOCKET_TIMEOUT;
+            ApiUtility.SOCKET_TIMEOUT = TimeSpan.FromMilliseconds(300);
+            try
+            {
+                Assert.Equal(noInternet, (await new Account().postAvatar(me.Token, me.Uid, "x", Cts())).Error);
+                Assert.Equal(noInternet, (await new UserContent().postStat("en", me.Token, me.Uid, "1", Event("ITEM_LIKED", "so_01"), Cts())).Error);
+            }
+            finally
+            {
+                ApiUtility.SOCKET_TIMEOUT = timeout;
+                silent.Stop();
+            }
+            // Any other failure shows the general error.
+            ApiUtility.m_base_url = "no address";
+            Assert.Equal(new ResourcesStrings().Resource("error_msg"), (await new Account().postAvatar(me.Token, me.Uid, "x", Cts())).Error);
+            Assert.Equal(new ResourcesStrings().Resource("error_msg"), (await new UserContent().postStat("en", me.Token, me.Uid, "1", Event("ITEM_LIKED", "so_01"), Cts())).Error);
         }
 
         [Fact]

@@ -82,9 +82,8 @@ namespace JalleVik.Api.ApiHelper
                         if (Task.WaitAny(new Task[] { httpTask}, ApiUtility.SOCKET_TIMEOUT) < 0)
                         {
                             cancelSource.Cancel();
-                            // This message does not contain the send-error text tested in the
-                            // catch, so a timeout returns with the initial empty Message.
-                            throw new Exception(new ResourcesStrings().Resource("no_internet_msg"));
+                            // Thrown as a cancellation, which the catch shows as no internet.
+                            throw new OperationCanceledException(new ResourcesStrings().Resource("no_internet_msg"));
                         }
                         var taskresp = httpTask.GetAwaiter().GetResult();
                         return taskresp;
@@ -123,11 +122,15 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    // A send failure shows as no internet; any other exception leaves Message
-                    // empty while Status stays false.
-                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
+                    // A send failure, a timeout or a cancelled post shows as no internet; any
+                    // other exception shows the general error, while Status stays false.
+                    if (ex is HttpRequestException || ex is OperationCanceledException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         resObj.Message = new ResourcesStrings().Resource("no_internet_msg");
+                    }
+                    else
+                    {
+                        resObj.Message = new ResourcesStrings().Resource("error_msg");
                     }
                 }
             }
@@ -185,7 +188,7 @@ namespace JalleVik.Api.ApiHelper
                         if (Task.WaitAny(new Task[] { httpTask }, ApiUtility.SOCKET_TIMEOUT) < 0)
                         {
                             cancelSource.Cancel();
-                            throw new Exception(new ResourcesStrings().Resource("no_internet_msg"));
+                            throw new OperationCanceledException(new ResourcesStrings().Resource("no_internet_msg"));
                         }
                         var taskresp = httpTask.GetAwaiter().GetResult();
                         return taskresp;
@@ -220,9 +223,13 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
+                    if (ex is HttpRequestException || ex is OperationCanceledException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         resObj.Message = new ResourcesStrings().Resource("no_internet_msg");
+                    }
+                    else
+                    {
+                        resObj.Message = new ResourcesStrings().Resource("error_msg");
                     }
                 }
             }
