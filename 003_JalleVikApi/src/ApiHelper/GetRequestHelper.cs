@@ -81,13 +81,13 @@ namespace JalleVik.Api.ApiHelper
                 try
                 {
                     client.BaseAddress = new Uri(ApiUtility.m_base_url);
-                    // An absolute http URL is split at "/music": the part before it becomes the
-                    // base address and the rest is re-prefixed with "/music", so the signed string
-                    // stays relative. A URL without "/music" leaves one piece and sample[1]
-                    // throws, which the catch swallows.
+                    // An absolute http URL is split at its first "/music": the part before it
+                    // becomes the base address and the rest is re-prefixed with "/music", so the
+                    // signed string stays relative. A URL without "/music" leaves one piece and
+                    // sample[1] throws, which the catch swallows.
                     if (url.ToLower().Contains("http://"))
                     {
-                        string[] sample = url.Split(new string[] { "/music" }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] sample = url.Split(new string[] { "/music" }, 2, StringSplitOptions.RemoveEmptyEntries);
                         client.BaseAddress = new Uri(sample[0]);
                         url = "/music" + sample[1];
                     }
