@@ -30,9 +30,8 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    // A body of "null" yields null here and makes the next line throw a
-                    // NullReferenceException, which the JsonException handler does not catch.
-                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData));
+                    // A body of "null" keeps the empty result, which then has no URL.
+                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData)) ?? resultBody;
 
                     resultBody.ResponseStatus = true;
                 }
@@ -65,7 +64,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData));
+                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData)) ?? resultBody;
 
                     resultBody.ResponseStatus = true;
                 }

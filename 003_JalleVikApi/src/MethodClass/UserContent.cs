@@ -284,9 +284,9 @@ namespace JalleVik.Api.MethodClass
                         // Unix epoch base for the millisecond timestamps. Its Kind is Unspecified,
                         // so results are not marked as UTC.
                         DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0);
-                        myJourney = (MyJourney)JsonConvert.DeserializeObject(resData.Message, typeof(MyJourney));
-                        // A null body or a null item list still reaches ResponseStatus true below,
-                        // with nothing labelled.
+                        // A null body keeps the empty journey; it, or a null item list, still
+                        // reaches ResponseStatus true below, with nothing labelled.
+                        myJourney = (MyJourney)JsonConvert.DeserializeObject(resData.Message, typeof(MyJourney)) ?? myJourney;
                         if (myJourney != null && myJourney.Items != null)
                         {
                             foreach (SingleItemData item in myJourney.Items)
