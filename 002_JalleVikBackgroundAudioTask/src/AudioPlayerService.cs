@@ -344,7 +344,8 @@ namespace JalleVik.BackgroundAudioTask
                 case SongRepeatMode.None:
                     // With no repeat, playback stops after the last song in the queue. The check
                     // compares ids, so a song that appears twice stops at whichever copy is last.
-                    if (tracks.Count > 0 && tracks.Last() != currentSongId)
+                    // A task restored from its saved track holds no queue, and stops too.
+                    if (tracks != null && tracks.Count > 0 && tracks.Last() != currentSongId)
                     {
                         SkipToNext();
                     }
