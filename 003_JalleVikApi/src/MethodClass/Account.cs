@@ -430,7 +430,7 @@ namespace JalleVik.Api.MethodClass
             {
                     try
                     {
-                        _responseData = JsonConvert.DeserializeObject<FeatureData>(response.Message);
+                        _responseData = JsonConvert.DeserializeObject<FeatureData>(response.Message) ?? _responseData;
 
                         _responseData.ResponseStatus = true;
                         // The FullJson snapshots are taken only two levels deep: the top-level
@@ -540,7 +540,7 @@ namespace JalleVik.Api.MethodClass
                 {
                         try
                         {
-                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message);
+                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message) ?? _responseData;
                             // The top-level object keeps the raw reply text. Items below get a
                             // re-serialized copy with nulls omitted instead, so the two FullJson
                             // forms are not byte-identical.
@@ -619,7 +619,7 @@ namespace JalleVik.Api.MethodClass
             {
                     try
                     {
-                        _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message);
+                        _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message) ?? _responseData;
                         _responseData.FullJson = response.Message;
                         _responseData.ResponseStatus = true;
                         if (_responseData.Items != null)
@@ -683,7 +683,7 @@ namespace JalleVik.Api.MethodClass
             {
                     try
                     {
-                        _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message);
+                        _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message) ?? _responseData;
                         _responseData.FullJson = response.Message;
                         _responseData.ResponseStatus = true;
                         if (_responseData.Items != null)
@@ -755,7 +755,7 @@ namespace JalleVik.Api.MethodClass
                 {
                         try
                         {
-                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message);
+                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message) ?? _responseData;
                             _responseData.FullJson = response.Message;
                             _responseData.ResponseStatus = true;
                             if (_responseData.Items != null)
@@ -830,7 +830,7 @@ namespace JalleVik.Api.MethodClass
                 {
                         try
                         {
-                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message);
+                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message) ?? _responseData;
                             _responseData.FullJson = response.Message;
                             _responseData.ResponseStatus = true;
                             if (_responseData.Items != null)
@@ -904,7 +904,7 @@ namespace JalleVik.Api.MethodClass
                 {
                         try
                         {
-                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message);
+                            _responseData = JsonConvert.DeserializeObject<ItemData>(response.Message) ?? _responseData;
                             _responseData.FullJson = response.Message;
                             _responseData.ResponseStatus = true;
                             if (_responseData.Items != null)

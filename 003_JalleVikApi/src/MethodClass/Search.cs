@@ -137,10 +137,8 @@ namespace JalleVik.Api.MethodClass
                 {
                     try
                     {
-                        // If the body is "null", resultBody becomes null and the next line throws
-                        // a NullReferenceException, which the JsonException handler does not
-                        // catch.
-                        resultBody = (ItemData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(ItemData));
+                        // A body of "null" keeps the empty result, which then has no Items.
+                        resultBody = (ItemData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(ItemData)) ?? resultBody;
                         // FullJson on the root keeps the raw response text, while each group and
                         // item below gets a re-serialized copy that omits null fields.
                         resultBody.FullJson = requestUrl.Message;
@@ -190,8 +188,8 @@ namespace JalleVik.Api.MethodClass
         }
 
         /// <summary>
-        /// Parsing and FullJson handling follow the same pattern as getSearch, with the same
-        /// exposure when the body is "null".
+        /// Parsing and FullJson handling follow the same pattern as getSearch, and a body of "null"
+        /// likewise keeps the empty result.
         /// </summary>
         public async Task<ItemData> getPopularSearches(string token, string uid, CancellationTokenSource canceltoken)
         {
@@ -203,7 +201,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    resultBody = (ItemData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(ItemData));
+                    resultBody = (ItemData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(ItemData)) ?? resultBody;
                     resultBody.FullJson = requestUrl.Message;
                     resultBody.ResponseStatus = true;
 

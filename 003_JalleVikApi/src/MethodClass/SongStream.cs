@@ -99,7 +99,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData));
+                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData)) ?? resultBody;
 
                     resultBody.ResponseStatus = true;
                 }

@@ -33,7 +33,7 @@ namespace JalleVik.Api.MethodClass
                 {
                     // If this throws JsonException, itemData is still the fresh instance from
                     // above, so the catch writes Error onto an empty object.
-                    itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData));
+                    itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData)) ?? itemData;
                     // FullJson keeps the raw response text exactly as received, not a
                     // re-serialization.
                     itemData.FullJson = resData.Message;
@@ -127,7 +127,7 @@ namespace JalleVik.Api.MethodClass
                 {
                     try
                     {
-                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData));
+                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData)) ?? itemData;
                         itemData.FullJson = resData.Message;
                         itemData.ResponseStatus = true;
                         if (itemData.Items != null)
@@ -194,7 +194,7 @@ namespace JalleVik.Api.MethodClass
                 {
                     try
                     {
-                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData));
+                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData)) ?? itemData;
                         itemData.FullJson = resData.Message;
                         itemData.ResponseStatus = true;
                         if (itemData.Items != null)
@@ -242,7 +242,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    rentedData = (RentedIdData)JsonConvert.DeserializeObject(resData.Message, typeof(RentedIdData));
+                    rentedData = (RentedIdData)JsonConvert.DeserializeObject(resData.Message, typeof(RentedIdData)) ?? rentedData;
                     rentedData.ResponseStatus = true;
                 }
                 catch (JsonException ex)
@@ -387,7 +387,7 @@ namespace JalleVik.Api.MethodClass
                 {
                     try
                     {
-                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData));
+                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData)) ?? itemData;
                         itemData.FullJson = resData.Message;
                         itemData.ResponseStatus = true;
                         if (itemData.Items != null)
@@ -445,7 +445,7 @@ namespace JalleVik.Api.MethodClass
                 {
                     try
                     {
-                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData));
+                        itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData)) ?? itemData;
                         itemData.FullJson = resData.Message;
                         itemData.ResponseStatus = true;
                         if (itemData.Items != null)
@@ -595,7 +595,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    promocodeData = (PromocodeData)JsonConvert.DeserializeObject(resData.Message, typeof(PromocodeData));
+                    promocodeData = (PromocodeData)JsonConvert.DeserializeObject(resData.Message, typeof(PromocodeData)) ?? promocodeData;
                     promocodeData.ResponseStatus = true;
                 }
                 catch (JsonException ex)
@@ -647,10 +647,10 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    itemData = (StatStatus)JsonConvert.DeserializeObject(resData.Message, typeof(StatStatus));
+                    itemData = (StatStatus)JsonConvert.DeserializeObject(resData.Message, typeof(StatStatus)) ?? itemData;
                     // StatId is echoed back only when Status is "ok" in any letter case, which
-                    // lets the caller tell which batch was accepted.
-                    if (itemData.Status.ToLower() == "ok")
+                    // lets the caller tell which batch was accepted; a null body has no Status.
+                    if (itemData.Status != null && itemData.Status.ToLower() == "ok")
                     {
                         itemData.StatId = statId;
                     }
@@ -685,7 +685,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData));
+                    itemData = (ItemData)JsonConvert.DeserializeObject(resData.Message, typeof(ItemData)) ?? itemData;
                     itemData.FullJson = resData.Message;
                     itemData.ResponseStatus = true;
                     if (itemData != null && itemData.Items != null)
