@@ -399,6 +399,7 @@ namespace JalleVik.Tests
             ApiUtility.m_base_url = "no address";
             Assert.Equal(new ResourcesStrings().Resource("error_msg"), (await new Account().postAvatar(me.Token, me.Uid, "x", Cts())).Error);
             Assert.Equal(new ResourcesStrings().Resource("error_msg"), (await new UserContent().postStat("en", me.Token, me.Uid, "1", Event("ITEM_LIKED", "so_01"), Cts())).Error);
+            Assert.Equal(new ResourcesStrings().Resource("error_msg"), (await new Account().getProfile(me.Token, me.Uid, Cts())).Error);
         }
 
         [Fact]

@@ -84,7 +84,7 @@ namespace JalleVik.Api.ApiHelper
                     // An absolute http URL is split at its first "/music": the part before it
                     // becomes the base address and the rest is re-prefixed with "/music", so the
                     // signed string stays relative. A URL without "/music" leaves one piece and
-                    // sample[1] throws, which the catch swallows.
+                    // sample[1] throws, which the catch shows as the general error.
                     if (url.ToLower().Contains("http://"))
                     {
                         string[] sample = url.Split(new string[] { "/music" }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -147,8 +147,8 @@ namespace JalleVik.Api.ApiHelper
                     {
                         var requestTask = client.GetAsync(url, cancelSource.Token);
                         // WaitAny returns -1 when SOCKET_TIMEOUT (milliseconds) passes first;
-                        // cancelling then makes GetResult throw, so the message set here only
-                        // survives if the catch leaves it alone.
+                        // cancelling then makes GetResult throw, and the catch sets the same
+                        // message.
                         if (Task.WaitAny(new Task[] { requestTask }, ApiUtility.SOCKET_TIMEOUT) < 0)
                         {
                             cancelSource.Cancel();
@@ -188,12 +188,16 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    // Only a send failure (an HttpRequestException, or the phone's send-error
-                    // text) is mapped to the no-internet message; any other exception returns
-                    // whatever message was set before it, with Status still false.
-                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
+                    // A send failure (an HttpRequestException, or the phone's send-error text), a
+                    // timeout or a cancelled request shows as no internet; any other exception
+                    // shows the general error, with Status still false.
+                    if (ex is HttpRequestException || ex is OperationCanceledException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         response.Message = new ResourcesStrings().Resource("no_internet_msg");
+                    }
+                    else
+                    {
+                        response.Message = new ResourcesStrings().Resource("error_msg");
                     }
                 }
                 return response;
@@ -287,9 +291,13 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
+                    if (ex is HttpRequestException || ex is OperationCanceledException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         response.Message = new ResourcesStrings().Resource("no_internet_msg");
+                    }
+                    else
+                    {
+                        response.Message = new ResourcesStrings().Resource("error_msg");
                     }
                 }
                 return response;
@@ -347,7 +355,7 @@ namespace JalleVik.Api.ApiHelper
                     }
 
                     // A timeout here surfaces as a cancellation exception, which the catch below
-                    // does not match, so the caller gets Status false and an empty message.
+                    // shows as no internet.
                     var result = await client.GetAsync(url, canceltoken);
 
                     response.Message = result.ReasonPhrase;
@@ -375,9 +383,13 @@ namespace JalleVik.Api.ApiHelper
                 }
                 catch (Exception ex)
                 {
-                    if (ex is HttpRequestException || ex.Message.Contains("An error occurred while sending the request."))
+                    if (ex is HttpRequestException || ex is OperationCanceledException || ex.Message.Contains("An error occurred while sending the request."))
                     {
                         response.Message = new ResourcesStrings().Resource("no_internet_msg");
+                    }
+                    else
+                    {
+                        response.Message = new ResourcesStrings().Resource("error_msg");
                     }
                 }
                 return response;
