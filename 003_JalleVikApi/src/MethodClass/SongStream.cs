@@ -99,7 +99,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData)) ?? resultBody;
+                    resultBody = (SongStremData)JsonConvert.DeserializeObject(requestUrl.Message, typeof(SongStremData));
 
                     resultBody.ResponseStatus = true;
                 }

@@ -595,7 +595,7 @@ namespace JalleVik.Api.MethodClass
             {
                 try
                 {
-                    promocodeData = (PromocodeData)JsonConvert.DeserializeObject(resData.Message, typeof(PromocodeData)) ?? promocodeData;
+                    promocodeData = (PromocodeData)JsonConvert.DeserializeObject(resData.Message, typeof(PromocodeData));
                     promocodeData.ResponseStatus = true;
                 }
                 catch (JsonException ex)
