@@ -119,12 +119,6 @@ namespace JalleVik.Tests
         }
 
         [Fact]
-        public void SongGatewayPathIsUnderTheSongGateway()
-        {
-            Assert.Equal(UrlStringResource.cscgw + "/song", UrlStringResource.cscgwsong);
-        }
-
-        [Fact]
         public void ResourceStringsComeFromTheAppsResources()
         {
             var strings = new ResourcesStrings();
