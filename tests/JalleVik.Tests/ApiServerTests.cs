@@ -50,22 +50,21 @@ namespace JalleVik.Tests
                 meta = new MetaData { id = id, title = title, type = title == null ? "song" : "userplaylist", items = songs.Length == 0 ? null : songs.ToList() },
             });
 
-        /// <summary>A loopback address that answers the next requests with 200 and the given body.</summary>
-        static string Answering(string body, int replies)
+        /// <summary>A loopback address that answers the next request with 200 and the given body.</summary>
+        static string Answering(string body)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Task.Run(async () =>
             {
-                for (var i = 0; i < replies; i++)
-                    using (var client = await listener.AcceptTcpClientAsync())
-                    {
-                        var stream = client.GetStream();
-                        var reader = new System.IO.StreamReader(stream);
-                        while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
-                        var reply = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\nConnection: close\r\n\r\n" + body);
-                        await stream.WriteAsync(reply, 0, reply.Length);
-                    }
+                using (var client = await listener.AcceptTcpClientAsync())
+                {
+                    var stream = client.GetStream();
+                    var reader = new System.IO.StreamReader(stream);
+                    while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
+                    var reply = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\nConnection: close\r\n\r\n" + body);
+                    await stream.WriteAsync(reply, 0, reply.Length);
+                }
                 listener.Stop();
             });
             return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -269,11 +268,11 @@ namespace JalleVik.Tests
             Assert.Equal("harbour", popular.Items[0].Title);
 
             // A reply that leaves out the groups, or a group's entries, is a search that found nothing there.
-            ApiUtility.m_base_url = Answering("{\"items\":[{\"id\":\"SONG\",\"total\":3}]}", 1);
+            ApiUtility.m_base_url = Answering("{\"items\":[{\"id\":\"SONG\",\"total\":3}]}");
             var noEntries = await search.getUnisearch(me.Token, me.Uid, "en", "harbour", "false", "", Cts());
             Assert.True(noEntries.ResponseStatus, noEntries.Error);
             Assert.Empty(Assert.Single(noEntries.SearchData).SearchItemData);
-            ApiUtility.m_base_url = Answering("{}", 1);
+            ApiUtility.m_base_url = Answering("{}");
             Assert.Empty((await search.getUnisearch(me.Token, me.Uid, "en", "harbour", "false", "", Cts())).SearchData);
         }
 

@@ -180,8 +180,14 @@ namespace DataBaseManager.HelperClass
         private async void SaveUserProfile()
         {
             await saving.WaitAsync();
-            try { await new SettingHelper<List<RentItems>>().SaveAsync(settingRentids, items); }
-            finally { saving.Release(); }
+            try
+            {
+                await new SettingHelper<List<RentItems>>().SaveAsync(settingRentids, items);
+            }
+            finally
+            {
+                saving.Release();
+            }
         }
 
         public async void InsertDownload(string filename)

@@ -170,7 +170,12 @@ namespace JalleVik.Utility
         private async Task ResumeDownloadAsync(DownloadOperation downloadOperation)
         {
             bool reachedTotal = false;
-            Progress<DownloadOperation> progressCallback = new Progress<DownloadOperation>(d => { reachedTotal |= d.Progress.TotalBytesToReceive > 0 && d.Progress.BytesReceived >= d.Progress.TotalBytesToReceive; ProgressCallback(d); });
+            Progress<DownloadOperation> progressCallback = new Progress<DownloadOperation>(d =>
+            {
+                // ProgressCallback completes a download whose report reaches the full size.
+                reachedTotal |= d.Progress.TotalBytesToReceive > 0 && d.Progress.BytesReceived >= d.Progress.TotalBytesToReceive;
+                ProgressCallback(d);
+            });
             try
             {
                 downloadOperation = await downloadOperation.AttachAsync().AsTask(progressCallback);
